@@ -1,0 +1,154 @@
+using Rhino;
+using Rhino.DocObjects;
+using Rhino.DocObjects.Custom;
+using Rhino.Geometry;
+
+
+/// <summary>
+/// Holds all analysis state for one Rhino document, keyed by its path and name.
+/// </summary>
+internal class DocumentSession
+{
+    private RhinoDoc document = null!;          // Reference for Rhino Document
+    private AnalysisManager? commandState;
+    private AnalysisController? geometryState;
+    private CurvatureAnalysis? previewState;
+    private OrientationAnalysis? explodeState;
+    private SunCompassConduit? displayState;
+
+
+    private string sessionKey = string.Empty;  // Unique string based on the document's path and name
+
+
+    public DocumentSession(RhinoDoc rhinodoc_in)
+    {
+        Document = rhinodoc_in;
+        // The key is computed once here, so saving or renaming the document later leaves this
+        // session under its old key.
+        SessionKey = SessionRegistry.GetSessionKey(Document);
+        // Only the command and geometry states are created up front; the other three stay null
+        // until assigned elsewhere.
+        CommandState = new AnalysisManager(this);
+        GeometryState = new AnalysisController(this);
+
+    }
+
+    // Getters and Setters 
+    public RhinoDoc Document { get => document; set => document = value; }
+
+
+    public string SessionKey { get => sessionKey; set => sessionKey = value; }
+
+
+
+    public AnalysisManager? CommandState { get => commandState; set => commandState = value; }
+    public AnalysisController? GeometryState { get => geometryState; set => geometryState = value; }
+    public CurvatureAnalysis? PreviewState { get => previewState; set => previewState = value; }
+    public OrientationAnalysis? ExplodeState { get => explodeState; set => explodeState = value; }
+    public SunCompassConduit? DisplayState { get => displayState; set => displayState = value; }
+
+
+
+
+
+    // Returns False if this document/session doesn't currently exist
+    public bool IsRegistered()
+    {
+
+        // Checks only that some session is stored under this key, not that it is this instance.
+        if (SessionRegistry.Sessions.TryGetValue(SessionKey, out _)) { return true; }
+
+
+        return false;
+
+    }
+
+    // Adds or updates this session in the dictionary of sessions
+    public void Register()
+    {
+        // Add a new entry to the dictionary
+        SessionRegistry.Sessions[SessionKey] = this;
+
+    }
+
+    /// <summary>
+    ///  Disables all the session objects of the current Rhino Document
+    /// </summary>
+    /// <param name="redrawSwitch"></param>
+    public void Deactivate(bool redrawSwitch = false)
+    {
+        GeometryState?.Disable();
+        CommandState?.Disable();
+        ExplodeState?.Disable();
+        PreviewState?.Disable();
+        DisplayState?.Disable();
+
+        if (redrawSwitch)
+        {
+            // Redraw the perpective view
+            Document.Views.Redraw();
+        }
+    }
+
+
+
+    /// <summary>
+    ///  Disables all the session objects, EXCEPT the one whose type is passed
+    ///  into the arguments
+    /// </summary>
+    /// <param name="CustomObjToIgnore"></param>
+    /// <param name="redrawSwitch"></param>
+    public void DeactivateExcept(System.Type CustomObjToIgnore, bool redrawSwitch = false)
+    {
+
+        // Compares exact types, so a subclass of the ignored type is still disabled.
+        if (CustomObjToIgnore != typeof(AnalysisController))
+        {
+            GeometryState?.Disable();
+        }
+
+        if (CustomObjToIgnore != typeof(AnalysisManager))
+        {
+            CommandState?.Disable();
+        }
+
+        if (CustomObjToIgnore != typeof(OrientationAnalysis))
+        {
+            ExplodeState?.Disable();
+        }
+
+        if (CustomObjToIgnore != typeof(CurvatureAnalysis))
+        {
+            PreviewState?.Disable();
+        }
+
+        if (CustomObjToIgnore != typeof(SunCompassConduit))
+        {
+            DisplayState?.Disable();
+        }
+
+        if (redrawSwitch)
+        {
+            // Redraw the perpective view
+            Document.Views.Redraw();
+        }
+    }
+
+    // Disables all session objects and clears the transient ones
+    public void ResetTransient(bool redrawSwitch = false)
+    {
+        Deactivate(false);
+        PreviewState = null;
+        ExplodeState = null;
+        DisplayState = null;
+
+
+        if (redrawSwitch)
+        {
+            // Redraw the perpective view
+            Document.Views.Redraw();
+        }
+    }
+
+
+}

@@ -1,0 +1,16 @@
+using Rhino;
+using Rhino.Geometry;
+
+
+/// <summary>
+/// Shared meshing parameters for preview meshes, held statically across all documents.
+/// </summary>
+internal class PreviewMeshSettings {
+
+    private static MeshingParameters meshParameters = MeshingParameters.DefaultAnalysisMesh;
+
+
+    public static MeshingParameters MeshParameters { get => meshParameters; set => meshParameters = value; }
+
+
+}

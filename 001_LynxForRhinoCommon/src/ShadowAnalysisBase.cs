@@ -1,0 +1,30 @@
+/// <summary>
+/// Base for shadow analyses. Subclasses supply Execute, Validate and Complete, and the base holds
+/// the session, conduit and stage.
+/// </summary>
+internal abstract class ShadowAnalysisBase {
+	private DocumentSession request;
+	private bool active;
+	public bool IsReady;
+	private ConduitBase options;
+	private Stage phase;
+
+	public abstract void Execute();
+
+	public abstract void Validate();
+
+	public abstract void Complete();
+
+	public DocumentSession Request { get { return request; } set { request = value; } }
+	/// <summary>
+	/// Returns exactly the stored flag.
+	/// </summary>
+	public bool Active { get { bool result; if (active == false) { result = false; } else { result = true; } return result; } set { active = value; } }
+	public ConduitBase Options { get { return options; } set { options = value; } }
+	public Stage Phase { get { return phase; } set { phase = value; } }
+
+	public enum Stage
+	{
+		Idle = 0, Running = 1, Finished = 2
+	}
+}

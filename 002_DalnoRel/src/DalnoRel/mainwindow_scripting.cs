@@ -1,0 +1,29 @@
+using System.IO.Compression;
+using System.Windows;
+using DalnoRel.Helper.App;
+using DalnoRel.ViewModel.SolarViewModel;
+using LanriRen.AlnoviaConsoles.AlnoviaConsoleScript.Scripting;
+using System.Windows.Threading;
+using AlnoviaVB.Calc;
+using LanriRen.AlnoviaConsoles.AlnoviaConsoleCommandWPF.Utilidades;
+namespace DalnoRel;
+
+/// <summary>
+/// MainWindow
+/// </summary>
+public partial class MainWindow
+{
+    /// <summary>
+    /// Runs from the constructor after InitializeComponent, because the console field is only
+    /// assigned once the XAML is loaded.
+    /// </summary>
+    private void ControlDeUsuario_DSPC_Sombra_ConsolaComando_1_AgregarComandos()
+    {
+        //Agregar comandos de usuario
+        var Comandos = ControlDeUsuario_ConsolaComando_1_VIEW;
+        // If the console control is null, no commands are added and no error is raised.
+        Comandos?.AddCommands(new CommandsInitializer());
+
+    }
+
+}

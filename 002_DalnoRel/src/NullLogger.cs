@@ -1,0 +1,6 @@
+internal class NullLogger
+{
+	public static void Discard(string text)
+	{
+	}
+}
