@@ -10,7 +10,7 @@ using Rhino.Input;
 
 using LynxCommon;
 using LynxForRhinoCommon.Views;
-using static LynxCommon.Constants;
+using LynxCommon.Constants;
 
 /// <summary>
 /// Drives the shadow-analysis panel. It holds the chosen target points and obstructing objects,
@@ -245,7 +245,7 @@ class AnalysisController : ComponentBase
         Options = null;
     }
 
-    public override void Refresh()
+    public override void RunFourthStep()
     {
     }
 
@@ -253,7 +253,7 @@ class AnalysisController : ComponentBase
     /// If the real-time box is checked, it is cleared; otherwise the watcher is stopped here.
     /// Overlays are hidden either way.
     /// </summary>
-    public override void Close()
+    public override void RunFifthStep()
     {
         System.Windows.Controls.CheckBox realTimeCheckBox = LynxForRhinoCommonView.Analisis_DSPC_RealTime_CheckBox;
         if (realTimeCheckBox != null && realTimeCheckBox.IsChecked.GetValueOrDefault())
@@ -523,10 +523,11 @@ class AnalysisController : ComponentBase
     {
         Fixed,
         Live,
+        Selected,
     }
     public enum ObjectMode2
     {
-        Fixed,
-        Live,
+        LowDensity,
+        HighDensity,
     }
 }

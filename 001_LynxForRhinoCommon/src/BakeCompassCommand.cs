@@ -61,7 +61,7 @@ internal class BakeCompassCommand : LynxCommandBase
             iConsoleGetResult = iConsoleGetPoint.Get( );
 
             // Comprobar si el usuario cancelómanualmente la accción del comando
-            if ( iConsoleGetPoint.CommandResult( ) != Result.Success )
+            if ( iConsoleGetPoint.CommandResult( ) != Rhino.Commands.Result.Success )
                 return ECommandState.Cancel;
 
         } while( iConsoleGetResult != GetResult.Point );
@@ -90,7 +90,7 @@ internal class BakeCompassCommand : LynxCommandBase
         GetResult ggr = iConsolePrompt.Get( );
 
         // Comprobar si el usuario cancelómanualmente la accción del comando
-        if ( iConsolePrompt.CommandResult( ) != Result.Success )
+        if ( iConsolePrompt.CommandResult( ) != Rhino.Commands.Result.Success )
             return ECommandState.Cancel;
 
         switch( ggr )

@@ -240,10 +240,10 @@ internal class ShadingTextConduit : ConduitBase
         e.Display.Draw2dText("North: " + northLabel, SecondaryColor, ptNorthText, false, TextHeight);
 
         Point2d ptPointsText = new Point2d(ptNorthText.X, ptNorthText.Y + LineSpacing);
-        e.Display.Draw2dText("Points: " + Context.GeometryState.mTotalPoints.ToString(), SecondaryColor, ptPointsText, false, TextHeight);
+        e.Display.Draw2dText("Points: " + Context.GeometryState.PointCount.ToString(), SecondaryColor, ptPointsText, false, TextHeight);
 
         Point2d ptObjectsText = new Point2d(ptPointsText.X, ptPointsText.Y + LineSpacing);
-        e.Display.Draw2dText("Objects: " + Context.GeometryState.mTotalObjects.ToString(), SecondaryColor, ptObjectsText, false, TextHeight);
+        e.Display.Draw2dText("Objects: " + Context.GeometryState.ObjectCount.ToString(), SecondaryColor, ptObjectsText, false, TextHeight);
     }
 
 }

@@ -34,11 +34,16 @@ abstract internal class ComponentBase
     }
     
     /// <summary>
-    /// Derived classes implement five separate steps, which this class never calls.
+    /// Derived classes implement five separate steps: the fourth refreshes, the fifth switches off.
     /// </summary>
     public abstract void RunFirstStep();
     public abstract void RunSecondStep();
     public abstract void RunThirdStep();
     public abstract void RunFourthStep();
     public abstract void RunFifthStep();
+
+    public void Disable()
+    {
+        RunFifthStep();
+    }
 }

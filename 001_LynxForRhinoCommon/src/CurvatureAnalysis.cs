@@ -212,12 +212,12 @@ internal partial class CurvatureAnalysis : ComponentBase
         // Do Nothing
     }
 
-    public override void __n1f90dd4fbbac793cbad1dd4c()
+    public override void RunFourthStep()
     {
         // Do Nothing
     }
 
-    public override void __nfad82e3c3b3770a11529ce14()
+    public override void RunFifthStep()
     {
         DisableAllConduits();
     }

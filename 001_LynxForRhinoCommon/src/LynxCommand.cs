@@ -8,7 +8,7 @@ using LynxForRhinoCommon.Views;
 using System.Windows;
 
 /// <summary>
-/// Command named lynx, with no Execute override of its own.
+/// Command named lynx: it opens the desktop app, installed beside the plug-in.
 /// </summary>
 internal class LynxCommand : LynxCommandBase
 {
@@ -20,5 +20,15 @@ internal class LynxCommand : LynxCommandBase
     public override string Name
     {
         get { return "lynx"; }
+    }
+
+    public override ECommandState Execute()
+    {
+        base.Execute();
+
+        string folder = System.IO.Path.GetDirectoryName(typeof(LynxCommand).Assembly.Location);
+        System.Diagnostics.Process.Start(System.IO.Path.Combine(folder, "DalnoRel.exe"));
+
+        return ECommandState.Success;
     }
 }

@@ -15,7 +15,7 @@ internal class Messages
 	{
 		if (language == StartupStage.Esp)
 			TranslationStore.LoadSpanish();
-		else if (language == StartupStage.Ing)
+		else
 			TranslationStore.LoadEnglish();
 	}
 

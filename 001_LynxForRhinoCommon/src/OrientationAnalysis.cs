@@ -97,10 +97,10 @@ internal class OrientationAnalysis : ComponentBase {
     public override void RunThirdStep() {
     }
 
-    public override void CalculateExampleModel() {
+    public override void RunFourthStep() {
     }
 
-    public override void ResetDisplay() {
+    public override void RunFifthStep() {
         DisableAllConduits();
         RunSecondStep();
     }

@@ -84,7 +84,7 @@ internal class SetNorthCommand : LynxCommandBase
             GetResult get_rc = iGetPointCenter.Get();
 
             // Comprobar si el usuario cancelómanualmente la accción del comando
-            if (iGetPointCenter.CommandResult() != Result.Success)
+            if (iGetPointCenter.CommandResult() != Rhino.Commands.Result.Success)
                 return ECommandState.Cancel;
 
             // Typing an angle at the first prompt applies it without asking for any points.
@@ -122,7 +122,7 @@ internal class SetNorthCommand : LynxCommandBase
                 GetResult get_rcb = iGetPointEnd.Get();
 
                 // Comprobar si el usuario cancelómanualmente la accción del comando
-                if (iGetPointEnd.CommandResult() != Result.Success)
+                if (iGetPointEnd.CommandResult() != Rhino.Commands.Result.Success)
                     return ECommandState.Cancel;
 
                 // A typed angle here replaces the pick, and the centre is not used.

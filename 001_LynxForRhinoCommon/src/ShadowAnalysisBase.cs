@@ -1,5 +1,5 @@
 /// <summary>
-/// Base for shadow analyses. Subclasses supply Execute, Validate and Complete, and the base holds
+/// Base for shadow analyses. Subclasses supply Execute, Validate and Idle, and the base holds
 /// the session, conduit and stage.
 /// </summary>
 internal abstract class ShadowAnalysisBase {
@@ -13,7 +13,7 @@ internal abstract class ShadowAnalysisBase {
 
 	public abstract void Validate();
 
-	public abstract void Complete();
+	public abstract void Idle();
 
 	public DocumentSession Request { get { return request; } set { request = value; } }
 	/// <summary>
@@ -21,6 +21,7 @@ internal abstract class ShadowAnalysisBase {
 	/// </summary>
 	public bool Active { get { bool result; if (active == false) { result = false; } else { result = true; } return result; } set { active = value; } }
 	public ConduitBase Options { get { return options; } set { options = value; } }
+	public bool IsPreview { get { return Active; } }
 	public Stage Phase { get { return phase; } set { phase = value; } }
 
 	public enum Stage

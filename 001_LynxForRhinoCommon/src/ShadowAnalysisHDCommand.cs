@@ -2,7 +2,7 @@ using GalneRa.Constants;
 using Rhino;
 
 /// <summary>
-/// Command named lyShadowAnalysisHD, with base behaviour only.
+/// Command named lyShadowAnalysisHD: runs the shadow analysis with high-density meshes.
 /// </summary>
 internal class ShadowAnalysisHDCommand : LynxCommandBase
 {
@@ -14,5 +14,15 @@ internal class ShadowAnalysisHDCommand : LynxCommandBase
     public override string Name
     {
         get { return "lyShadowAnalysisHD"; }
+    }
+
+    public override ECommandState Execute()
+    {
+        base.Execute();
+
+        Context.GeometryState.ObjectMode = AnalysisController.ObjectMode2.HighDensity;
+        AnalysisController.RunShadowAnalysis(Context);
+
+        return ECommandState.Success;
     }
 }

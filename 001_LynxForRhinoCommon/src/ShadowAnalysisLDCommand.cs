@@ -2,7 +2,7 @@ using GalneRa.Constants;
 using Rhino;
 
 /// <summary>
-/// Command named lyShadowAnalysisLD, with base behaviour only.
+/// Command named lyShadowAnalysisLD: runs the shadow analysis with low-density meshes.
 /// </summary>
 internal class ShadowAnalysisLDCommand : LynxCommandBase
 {
@@ -14,5 +14,15 @@ internal class ShadowAnalysisLDCommand : LynxCommandBase
     public override string Name
     {
         get { return "lyShadowAnalysisLD"; }
+    }
+
+    public override ECommandState Execute()
+    {
+        base.Execute();
+
+        Context.GeometryState.ObjectMode = AnalysisController.ObjectMode2.LowDensity;
+        AnalysisController.RunShadowAnalysis(Context);
+
+        return ECommandState.Success;
     }
 }

@@ -1,4 +1,5 @@
 using LanriRen.AlnoviaConsoles.AlnoviaConsoleCommandWPF;
+using LynxCommon.Constants;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -432,7 +433,7 @@ class AddPolylineCommand : AlnoviaCommandWPF
 /// </summary>
 class ShadowAnalysisCommand : AlnoviaCommandWPF
 {
-    eResultadoAnalisis analysisResult;
+    EAnalysis_CSPD_Shadow_Result analysisResult;
     double latitude;
     double norte;
     List<Point3d> Positions = new List<Point3d>();
@@ -460,7 +461,7 @@ class ShadowAnalysisCommand : AlnoviaCommandWPF
                     try
                     {
                         worker.ReportProgress(20);
-                        if (analysisResult == eResultadoAnalisis.ThereIsMeshes)
+                        if (analysisResult == EAnalysis_CSPD_Shadow_Result.ThereIsMeshes)
                         {
                             // The static counter is shared between runs and is reset before each
                             // new calculation.
@@ -495,7 +496,7 @@ class ShadowAnalysisCommand : AlnoviaCommandWPF
 
                     switch (analysisResult)
                     {
-                        case eResultadoAnalisis.ThereIsMeshes:
+                        case EAnalysis_CSPD_Shadow_Result.ThereIsMeshes:
                             ChartRenderer cspd = new ChartRenderer(GlobalState.Samples);
                             var simulation = cspd.CreateDiagramCanvas(norte);
 
@@ -509,7 +510,7 @@ class ShadowAnalysisCommand : AlnoviaCommandWPF
 
                             break;
 
-                        case eResultadoAnalisis.PointInsideObject:
+                        case EAnalysis_CSPD_Shadow_Result.PointInsideObject:
                             panel.Children.Clear();
                             // When a point lies inside an object, an empty base chart is shown
                             // instead of shadow data.
@@ -522,14 +523,14 @@ class ShadowAnalysisCommand : AlnoviaCommandWPF
 
                             break;
 
-                        case eResultadoAnalisis.ThereIsNotMeshes:
+                        case EAnalysis_CSPD_Shadow_Result.ThereIsNotMeshes:
                             panel.Children.Clear();
                             AlnoviaConsoleCommandWPF.ActiveConsole.WriteLineInOutput(BuildSuccessMessage(), Appearance.Console_Text_Ok);
                             AlnoviaConsoleCommandWPF.ActiveConsole.ProgressBar.Foreground = Appearance.ProgressBar_Ok;
 
                             break;
 
-                        case eResultadoAnalisis.LimitExceeded:
+                        case EAnalysis_CSPD_Shadow_Result.LimitExceeded:
                             panel.Children.Clear();
                             AlnoviaConsoleCommandWPF.ActiveConsole.WriteLineInOutput(CommandMessages.Translate(Translator.ETranslation.MaximoPoligonosExcedido), Appearance.Console_Text_Warning);
                             AlnoviaConsoleCommandWPF.ActiveConsole.ProgressBar.Foreground = Appearance.ProgressBar_Warning;
@@ -596,7 +597,7 @@ class ShadowAnalysisCommand : AlnoviaCommandWPF
         // Other parameter types leave the fields from the previous run unchanged.
         if (this.Parameters is LynxCommon.NegocioPlugin parameterToAnalysis)
         {
-            this.analysisResult = Mystring_ToEnumerateResultadoAnalisis(parameterToAnalysis.Codigo);
+            this.analysisResult = Mystring_ToEnumeratEAnalysis_CSPD_Shadow_Result(parameterToAnalysis.Codigo);
             this.norte = parameterToAnalysis.Norte;
             this.latitude = parameterToAnalysis.Latitud;
             this.Meshes = parameterToAnalysis.Mallas;
@@ -613,22 +614,22 @@ class ShadowAnalysisCommand : AlnoviaCommandWPF
         }
     }
 
-    private eResultadoAnalisis Mystring_ToEnumerateResultadoAnalisis(string Codigo)
+    private EAnalysis_CSPD_Shadow_Result Mystring_ToEnumeratEAnalysis_CSPD_Shadow_Result(string Codigo)
     {
-        // An unrecognised or null code maps to Hubo_un_error, which reaches the default branch and
+        // An unrecognised or null code maps to Error, which reaches the default branch and
         // reports Code200004.
         switch (Codigo)
         {
             case "ThereIsMeshes":
-                return eResultadoAnalisis.ThereIsMeshes;
+                return EAnalysis_CSPD_Shadow_Result.ThereIsMeshes;
             case "ThereIsNotMeshes":
-                return eResultadoAnalisis.ThereIsNotMeshes;
+                return EAnalysis_CSPD_Shadow_Result.ThereIsNotMeshes;
             case "LimitExceeded":
-                return eResultadoAnalisis.LimitExceeded;
+                return EAnalysis_CSPD_Shadow_Result.LimitExceeded;
             case "PointInsideObject":
-                return eResultadoAnalisis.PointInsideObject;
+                return EAnalysis_CSPD_Shadow_Result.PointInsideObject;
             default:
-                return eResultadoAnalisis.Hubo_un_error;
+                return EAnalysis_CSPD_Shadow_Result.Error;
         }
     }
 

@@ -8,22 +8,16 @@ using System.Windows.Shapes;
 
 using LanriRen.AlnoviaConsoles.AlnoviaConsoleCommandWPF;
 using LanriRen.AlnoviaConsoles.AlnoviaConsoleCommandWPF.Initializer;
-using DalnoRel.Helper.App;
 using DalnoRel.ViewModel.SolarViewModel;
 using System.Windows.Ink;
 using System.Windows.Interop;
-using AlnoviaMCNFramework.AlnoviaRemoteKeys.AlnoviaRemoteKeysWPF;
 using System.Windows.Threading;
 using System.Windows.Media.Media3D;
 using System.Drawing;
 using System.Windows.Media.Effects;
 
-using DalnoRel.Helper;
 using System.Windows.Media.Animation;
-using ControlzEx.Theming;
-using DalnoRel.View;
 using DalnoRel.ViewModel;
-using WpfAnimatedGif;
 namespace DalnoRel;
 
 /// <summary>
@@ -34,7 +28,7 @@ public partial class MainWindow : Window
 {
     public MainWindow()
     {
-        CommandMessages.Initialize(global::Language.Spanish);
+        CommandMessages.Initialize(global::Language.English);
         InitializeComponent();
         ControlDeUsuario_DSPC_Sombra_ConsolaComando_1_AgregarComandos();
         Loaded += MainWindow_Loaded;

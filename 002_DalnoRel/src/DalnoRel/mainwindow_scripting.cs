@@ -1,11 +1,7 @@
 using System.IO.Compression;
 using System.Windows;
-using DalnoRel.Helper.App;
 using DalnoRel.ViewModel.SolarViewModel;
-using LanriRen.AlnoviaConsoles.AlnoviaConsoleScript.Scripting;
 using System.Windows.Threading;
-using AlnoviaVB.Calc;
-using LanriRen.AlnoviaConsoles.AlnoviaConsoleCommandWPF.Utilidades;
 namespace DalnoRel;
 
 /// <summary>

@@ -8,8 +8,7 @@ using Rhino.Input.Custom;
 namespace LynxForRhinoCommon.Commands
 {
     /// <summary>
-    /// Entry point for lyShadowAnalysisHD. ShadowAnalysisHDCommand uses only the base command
-    /// behaviour.
+    /// Entry point for lyShadowAnalysisHD.
     /// </summary>
     public class lyShadowAnalysisHD
     {

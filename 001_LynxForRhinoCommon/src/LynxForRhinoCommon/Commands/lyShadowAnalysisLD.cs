@@ -8,8 +8,7 @@ using Rhino.Input.Custom;
 namespace LynxForRhinoCommon.Commands
 {
     /// <summary>
-    /// Entry point for lyShadowAnalysisLD. ShadowAnalysisLDCommand uses only the base command
-    /// behaviour.
+    /// Entry point for lyShadowAnalysisLD.
     /// </summary>
     public class lyShadowAnalysisLD
     {

@@ -15,7 +15,7 @@ using System.CodeDom;
 
 namespace LynxForRhinoCommon.ControlesDeUsuario
 {
-    internal partial class AlnoviaAnalisisPanel_T1 : UserControl
+    public partial class AlnoviaAnalisisPanel_T1 : UserControl
     {
         #region Declaracion de Dependency Properties
 

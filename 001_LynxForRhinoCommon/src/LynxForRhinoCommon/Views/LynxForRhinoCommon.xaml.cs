@@ -15,6 +15,7 @@ using System.Windows.Controls;
 
 namespace LynxForRhinoCommon.Views
 {
+    [System.Runtime.InteropServices.Guid("4658A235-B465-F023-C465-5672D465CA56")]
     public partial class LynxForRhinoCommonView : UserControl
     {
         public static TabItem Analisis_Orientacion_TabItem;

@@ -6,7 +6,7 @@ namespace GalneRa.Types
 {
 	[DataContract(Name = "App")]
 	internal class App
-		: AppBase
+		: AppInfoBase
 		, System.Runtime.Serialization.IExtensibleDataObject
 	{
 		/*----------------------------------------------------*/

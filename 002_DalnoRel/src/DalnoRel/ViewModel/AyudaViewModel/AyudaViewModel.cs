@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Windows.Input;
+using DalnoRel.ViewModel;
 
 namespace DalnoRel.ViewModel.AyudaViewModel
 {

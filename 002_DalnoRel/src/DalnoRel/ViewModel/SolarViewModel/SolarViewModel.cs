@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using DalnoRel.ViewModel;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.IO;

@@ -1,5 +1,3 @@
-using Rhino;
-using Rhino.Commands;
 using System.Collections.Generic;
 using GalneRa.Constants;
 

@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of the loggers.
+/// </summary>
+internal abstract class LoggerBase
+{
+}

@@ -1,0 +1,27 @@
+using Rhino;
+
+namespace LynxForRhinoCommon.Commands
+{
+    public partial class lyShadowAnalysisRT
+    {
+        /// <summary>
+        /// Métod que se ejecuta cuando se enciende el análisis de sombras EN TIEMPO REAL
+        /// </summary>
+        public static void Checked( RhinoDoc pActiveDoc )
+        {
+            try
+            {
+                DocumentSession iRhinoDocument = SessionRegistry.GetOrCreateSession( pActiveDoc );
+
+                // RunFirstStep starts the watcher, which runs the analysis once and then on each
+                // change.
+                iRhinoDocument.GeometryState.RunFirstStep( );
+                iRhinoDocument.Document.Views.Redraw( );
+            }
+            catch
+            {
+                RhinoApp.WriteLine( "Lynx4D:: Error in lyShadowAnalysisRT command." );
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Languages of the console messages.
+/// </summary>
+internal enum Language
+{
+    English,
+    Spanish
+}
