@@ -250,21 +250,27 @@ class AnalysisController : ComponentBase
     }
 
     /// <summary>
-    /// If the real-time box is checked, it is cleared; otherwise the watcher is stopped here.
-    /// Overlays are hidden either way.
+    /// If the panel is shown and its real-time box is checked, the box is cleared; otherwise the
+    /// watcher is stopped here. Overlays are hidden either way.
     /// </summary>
     public override void RunFifthStep()
+    {
+        if (!Rhino.UI.Panels.IsPanelVisible(PanelManager.PanelId) || !ClearRealTimeCheckBox())
+        {
+            RunSecondStep();
+        }
+        HideOverlays();
+    }
+
+    private static bool ClearRealTimeCheckBox()
     {
         System.Windows.Controls.CheckBox realTimeCheckBox = LynxForRhinoCommonView.Analisis_DSPC_RealTime_CheckBox;
         if (realTimeCheckBox != null && realTimeCheckBox.IsChecked.GetValueOrDefault())
         {
             realTimeCheckBox.IsChecked = false;
+            return true;
         }
-        else
-        {
-            RunSecondStep();
-        }
-        HideOverlays();
+        return false;
     }
 
     public static void RunShadowAnalysis(DocumentSession session)

@@ -390,6 +390,8 @@ internal partial class CurvatureAnalysis
     public void DisableAllConduits()
     {
 
+        // A run that stopped before its conduits were made has none to switch off.
+        if (titleConduit is null) return;
         titleConduit.Enabled = false;
         meshConduit.Enabled = false;
         wireConduit.Enabled = false;

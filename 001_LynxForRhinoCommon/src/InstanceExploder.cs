@@ -56,9 +56,10 @@ internal class InstanceExploder
         Transform currentTM = parentTM_in * rObject_in.InstanceXform;
 
 
-        // True only for a valid, non-identity transform; when it is false nothing from this level
-        // is added, though nested instances below are still visited.
-        bool tmIsUnity = currentTM.IsValid && !currentTM.Equals(Transform.Identity);
+        // True for a valid transform, the identity included (a block placed where it was defined);
+        // when it is false nothing from this level is added, though nested instances below are
+        // still visited.
+        bool tmIsUnity = currentTM.IsValid;
 
         ObjectAttributes attributes = rObject_in.Attributes.Duplicate();
         attributes.ObjectId = Guid.Empty;

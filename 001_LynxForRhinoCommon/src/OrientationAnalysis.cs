@@ -275,6 +275,13 @@ internal class OrientationAnalysis : ComponentBase {
             this._northAngleRadians = ((Math.PI / 2) - RhinoMath.ToRadians(northAngle));
 
             List<Mesh> meshes = MeshBuilder.MeshFromObjects(this._geo_guid_curve_line_pointCloud_Objects, AnalysisMeshSettings.MeshParameters);           
+            // The range sliders get the spans Alpha (-180 to 180) and Beta (-90 to 90) fall in before
+            // any face is tested against them, and the decimals slider shows DecimalPlaces.
+            LynxForRhinoCommonView.Analisis_Orientacion_Alpha_Rango.Alnovia_Minimum = LynxForRhinoCommonView.Analisis_Orientacion_Alpha_Rango.Alnovia_LowerValue = -180;
+            LynxForRhinoCommonView.Analisis_Orientacion_Alpha_Rango.Alnovia_Maximum = LynxForRhinoCommonView.Analisis_Orientacion_Alpha_Rango.Alnovia_UpperValue = 180;
+            LynxForRhinoCommonView.Analisis_Orientacion_Beta_Rango.Alnovia_Minimum = LynxForRhinoCommonView.Analisis_Orientacion_Beta_Rango.Alnovia_LowerValue = -90;
+            LynxForRhinoCommonView.Analisis_Orientacion_Beta_Rango.Alnovia_Maximum = LynxForRhinoCommonView.Analisis_Orientacion_Beta_Rango.Alnovia_UpperValue = 90;
+            LynxForRhinoCommonView.Analisis_Orientacion_Comun_ValoresNumeroDecimales.Alnovia_Value = this.DecimalPlaces;
             if ((bool) LynxForRhinoCommonView.Analisis_Orientacion_Tipo_Alpha.IsChecked) {
                 
                 for (int i = 0; i < meshes.Count; i++) {

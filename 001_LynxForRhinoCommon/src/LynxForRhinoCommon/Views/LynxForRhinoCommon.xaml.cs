@@ -143,6 +143,7 @@ namespace LynxForRhinoCommon.Views
             Analisis_Orientacion_Comun_MostrarValores_Color_Negro = OrientationValueBlackColorView;
             Analisis_Orientacion_Comun_MostrarValores_Color_Colores = OrientationValueColorsView;
             Analisis_Orientacion_Comun_ValoresNumeroDecimales = OrientationDecimalsSliderView;
+            OrientationDecimalsSliderView.Alnovia_ValueChanged += Analisis_Orientacion_ValoresNumeroDecimales_Changed;
             //
             AnalisisCurvatura_PanelControles = CurvaturePanelView;
             AnalisisCurvatura_Comun_Tipo_CurvaturaGaussiana = AnalisisCurvatura_Comun_Tipo_CurvaturaGaussiana_View;
@@ -412,6 +413,15 @@ namespace LynxForRhinoCommon.Views
             }
 
 
+        }
+        void Analisis_Orientacion_ValoresNumeroDecimales_Changed(object sender, RoutedEventArgs e)
+        {
+            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ExplodeState;
+            if (analisisOrientacion != null)
+            {
+                // Truncated to an int like the curvature rounding slider; only the baked dots use it.
+                analisisOrientacion.DecimalPlaces = (int)Analisis_Orientacion_Comun_ValoresNumeroDecimales.Alnovia_Value;
+            }
         }
         /// <summary>
         /// This writes geometry into the document for every display option that is checked. The
