@@ -39,8 +39,8 @@ public class ConsoleTests
     [Fact]
     public void AppConfigSave_KeepsTheLastAppearanceFile()
     {
-        string old = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory().FullName);
+        string old = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"), dir = Directory.CreateTempSubdirectory().FullName;
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
         try
         {
             string path = Path.Combine(AppConfig.AppearancesFolder, "mine.lynxui");
@@ -49,6 +49,6 @@ public class ConsoleTests
             Assert.Equal(path, File.ReadAllText(Path.Combine(AppConfig.UserDirectory, "settings.txt")));
             Assert.Equal(path, AppConfig.GetAppearanceFilePath());
         }
-        finally { Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", old); }
+        finally { Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", old); Directory.Delete(dir, true); }
     }
 }

@@ -71,7 +71,7 @@ public class CommandTests
     [Fact]
     public void OffAndCancel_RunByName()
     {
-        NewSession().DisplayState = null;
+        NewSession();
         new LynxForRhinoCommon.lyOffRhinoCommand().Run(RhinoDoc.ActiveDoc);
         Assert.Empty(SessionRegistry.Sessions);
         Rhino.Commands.Command.Register(new LynxForRhinoCommon.lyCancelRhinoCommand());
