@@ -24,13 +24,13 @@ public class SolarCalculatorTests
 
     // Square 0..4 in plan; corners are tested before sides, and bounds count as outside.
     [Theory]
-    [InlineData(2, 2, OrientationMode.None)]
-    [InlineData(2, 4, OrientationMode.Six)]
-    [InlineData(-1, 2, OrientationMode.Five)]
-    [InlineData(5, 5, OrientationMode.Third)]
-    internal void Locate_PlacesPointAgainstBounds(double x, double y, OrientationMode expected)
+    [InlineData(2, 2, "None")]
+    [InlineData(2, 4, "Six")]
+    [InlineData(-1, 2, "Five")]
+    [InlineData(5, 5, "Third")]
+    public void Locate_PlacesPointAgainstBounds(double x, double y, string expected)
     {
-        Assert.Equal(expected, Square().Locate(new Point3d(x, y, 0)));
+        Assert.Equal(expected, Square().Locate(new Point3d(x, y, 0)).ToString());
     }
 
     [Fact]
