@@ -597,7 +597,7 @@ class ShadowAnalysisCommand : AlnoviaCommandWPF
         // Other parameter types leave the fields from the previous run unchanged.
         if (this.Parameters is LynxCommon.NegocioPlugin parameterToAnalysis)
         {
-            this.analysisResult = Mystring_ToEnumeratEAnalysis_CSPD_Shadow_Result(parameterToAnalysis.Codigo);
+            this.analysisResult = Mystring_ToEnumerateResultadoAnalisis(parameterToAnalysis.Codigo);
             this.norte = parameterToAnalysis.Norte;
             this.latitude = parameterToAnalysis.Latitud;
             this.Meshes = parameterToAnalysis.Mallas;
@@ -614,7 +614,7 @@ class ShadowAnalysisCommand : AlnoviaCommandWPF
         }
     }
 
-    private EAnalysis_CSPD_Shadow_Result Mystring_ToEnumeratEAnalysis_CSPD_Shadow_Result(string Codigo)
+    private EAnalysis_CSPD_Shadow_Result Mystring_ToEnumerateResultadoAnalisis(string Codigo)
     {
         // An unrecognised or null code maps to Error, which reaches the default branch and
         // reports Code200004.
