@@ -185,9 +185,10 @@ internal class AnalysisManager : ComponentBase
 
         if (geometry is Curve curve)
         {
+            NurbsCurve nurbs = curve.ToNurbsCurve();
             values.Add(new DoubleItem { Id = id, Label = Longitud, Value = curve.GetLength() });
-            values.Add(new NumberItem { Id = id, Label = Grado, Number = curve.ToNurbsCurve().Degree });
-            values.Add(new NumberItem { Id = id, Label = NumeroPuntos, Number = curve.ToNurbsCurve().Points.Count });
+            values.Add(new NumberItem { Id = id, Label = Grado, Number = nurbs.Degree });
+            values.Add(new NumberItem { Id = id, Label = NumeroPuntos, Number = nurbs.Points.Count });
         }
         else if (geometry is Brep brep)
         {
