@@ -12,41 +12,24 @@ using AppRequest = DalnoRelApp::LynxCommon.NegocioPlugin;
 [Collection("Rhino document")]
 public class ExchangeTests : IDisposable
 {
-    readonly string dir = Directory.CreateTempSubdirectory().FullName, config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+    readonly ExchangeFolder folder = new ExchangeFolder();
     readonly DocumentSession session;
-    Process app;
 
-    // The exchange folder lies under XDG_CONFIG_HOME, the user's application data here.
     public ExchangeTests()
     {
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
         RhinoDoc doc = new RhinoDoc();
         RhinoDoc.ActiveDoc = doc;
         session = new DocumentSession(doc);
     }
 
-    public void Dispose()
-    {
-        app?.Kill();
-        app?.WaitForExit();
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
-        Directory.Delete(dir, true);
-    }
-
-    // A process named like the desktop app stands in for it, since the WPF app cannot run here.
-    void StartApp(int seconds)
-    {
-        string exe = Path.Combine(Directory.CreateDirectory(Path.Combine(dir, "bin")).FullName, "DalnoRel");
-        if (!File.Exists(exe)) File.Copy("/bin/sleep", exe);
-        app = Process.Start(exe, seconds.ToString());
-    }
+    public void Dispose() => folder.Dispose();
 
     static AppRequest Read() => JsonSerializer.Deserialize<AppRequest>(File.ReadAllText(AppConfig.RutaPluginCommand));
 
     [Fact]
     public void UpdateSun_WritesTheRequestThatTheAppReads()
     {
-        StartApp(30);
+        folder.StartApp(30);
         session.Document.Lights.Sun.North = 30;
         session.Document.Lights.Sun.Latitude = 40;
         Assert.Equal(ECommandState.Success, new UpdateSunCommand(session).Execute());
@@ -66,7 +49,7 @@ public class ExchangeTests : IDisposable
     [Fact]
     public void ScreenCapture_RequestsTheAppsCapture_AndOffDropsIt()
     {
-        StartApp(30);
+        folder.StartApp(30);
         Assert.Equal(ECommandState.Success, new ScreenCaptureToLynxCommand(session).Execute());
         Assert.Equal("screencapture", Read().Comando);
         LynxForRhinoCommon.Commands.lyOff.Go();
@@ -76,7 +59,7 @@ public class ExchangeTests : IDisposable
     [Fact]
     public void ViewCaptureLynxToRhino_NamesTheImageAndWaitsWhileTheAppRuns()
     {
-        StartApp(2);
+        folder.StartApp(2);
         Stopwatch waited = Stopwatch.StartNew();
         Assert.Equal(ECommandState.Nothing, new ViewCaptureLynxToRhinoCommand(session).Execute());
         Assert.True(waited.Elapsed.TotalSeconds >= 1.5);

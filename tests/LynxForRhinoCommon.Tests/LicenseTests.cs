@@ -6,15 +6,9 @@ using Xunit;
 [Collection("Rhino document")]
 public class LicenseTests : IDisposable
 {
-    readonly string dir = Directory.CreateTempSubdirectory().FullName, config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+    readonly ExchangeFolder folder = new ExchangeFolder();
 
-    public LicenseTests() => Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
-
-    public void Dispose()
-    {
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
-        Directory.Delete(dir, true);
-    }
+    public void Dispose() => folder.Dispose();
 
     [Fact]
     public void LicenceCheck_RefusesWithoutALicenceFile()

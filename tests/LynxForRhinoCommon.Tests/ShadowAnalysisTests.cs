@@ -15,32 +15,22 @@ using AppRequest = DalnoRelApp::LynxCommon.NegocioPlugin;
 [Collection("Rhino document")]
 public class ShadowAnalysisTests : IDisposable
 {
-    readonly string dir = Directory.CreateTempSubdirectory().FullName, config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-    readonly Process app;
+    readonly ExchangeFolder folder = new ExchangeFolder();
     readonly RhinoDoc doc;
     readonly DocumentSession s;
 
-    // The request file goes under XDG_CONFIG_HOME, and is written only while a process named DalnoRel runs.
+    // The request file is written only while a process named DalnoRel runs.
     public ShadowAnalysisTests()
     {
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
-        string exe = Path.Combine(Directory.CreateDirectory(Path.Combine(dir, "bin")).FullName, "DalnoRel");
-        File.Copy("/bin/sleep", exe);
-        app = Process.Start(exe, "60");
-        doc = new RhinoDoc(Path.Combine(dir, "scene.3dm"));
+        folder.StartApp(60);
+        doc = new RhinoDoc(Path.Combine(folder.Path, "scene.3dm"));
         RhinoDoc.ActiveDoc = doc;
         s = SessionRegistry.GetOrCreateSession(doc);
         doc.Lights.Sun.North = 30;
         doc.Lights.Sun.Latitude = 40;
     }
 
-    public void Dispose()
-    {
-        app.Kill();
-        app.WaitForExit();
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
-        Directory.Delete(dir, true);
-    }
+    public void Dispose() => folder.Dispose();
 
     static List<TrackedObject> Track(params Guid[] ids) => ids.Select(id => new TrackedObject { ObjectId = id }).ToList();
 
