@@ -212,7 +212,7 @@ internal class ChartRenderer
                 foreach (var section in sections)
                 {
                     // Two values are one point, drawn as a 1-unit dot centred on it; longer
-                    // sections become filled paths.
+                    // sections become paths, filled unless the wireframe setting is on.
                     if (section.Count == 2)
                     {
                         Ellipse plot = new Ellipse();
@@ -228,7 +228,7 @@ internal class ChartRenderer
                     {
                         List<double> PointOut = SunAngleMapper.ConvertAngles(section);
                         StreamGeometry geometryPath = PointToGeometry(PointOut);
-                        Path path = PathGenerate(geometryPath, secondaryBrush, Grosor, mainBrush);
+                        Path path = PathGenerate(geometryPath, secondaryBrush, Grosor, DalnoRel.Model.Usuario.Apariencia.shadowWireframe ? null : mainBrush);
                         s1.Children.Add(path);
                     }
                 }

@@ -26,6 +26,8 @@ namespace LanriRen.AlnoviaConsoles.AlnoviaConsoleCommandWPF.AlnoviaCommandsWPF
         /// </summary>
         public override ECommandState Execute()
         {
+            base.Execute();
+
             // limits
             _inputValue = _inputValue < 10 ? 10 : _inputValue > 100 ? 100 : _inputValue;
 
