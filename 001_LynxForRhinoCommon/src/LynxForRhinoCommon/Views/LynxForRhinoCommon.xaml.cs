@@ -922,11 +922,15 @@ namespace LynxForRhinoCommon.Views
         {
             try
             {
-                RhinoApp.RunScript("!_lyCancel", false);
-                // Every other controller is turned off before shadow real-time starts, so only the
-                // shadow analysis stays active.
-                SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).DeactivateExcept(typeof(AnalysisController), true);
-                lyShadowAnalysisRT.Checked(RhinoDoc.ActiveDoc);
+                if (Startup.Initialize())
+                {
+                    RhinoApp.RunScript("!_lyCancel", false);
+                    // Every other controller is turned off before shadow real-time starts, so only the
+                    // shadow analysis stays active.
+                    SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).DeactivateExcept(typeof(AnalysisController), true);
+                    lyShadowAnalysisRT.Checked(RhinoDoc.ActiveDoc);
+                }
+                else { Analisis_DSPC_RealTime_CheckBox.IsChecked = false; }
             }
             catch { RhinoApp.WriteLine("Lynx4D:: Error in Real-Time command"); }
         }
