@@ -121,6 +121,7 @@ internal class BakeCompassCommand : LynxCommandBase
                     // (3,4,9) give a radius of 5.
                     _curve_radius = GetPlanarDistance( _center, _radius_end );
 
+                    (_circle, _line) = NewMethod( _center, _curve_radius );
                     AddCompassToDocument( Context );
                 }
                 break;
@@ -184,7 +185,7 @@ internal class BakeCompassCommand : LynxCommandBase
         Guid _line_id = pLynxLib.Document.Objects.AddLine( _line );
 
         // Agruparlos
-        int _group = pLynxLib.Document.Groups.Add( "Lynx_Compass" );
+        int _group = pLynxLib.Document.Groups.Add( "Lynx_Compass_" + pLynxLib.Document.Groups.Count );
         pLynxLib.Document.Groups.AddToGroup( _group, _circle_id);
         pLynxLib.Document.Groups.AddToGroup( _group, _line_id );
     }

@@ -72,7 +72,7 @@ internal class BrepShadowMesher {
 			if (brep != null) {
 				Mesh[] array = Mesh.CreateFromBrep(brep, meshingParameters);
 
-				foreach (Mesh item in array) {
+				foreach (Mesh item in array ?? new Mesh[0]) {
 					meshs.Add(item);
 				}
 
@@ -90,7 +90,7 @@ internal class BrepShadowMesher {
 					if (val4 != null) {
 						Mesh[] array = Mesh.CreateFromBrep(val4, meshingParameters);
 
-						foreach (Mesh item3 in array) {
+						foreach (Mesh item3 in array ?? new Mesh[0]) {
 							meshs.Add(item3);
 						}
 
@@ -102,7 +102,7 @@ internal class BrepShadowMesher {
 					if (val5 != null) {
 						Mesh[] array = Mesh.CreateFromBrep(val5.ToBrep(), meshingParameters);
 
-						foreach (Mesh item4 in array) {
+						foreach (Mesh item4 in array ?? new Mesh[0]) {
 							meshs.Add(item4);
 						}
 
@@ -274,8 +274,8 @@ internal class BrepShadowMesher {
 	/// Sums the angles seen from the origin across the footprint corners that bound the object on
 	/// the viewer's side. A corner sector adds two adjacent angles, while an edge sector uses a
 	/// single angle. Sector "0" (top below the origin) gives 0, and "5"/"6" (origin inside the
-	/// footprint) give a full 360. The result is in radians, since it comes from VectorAngle, while
-	/// 360 is used directly.
+	/// footprint) give a full 360. The result is in degrees, like the fallback angle it is compared
+	/// with.
 	/// </summary>
 	internal static double ComputeSectorAngle() {
 		double result;
@@ -283,7 +283,7 @@ internal class BrepShadowMesher {
 		if (sector == "0") {
 			result = 0;
 		} else if (sector == "5" || sector == "6") {
-			result = 360.0;
+			result = 2 * Math.PI;
 		} else if (sector == "1") {
 			Rhino.Geometry.Vector3d val = DirectionTo(origin, levelCorner4);
 			Rhino.Geometry.Vector3d val2 = DirectionTo(origin, levelCorner1);
@@ -330,7 +330,7 @@ internal class BrepShadowMesher {
 			result = Rhino.Geometry.Vector3d.VectorAngle(val19, val20);
 		}
 
-		return result;
+		return RhinoMath.ToDegrees(result);
 	}
 
 	/// <summary>
@@ -515,8 +515,8 @@ internal class BrepShadowMesher {
 	private static Rhino.Geometry.Mesh[] CreateShadowMesh(Rhino.Geometry.Point3d r, Rhino.Geometry.Brep item) {
 		origin = r;
 		shadowBrep = item;
-		// A default Plane is used, so the box is taken in that plane's coordinates.
-		boundingBox = item.GetBoundingBox(new Plane());
+		// The box is taken in world coordinates, which the corners and sectors assume.
+		boundingBox = item.GetBoundingBox(Plane.WorldXY);
 
 		ComputeCorners();
 		ComputeSector();

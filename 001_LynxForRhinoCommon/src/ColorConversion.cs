@@ -33,7 +33,7 @@ internal class ColorConversion
 			max = values.Max();
 			min = values.Min();
 
-			l = Math.Round((max + min) / 2);
+			l = (max + min) / 2;
 
 			double s;
 			if (min == max)
@@ -42,11 +42,11 @@ internal class ColorConversion
 			}
 			else if (l < 0.5)
 			{
-				s = Math.Round((max - min) / (max + min));
+				s = (max - min) / (max + min);
 			}
-			else if (l > 0.5)
+			else if (l >= 0.5)
 			{
-				s = Math.Round((max - min) / (2.0 - max - min));
+				s = (max - min) / (2.0 - max - min);
 			}
 			else
 			{
@@ -55,17 +55,21 @@ internal class ColorConversion
 
 			double h;
 			const double C = 60;
-			if (R == max)
+			if (min == max)
 			{
-				h = G * B / (max - min);
+				h = 0;
+			}
+			else if (R == max)
+			{
+				h = (G - B) / (max - min);
 			}
 			else if (G == max)
 			{
-				h = 2.0 + B * R / (max - min);
+				h = 2.0 + (B - R) / (max - min);
 			}
 			else
 			{
-				h = 4.0 + R * G / (max - min);
+				h = 4.0 + (R - G) / (max - min);
 			}
 
 			h *= C;
@@ -97,7 +101,7 @@ internal class ColorConversion
 			double R, G, B;
 			if (s == 0)
 			{
-				R = h * byte.MaxValue;
+				R = l * byte.MaxValue;
 				G = R;
 				B = R;
 			}
@@ -150,22 +154,18 @@ internal class ColorConversion
 				if ((6.0 * f) < 1.0)
 				{
 					R = (V1 + ((V2 - V1) * 6.0 * f));
-					if (R > 1)
-					{
-						R = V2;
-						if (R > 1)
-						{
-							if ((3.0 * f) < 2)
-							{
-								R = V1 + ((V2 - V1) * ((0.666 - f) * 6.0));
-								if (R > 2) R = V1;
-							}
-						}
-					}
+				}
+				else if ((2.0 * f) < 1.0)
+				{
+					R = V2;
+				}
+				else if ((3.0 * f) < 2)
+				{
+					R = V1 + ((V2 - V1) * ((0.666 - f) * 6.0));
 				}
 				else
 				{
-					R = f;
+					R = V1;
 				}
 
 				R *= byte.MaxValue;
@@ -173,22 +173,18 @@ internal class ColorConversion
 				if ((6.0 * g0) < 1.0)
 				{
 					G = (V1 + ((V2 - V1) * 6.0 * g0));
-					if (G > 1)
-					{
-						G = V2;
-						if (G > 1)
-						{
-							if ((3.0 * g0) < 2)
-							{
-								G = V1 + ((V2 - V1) * ((0.666 - g0) * 6.0));
-								if (G > 2) G = V1;
-							}
-						}
-					}
+				}
+				else if ((2.0 * g0) < 1.0)
+				{
+					G = V2;
+				}
+				else if ((3.0 * g0) < 2)
+				{
+					G = V1 + ((V2 - V1) * ((0.666 - g0) * 6.0));
 				}
 				else
 				{
-					G = g0;
+					G = V1;
 				}
 
 				G *= byte.MaxValue;
@@ -196,22 +192,18 @@ internal class ColorConversion
 				if ((6.0 * i) < 1.0)
 				{
 					B = (V1 + ((V2 - V1) * 6.0 * i));
-					if (B > 1)
-					{
-						B = V2;
-						if (B > 1)
-						{
-							if ((3.0 * i) < 2)
-							{
-								B = (V1 + ((V2 - V1) * ((0.666 - i) * 6.0)));
-								if (B > 2) B = V1;
-							}
-						}
-					}
+				}
+				else if ((2.0 * i) < 1.0)
+				{
+					B = V2;
+				}
+				else if ((3.0 * i) < 2)
+				{
+					B = (V1 + ((V2 - V1) * ((0.666 - i) * 6.0)));
 				}
 				else
 				{
-					B = i;
+					B = V1;
 				}
 
 				B *= byte.MaxValue;

@@ -131,8 +131,7 @@ internal class SunCompassConduit : ConduitBase
             {
                 double radians = RhinoMath.ToRadians(angle);
                 Vector3d direction = new Vector3d(axis.X * labelRadius, axis.Y * labelRadius, axis.Z);
-                // Degree labels turn by negative angles, the opposite way to the ticks and to the
-                // cardinal labels.
+                // Degree labels turn by negative angles, clockwise like the cardinal labels.
                 direction.Rotate(-radians, normal);
                 Vector3d tangent = new Vector3d(direction.X, direction.Y, direction.Z);
                 tangent.Rotate(Math.PI / 2, normal);
@@ -157,7 +156,7 @@ internal class SunCompassConduit : ConduitBase
             {
                 double radians = RhinoMath.ToRadians(angle);
                 Vector3d direction = new Vector3d(axis.X * labelRadius, axis.Y * labelRadius, axis.Z);
-                direction.Rotate(radians, normal);
+                direction.Rotate(-radians, normal);
                 Vector3d tangent = new Vector3d(direction.X, direction.Y, direction.Z);
                 tangent.Rotate(Math.PI / 2, normal);
                 Point3d position = new Point3d(origin.X + direction.X, origin.Y + direction.Y, origin.Z + direction.Z);

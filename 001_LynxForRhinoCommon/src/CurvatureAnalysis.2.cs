@@ -187,6 +187,9 @@ internal partial class CurvatureAnalysis
         }
         catch
         {
+            DisableAllConduits();
+            ShowSelectedObjects();
+            LynxForRhinoCommon.Views.LynxForRhinoCommonView.AnalisisCurvatura_PanelControles.IsEnabled = false;
             Rhino.RhinoApp.WriteLine("Lynx4D:: Error in lyCurvatureAnalysis command.");
             return false;
         }
@@ -200,7 +203,7 @@ internal partial class CurvatureAnalysis
         {
 
             int intGroup;
-            intGroup = State.Document.Groups.Add("Lynx_CurvatureAnalysis_Mesh");
+            intGroup = State.Document.Groups.Add("Lynx_CurvatureAnalysis_Mesh_" + State.Document.Groups.Count);
 
             foreach (MeshPatch value in item.patches)
             {
@@ -219,7 +222,7 @@ internal partial class CurvatureAnalysis
         {
 
             int intGroup;
-            intGroup = State.Document.Groups.Add("Lynx_CurvatureAnalysis_Gaussian_MeshFalseColors");
+            intGroup = State.Document.Groups.Add("Lynx_CurvatureAnalysis_Gaussian_MeshFalseColors_" + State.Document.Groups.Count);
 
             foreach (MeshPatch value in item.patches)
             {
@@ -238,7 +241,7 @@ internal partial class CurvatureAnalysis
         {
 
             int intGroup;
-            intGroup = State.Document.Groups.Add("Lynx_CurvatureAnalysis_Main_MeshFalseColors");
+            intGroup = State.Document.Groups.Add("Lynx_CurvatureAnalysis_Main_MeshFalseColors_" + State.Document.Groups.Count);
 
             foreach (MeshPatch value in item.patches)
             {
@@ -300,7 +303,7 @@ internal partial class CurvatureAnalysis
         {
 
             int intGroup;
-            intGroup = State.Document.Groups.Add("Lynx_CurvatureAnalysis_Gaussian_Values");
+            intGroup = State.Document.Groups.Add("Lynx_CurvatureAnalysis_Gaussian_Values_" + State.Document.Groups.Count);
 
             foreach (MeshPatch value in item.patches)
                 for (int i = 0; i < value.FaceCenters.Count; i += gaussianStep)
@@ -321,7 +324,7 @@ internal partial class CurvatureAnalysis
         {
 
             int intGroup;
-            intGroup = State.Document.Groups.Add("Lynx_CurvatureAnalysis_Gaussian_Values");
+            intGroup = State.Document.Groups.Add("Lynx_CurvatureAnalysis_Gaussian_Values_" + State.Document.Groups.Count);
 
             foreach (MeshPatch value in item.patches)
                 for (int i = 0; i < value.FaceCenters.Count; i += gaussianStep)
@@ -346,7 +349,7 @@ internal partial class CurvatureAnalysis
         {
 
             int intGroup;
-            intGroup = State.Document.Groups.Add("Lynx_CurvatureAnalysis_Main_Values");
+            intGroup = State.Document.Groups.Add("Lynx_CurvatureAnalysis_Main_Values_" + State.Document.Groups.Count);
 
             foreach (MeshPatch value in item.patches)
                 for (int i = 0; i < value.FaceCenters.Count; i += meanStep)
@@ -367,7 +370,7 @@ internal partial class CurvatureAnalysis
         {
 
             int intGroup;
-            intGroup = State.Document.Groups.Add("Lynx_CurvatureAnalysis_Main_Values");
+            intGroup = State.Document.Groups.Add("Lynx_CurvatureAnalysis_Main_Values_" + State.Document.Groups.Count);
 
             foreach (MeshPatch value in item.patches)
                 for (int i = 0; i < value.FaceCenters.Count; i += meanStep)
@@ -572,6 +575,7 @@ internal partial class CurvatureAnalysis
 
             }
 
+            e.Display.PopCullFaceMode();
 
         }
 
@@ -837,19 +841,19 @@ internal partial class CurvatureAnalysis
             if (Brep is null)
                 return false;
 
-            Rhino.Geometry.Collections.BrepSurfaceList breps = Brep.Surfaces;
+            Rhino.Geometry.Collections.BrepFaceList breps = Brep.Faces;
 
             if (breps.Count == 0) return false;
 
             Rhino.Geometry.Mesh[] meshes = Rhino.Geometry.Mesh.CreateFromBrep(Brep, PreviewMeshSettings.MeshParameters);
 
-            if (breps.Count != meshes.Count())
+            if (breps.Count != meshes?.Count())
                 return false;
 
             for (int i = 0; i < breps.Count; i++)
             {
 
-                Rhino.Geometry.Surface surface = breps[i];
+                Rhino.Geometry.Surface surface = breps[i].UnderlyingSurface();
                 Rhino.Geometry.Mesh mesh = meshes[i];
 
                 MeshPatch item = new MeshPatch(owner)

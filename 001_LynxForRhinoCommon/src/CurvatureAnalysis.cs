@@ -60,7 +60,7 @@ internal partial class CurvatureAnalysis : ComponentBase
 
     private void UpdateGaussianStep()
     {
-        double denominador = gaussianVisibleCount / stepDivisor;
+        double denominador = (double)gaussianVisibleCount / stepDivisor;
         gaussianStep = (int)Math.Round(denominador, MidpointRounding.AwayFromZero);
 
         if (gaussianStep < 1)
@@ -69,7 +69,7 @@ internal partial class CurvatureAnalysis : ComponentBase
 
     private void UpdateMeanStep()
     {
-        double denominador = meanVisibleCount / stepDivisor;
+        double denominador = (double)meanVisibleCount / stepDivisor;
         meanStep = (int)Math.Round(denominador, MidpointRounding.AwayFromZero);
 
         if (meanStep < 1)

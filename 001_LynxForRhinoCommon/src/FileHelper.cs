@@ -131,7 +131,7 @@ internal class FileHelper
 	/// <param name="extension">The extension filter.</param>
 	/// <param name="fileDirectory">The initial directory.</param>
 	/// <returns>The text, or null.</returns>
-	public static string OpenFileWithDialog(out string fileName, string title = "Save as", string extension = "TXT|*.txt", string fileDirectory = null)
+	public static string OpenFileWithDialog(out string fileName, string title = "Open", string extension = "TXT|*.txt", string fileDirectory = null)
 	{
 		fileName = null;
 		try

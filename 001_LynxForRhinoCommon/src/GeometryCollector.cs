@@ -21,7 +21,7 @@ internal class GeometryCollector {
 			if (brep != null) {
 				// One solid can yield several meshes, and all of them are kept.
 				Rhino.Geometry.Mesh[] array = Rhino.Geometry.Mesh.CreateFromBrep(brep, meshingParameters);
-				foreach (Rhino.Geometry.Mesh item in array) {
+				foreach (Rhino.Geometry.Mesh item in array ?? new Rhino.Geometry.Mesh[0]) {
 					list.Add(item);
 				}
 
@@ -41,7 +41,7 @@ internal class GeometryCollector {
 					if (val3 != null) {
 						Rhino.Geometry.Mesh[] array = Rhino.Geometry.Mesh.CreateFromBrep(val3, meshingParameters);
 
-						foreach (Rhino.Geometry.Mesh val4 in array) {
+						foreach (Rhino.Geometry.Mesh val4 in array ?? new Rhino.Geometry.Mesh[0]) {
 							list.Add(val4);
 						}
 
@@ -53,7 +53,7 @@ internal class GeometryCollector {
 					if (val5 != null) {
 						Rhino.Geometry.Mesh[] array = Rhino.Geometry.Mesh.CreateFromBrep(val5.ToBrep(), meshingParameters);
 
-						foreach (Rhino.Geometry.Mesh val6 in array) {
+						foreach (Rhino.Geometry.Mesh val6 in array ?? new Rhino.Geometry.Mesh[0]) {
 							list.Add(val6);
 						}
 

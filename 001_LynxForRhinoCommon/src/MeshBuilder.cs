@@ -82,11 +82,11 @@ internal class MeshBuilder
         // If there is more than 1 item in the mesh list, then call the combineMeshes
         // method which handles this
 
-        if (brepMeshList.Count() == 1)
+        if (brepMeshList?.Count() == 1)
         {
             brepMesh = brepMeshList[0];
         }
-        else if (brepMeshList.Count() > 1)
+        else if (brepMeshList?.Count() > 1)
         {
             brepMesh = combineMeshes(brepMeshList);
         }
@@ -122,7 +122,7 @@ internal class MeshBuilder
             if (brep is not null)
             {
                 Mesh[] brepMeshList = Mesh.CreateFromBrep(brep, meshSettings);
-                geometryMeshes.AddRange(brepMeshList);
+                geometryMeshes.AddRange(brepMeshList ?? new Mesh[0]);
 
             }
 
@@ -143,14 +143,14 @@ internal class MeshBuilder
                         {
 
                             Mesh[] brepMeshList = Mesh.CreateFromBrep(geometry as Brep, meshSettings);
-                            geometryMeshes.AddRange(brepMeshList);
+                            geometryMeshes.AddRange(brepMeshList ?? new Mesh[0]);
                         }
 
                         if (geometry is Extrusion)
                         {
 
                             Mesh[] brepMeshList = Mesh.CreateFromBrep((geometry as Extrusion).ToBrep(), meshSettings);
-                            geometryMeshes.AddRange(brepMeshList);
+                            geometryMeshes.AddRange(brepMeshList ?? new Mesh[0]);
                         }
 
                         if (geometry is Mesh)

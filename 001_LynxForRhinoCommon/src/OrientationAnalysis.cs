@@ -423,7 +423,7 @@ internal class OrientationAnalysis : ComponentBase {
     /// </summary>
     public void AddMeshesToDocument() {
 
-        int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Mesh");
+        int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Mesh_" + State.Document.Groups.Count);
         foreach (MeshAnalysis objAngleAnalysis in this._objectsToAnalize) {
 
             Guid meshId = State.Document.Objects.Add(objAngleAnalysis.SourceMesh);
@@ -433,7 +433,7 @@ internal class OrientationAnalysis : ComponentBase {
 
     public void AddHorizontalFalseColorMeshes() {
 
-        int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Horizontal_MeshFalseColors");
+        int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Horizontal_MeshFalseColors_" + State.Document.Groups.Count);
         foreach (MeshAnalysis objAngleAnalysis in this._objectsToAnalize) {
 
             Guid meshFalseColorsId = State.Document.Objects.Add(objAngleAnalysis.HorizontalColorMesh);
@@ -443,7 +443,7 @@ internal class OrientationAnalysis : ComponentBase {
 
     public void AddVerticalFalseColorMeshes() {
 
-        int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Vertical_MeshFalseColors");
+        int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Vertical_MeshFalseColors_" + State.Document.Groups.Count);
         foreach (MeshAnalysis objAngleAnalysis in this._objectsToAnalize) {
 
             Guid meshFalseColorsId = State.Document.Objects.Add(objAngleAnalysis.VerticalColorMesh);
@@ -496,7 +496,7 @@ internal class OrientationAnalysis : ComponentBase {
 
         foreach (MeshAnalysis objAngleAnalysis in this._objectsToAnalize) {
 
-            int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Horizontal_Values");
+            int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Horizontal_Values_" + State.Document.Groups.Count);
 
             // Steps by displayJump so that the number of dots added matches the thinning used on
             // screen.
@@ -523,7 +523,7 @@ internal class OrientationAnalysis : ComponentBase {
 
         foreach (MeshAnalysis objAngleAnalysis in this._objectsToAnalize) {
 
-            int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Horizontal_Values");
+            int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Horizontal_Values_" + State.Document.Groups.Count);
 
             for (int j = 0; j < objAngleAnalysis.FacePoints.Count; j += this.displayJump) {
                 if (!objAngleAnalysis.IsInRange[j]) {
@@ -548,7 +548,7 @@ internal class OrientationAnalysis : ComponentBase {
 
         foreach (MeshAnalysis objAngleAnalysis in this._objectsToAnalize) {
 
-            int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Vertical_Values");
+            int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Vertical_Values_" + State.Document.Groups.Count);
 
             // Beta is always finite, so vertical values need no empty-label check.
             for (int j = 0; j < objAngleAnalysis.FacePoints.Count; j += this.displayJump) {
@@ -566,7 +566,7 @@ internal class OrientationAnalysis : ComponentBase {
     public void AddVerticalColoredTextDots() {
         foreach (MeshAnalysis objAngleAnalysis in this._objectsToAnalize) {
 
-            int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Vertical_Values");
+            int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Vertical_Values_" + State.Document.Groups.Count);
 
             for (int j = 0; j < objAngleAnalysis.FacePoints.Count; j += this.displayJump) {
                 if (!objAngleAnalysis.IsInRange[j]) {
@@ -753,6 +753,8 @@ internal class OrientationAnalysis : ComponentBase {
                     e.Display.DrawMeshFalseColors(objAngleAnalysis.VerticalColorMesh);
                 }
             }
+
+            e.Display.PopCullFaceMode();
         }
     }
 

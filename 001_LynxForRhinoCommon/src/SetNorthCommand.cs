@@ -43,6 +43,8 @@ internal class SetNorthCommand : LynxCommandBase
 
     Color _color_line = DisplayStyles.HighlightColor;
 
+    readonly CultureInfo _culture = Thread.CurrentThread.CurrentCulture;
+
     public SetNorthCommand( DocumentSession pLynxLib ) : base( null )
     {
         Context = pLynxLib;
@@ -57,13 +59,19 @@ internal class SetNorthCommand : LynxCommandBase
         get { return "lySetNorth"; }
     }
 
+    public override void Finally()
+    {
+        Thread.CurrentThread.CurrentCulture = _culture;
+        base.Finally();
+    }
+
     public override ECommandState Execute( )
     {
         // Ejecucion por defecto
         base.Execute( );
 
         // The current thread's culture is set to invariant, which affects the number formatting
-        // used further on.
+        // used further on; Finally restores the culture the command was built under.
         Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
 
         // The loop repeats only when a prompt returns something other than an option or a point

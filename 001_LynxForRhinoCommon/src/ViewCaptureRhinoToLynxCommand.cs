@@ -46,10 +46,11 @@ internal class ViewCaptureRhinoToLynxCommand : LynxCommandBase
         // Lanzar un CTRL + C
 
         // Portapapeles en memoria
-        Clipboard.SetImage(Context.Document.Views.ActiveView.CaptureToBitmap());
+        using (Bitmap _capture = Context.Document.Views.ActiveView.CaptureToBitmap())
+            Clipboard.SetImage(_capture);
 
         // Copiar del portapapeles
-        Image _image_clipboard = Clipboard.GetImage();
+        using Image _image_clipboard = Clipboard.GetImage();
 
         // An empty clipboard throws here, before anything is written to disk.
         if( _image_clipboard == null )

@@ -16,7 +16,7 @@ internal class XmlFileSerializer<T>
 	public static void SaveToFile(T value, string path)
 	{
 		XmlSerializer xml = new XmlSerializer(typeof(T));
-		Stream file = new FileStream(path, FileMode.Create);
+		using Stream file = new FileStream(path, FileMode.Create);
 		xml.Serialize(file, value);
 		file.Close();
 		file.Dispose();
@@ -43,7 +43,7 @@ internal class XmlFileSerializer<T>
 	public static T LoadFromFile(string path)
 	{
 		XmlSerializer xml = new XmlSerializer(typeof(T));
-		Stream file = new FileStream(path, FileMode.Open);
+		using Stream file = new FileStream(path, FileMode.Open);
 		T o = xml.Deserialize(file) as T;
 		file.Close();
 		file.Dispose();

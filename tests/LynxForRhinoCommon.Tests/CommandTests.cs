@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using GalneRa.Constants;
 using Rhino;
 using Rhino.DocObjects;
@@ -96,6 +98,10 @@ public class CommandTests
         Run(new ShowCompassCommand(session), "", out _);
         Assert.True(session.DisplayState.Enabled);
         SunCompassConduit shown = session.DisplayState;
+        // North is world Y (90): east lies clockwise from it, on +X, like the 90 degree label.
+        var texts = (List<TextEntity>)typeof(SunCompassConduit).GetField("mTexts", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(shown);
+        Assert.Equal(113, texts.Single(t => t.PlainText == "E").Plane.Origin.X, 9);
+        Assert.Equal(103, texts.Single(t => t.PlainText == "90").Plane.Origin.X, 9);
         Run(new ShowCompassCommand(session), "", out _);
         Assert.Null(session.DisplayState);
         Assert.False(shown.Enabled);

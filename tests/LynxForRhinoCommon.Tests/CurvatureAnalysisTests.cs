@@ -61,8 +61,8 @@ public class CurvatureAnalysisTests
         a.AddMeanTextDots();
         a.AddGaussianPointClouds();
 
-        // Each name is now taken: Add refuses a group name already in use.
-        Assert.All(new[] { "Lynx_CurvatureAnalysis_Mesh", "Lynx_CurvatureAnalysis_Gaussian_MeshFalseColors", "Lynx_CurvatureAnalysis_Main_Values" },
+        // Each name, with its group's index, is now taken: Add refuses a group name already in use.
+        Assert.All(new[] { "Lynx_CurvatureAnalysis_Mesh_0", "Lynx_CurvatureAnalysis_Gaussian_MeshFalseColors_1", "Lynx_CurvatureAnalysis_Main_Values_2" },
             n => Assert.Equal(-1, doc.Groups.Add(n)));
         Assert.Equal(new[] { 1, 1, faces }, Enumerable.Range(0, 3).Select(g => doc.Groups.GroupMembers(g).Length));
         Mesh coloured = (Mesh)doc.Groups.GroupMembers(1)[0].Geometry;

@@ -20,11 +20,13 @@ namespace LanriRen.AlnoviaCharts
         }
 
         /// <summary>
-        /// If Loaded fires again, handlers are added a second time and each event is raised twice.
+        /// If Loaded fires again, the handlers are detached first, so each event is raised once.
         /// </summary>
         private void AlnoviaChart_Loaded(object sender, RoutedEventArgs e)
         {
+            listView.SelectionChanged -= ListView_View_SelectionChanged;
             listView.SelectionChanged += ListView_View_SelectionChanged;
+            listView.MouseDoubleClick -= ListView_View_MouseDoubleClick;
             listView.MouseDoubleClick += ListView_View_MouseDoubleClick; ;
         }
 
@@ -63,7 +65,7 @@ namespace LanriRen.AlnoviaCharts
         // Create a custom routed event by first registering a RoutedEventID
         // This event uses the bubbling routing strategy
         public static RoutedEvent Alnovia_SelectedEvent = EventManager.RegisterRoutedEvent(
-            "Alnovia_Selected", RoutingStrategy.Bubble, typeof(RoutedEvent), typeof(AlnoviaChart_HorizontalBar));
+            "Alnovia_Selected", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(AlnoviaChart_HorizontalBar));
 
         // Provide CLR accessors for the event
         public event RoutedEventHandler Alnovia_Selected
@@ -73,7 +75,7 @@ namespace LanriRen.AlnoviaCharts
         }
 
         public static RoutedEvent Alnovia_MouseDoubleClickEvent = EventManager.RegisterRoutedEvent(
-            "Alnovia_MouseDoubleClick", RoutingStrategy.Bubble, typeof(RoutedEvent), typeof(AlnoviaChart_HorizontalBar));
+            "Alnovia_MouseDoubleClick", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(AlnoviaChart_HorizontalBar));
 
         // Provide CLR accessors for the event
         public event RoutedEventHandler Alnovia_MouseDoubleClick

@@ -128,7 +128,7 @@ namespace LynxForRhinoCommon.ControlesDeUsuario
         public static readonly RoutedEvent BakeClickEvent = EventManager.RegisterRoutedEvent(
         "Alnovia_Bake_Click",
         RoutingStrategy.Bubble,
-        typeof(RoutedEvent),
+        typeof(RoutedEventHandler),
         typeof(AlnoviaAnalisisPanel_T1));
 
         //Provisión para que se agregue a la lista de eventos de UIElement

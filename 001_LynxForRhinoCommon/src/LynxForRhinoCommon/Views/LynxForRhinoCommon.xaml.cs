@@ -970,8 +970,9 @@ namespace LynxForRhinoCommon.Views
                 DocumentSession lynxDoc = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc);
                 lynxDoc.GeometryState.ObjectMode = AnalysisController.ObjectMode2.HighDensity;
                 // This re-runs the high-density pass at once only when a preview is live.
-                // Otherwise the new mode is only stored for the next Calculate.
-                if (lynxDoc.GeometryState.Options.IsPreview)
+                // Otherwise, or before any shadow analysis has run, the new mode is only stored
+                // for the next Calculate.
+                if (lynxDoc.GeometryState.Options?.IsPreview == true)
                 {
                     lyShadowAnalysisHD.Go(RhinoDoc.ActiveDoc);
                 }
@@ -1092,6 +1093,7 @@ namespace LynxForRhinoCommon.Views
                     lis.Add(Analisis_Objeto_Volumen_Diagrama);
                     lis.Add(Analisis_Objeto_Grado_Diagrama);
                     lis.Add(Analisis_Objeto_NumeroPuntos_Diagrama);
+                    lis.Add(Analisis_Objeto_Expresion_Diagrama);
                     foreach (var item in lis)
                     {
                         analisisObjeto.CambiarApariencia_General(item);

@@ -297,8 +297,8 @@ namespace LanriRen.AlnoviaConsoles.AlnoviaConsoleCommandWPF
         #region PRIVATE METHODS
 
         /// <summary>
-        /// Loaded can fire more than once (for example on re-parenting), so the handlers below may
-        /// be attached again on each load.
+        /// Loaded can fire more than once (for example on re-parenting), so the handlers below are
+        /// detached before they are attached, and each stays attached once.
         /// </summary>
         private void AlnoviaConsoleCommandWPF_Loaded(object sender, RoutedEventArgs e)
         {
@@ -308,7 +308,9 @@ namespace LanriRen.AlnoviaConsoles.AlnoviaConsoleCommandWPF
             // start commands
             AddCommands(new CommandsBasicInitializer());
 
+            UserControl_View.GotFocus -= UserControl_View_GotFocus;
             UserControl_View.GotFocus += UserControl_View_GotFocus;
+            TextBox_View.KeyDown -= TextBox_View_KeyDown;
             TextBox_View.KeyDown += TextBox_View_KeyDown;
         }
 
