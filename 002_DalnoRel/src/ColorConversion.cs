@@ -24,7 +24,7 @@ internal class ColorConversion
 			double valueMin = max.Min(); //Color value.
 
 			//Lightness: The mean value between the highest and lowest components of the color when represented in RGB space.
-			double lightness = Math.Round((valueMax + valueMin) / 2);
+			double lightness = (valueMax + valueMin) / 2;
 
 			//Saturation: Intensity of the color. A completely unsaturated color is gray, while a fully saturated color is as bright and vibrant as possible.
 			double saturation;
@@ -36,12 +36,12 @@ internal class ColorConversion
 			else if (lightness < 0.5)
 			{
 				temp = valueMax - valueMin; //Temporal.
-				saturation = Math.Round(temp / (valueMax + valueMin));
+				saturation = temp / (valueMax + valueMin);
 			}
-			else if (lightness > 0.5)
+			else if (lightness >= 0.5)
 			{
 				temp = valueMax - valueMin; //Temporal.
-				saturation = Math.Round(temp / (2 - valueMax - valueMin));
+				saturation = temp / (2 - valueMax - valueMin);
 			}
 			else
 			{
@@ -50,17 +50,21 @@ internal class ColorConversion
 
 			//Hue: Determines whether the color is red, green, blue, or some combination of those values.
 			double hue;
-			if (r1 == valueMax)
+			if (valueMin == valueMax)
 			{
-				hue = (g1 * b1) / (valueMax - valueMin);
+				hue = 0;
+			}
+			else if (r1 == valueMax)
+			{
+				hue = (g1 - b1) / (valueMax - valueMin);
 			}
 			else if (g1 == valueMax)
 			{
-				hue = 2.0 + (b1 * r1) / (valueMax - valueMin);
+				hue = 2.0 + (b1 - r1) / (valueMax - valueMin);
 			}
 			else
 			{
-				hue = 4.0 + (r1 * g1) / (valueMax - valueMin);
+				hue = 4.0 + (r1 - g1) / (valueMax - valueMin);
 			}
 			hue = hue * 60;
 			if (hue < 0)
@@ -92,7 +96,7 @@ internal class ColorConversion
 
 			if (s == 0)
 			{
-				rr = h * depth;
+				rr = l * depth;
 				gg = rr;
 				bb = rr;
 			}
@@ -130,66 +134,54 @@ internal class ColorConversion
 				if ((6 * hueR) < 1)
 				{
 					rr = (var_1 + (var_2 - var_1) * 6 * hueR);
-					if (rr > 1)
-					{
-						rr = var_2;
-						if (rr > 1 && (3 * hueR) < 2)
-						{
-							rr = var_1 + (var_2 - var_1) * ((0.666) - hueR) * 6;
-							if (rr > 2)
-							{
-								rr = var_1;
-							}
-						}
-					}
+				}
+				else if ((2 * hueR) < 1)
+				{
+					rr = var_2;
+				}
+				else if ((3 * hueR) < 2)
+				{
+					rr = var_1 + (var_2 - var_1) * ((0.666) - hueR) * 6;
 				}
 				else
 				{
-					rr = hueR;
+					rr = var_1;
 				}
 				rr = rr * depth;
 
 				if ((6 * hueG) < 1)
 				{
 					gg = (var_1 + (var_2 - var_1) * 6 * hueG);
-					if (gg > 1)
-					{
-						gg = var_2;
-						if (gg > 1 && (3 * hueG) < 2)
-						{
-							gg = var_1 + (var_2 - var_1) * ((0.666) - hueG) * 6;
-							if (gg > 2)
-							{
-								gg = var_1;
-							}
-						}
-					}
+				}
+				else if ((2 * hueG) < 1)
+				{
+					gg = var_2;
+				}
+				else if ((3 * hueG) < 2)
+				{
+					gg = var_1 + (var_2 - var_1) * ((0.666) - hueG) * 6;
 				}
 				else
 				{
-					gg = hueG;
+					gg = var_1;
 				}
 				gg = gg * depth;
 
 				if ((6 * hueB) < 1)
 				{
 					bb = (var_1 + (var_2 - var_1) * 6 * hueB);
-					if (bb > 1)
-					{
-						bb = var_2;
-						if (bb > 1 && (3 * hueB) < 2)
-						{
-							bb = var_1 + (var_2 - var_1) * ((0.666) - hueB) * 6;
-							if (bb > 2)
-							{
-								bb = var_1;
-							}
-						}
-					}
+				}
+				else if ((2 * hueB) < 1)
+				{
+					bb = var_2;
+				}
+				else if ((3 * hueB) < 2)
+				{
+					bb = var_1 + (var_2 - var_1) * ((0.666) - hueB) * 6;
 				}
 				else
 				{
-					bb = hueB;
+					bb = var_1;
 				}
 				bb = bb * depth;
 

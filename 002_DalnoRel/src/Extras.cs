@@ -56,7 +56,7 @@ internal class XmlFileStore<T0> where T0 : class
         // Write the object to the XML file
         XmlSerializer serializer = new XmlSerializer(typeof(T0));
         // FileMode.Create overwrites an existing file.
-        Stream flujo = new FileStream(nombreArchivo, FileMode.Create);
+        using Stream flujo = new FileStream(nombreArchivo, FileMode.Create);
         serializer.Serialize(flujo, e);
         flujo.Close();
         flujo.Dispose();
@@ -67,7 +67,7 @@ internal class XmlFileStore<T0> where T0 : class
     public static T0 LoadXml(string file)
     {
         XmlSerializer serializer = new XmlSerializer(typeof(T0));
-        Stream flujo = new FileStream(file, FileMode.Open);
+        using Stream flujo = new FileStream(file, FileMode.Open);
         // as returns null rather than throwing when the stored object is not a T0. FileMode.Open
         // throws if the file is missing.
         T0 salida = serializer.Deserialize(flujo) as T0;

@@ -453,8 +453,8 @@ class ShadowAnalysisCommand : AlnoviaCommandWPF
             worker = new System.ComponentModel.BackgroundWorker();
             worker.WorkerReportsProgress = true;
             worker.WorkerSupportsCancellation = true;
-            // Runs off the UI thread. Any exception is swallowed here, so the completed handler
-            // works with whatever GlobalState.Samples then holds.
+            // Runs off the UI thread. Any exception marks the result as an error, so the completed
+            // handler reports it instead of drawing the previous samples.
             worker.DoWork +=
                 (worker_sender, worker_e) =>
                 {
@@ -471,12 +471,12 @@ class ShadowAnalysisCommand : AlnoviaCommandWPF
                             GlobalState.Samples = cjSombreado.CalculateShadows();
 
                             // A null result is turned into an exception so that it ends up in the
-                            // same swallowed path as other failures.
+                            // same error path as other failures.
                             if (GlobalState.Samples == null)
                                 throw new Exception();
                         }
                     }
-                    catch { }
+                    catch { analysisResult = EAnalysis_CSPD_Shadow_Result.Error; }
                 };
             // ProgressChanged and RunWorkerCompleted are raised through the synchronization
             // context that was current when RunWorkerAsync was called. That allows UI controls to

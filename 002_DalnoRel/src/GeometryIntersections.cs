@@ -87,7 +87,8 @@ class GeometryIntersections
     }
 
     /// <summary>
-    /// Open test: ends lying exactly on the cut are never hits.
+    /// Half-open test: an end lying exactly on the cut counts as beyond it, so a vertex where the
+    /// outline crosses the cut is one hit, and one where it only touches the cut is none or two.
     /// </summary>
     public static Point3d IntersectHorizontalOpen(AlnoviaLine3d line, Point3d point, int a=0)
     {
@@ -96,8 +97,8 @@ class GeometryIntersections
         var B = line.End;
         if (vector.Y != 0)
         {
-            if ((A.Y<point.Y && point.Y < B.Y) ||
-                (A.Y > point.Y && point.Y > B.Y))
+            if ((A.Y<point.Y && point.Y <= B.Y) ||
+                (A.Y >= point.Y && point.Y > B.Y))
                 return IntersectHorizontal(line, point);
             return null;
         }
@@ -127,8 +128,8 @@ class GeometryIntersections
         var B = line.End;
         if (vector.X != 0)
         {
-            if (((A.X < point.X && point.X < B.X) || 
-                 (A.X > point.X && point.X > B.X)))
+            if (((A.X < point.X && point.X <= B.X) || 
+                 (A.X >= point.X && point.X > B.X)))
                 return IntersectVertical(line, point);
             return null;
         }
@@ -367,7 +368,8 @@ class GeometryIntersections
 
     /// <summary>
     /// Z at temp on a linear slope from A. tan(atan(x)) is x, so the rise is |ΔZ| over the plan
-    /// length of AB, times the plan distance from A to temp. A (0,0,0), B (4,0,2), temp (2,0): 0 +
+    /// length of AB, times the plan distance from A to temp, negative on the side away from B.
+    /// A (0,0,0), B (4,0,2), temp (2,0): 0 +
     /// 0.5 × 2 = 1. Equal end heights return A.Z without dividing.
     /// </summary>
     private static double GetPointZ(Point3d A, Point3d B, Point3d temp)
@@ -380,7 +382,7 @@ class GeometryIntersections
         var tempOnPlane = new Point3d(temp.X, temp.Y, A.Z);
         var MutlyByVector =
             Math.Tan(Math.Atan(Math.Abs(B.Z - BOnPlane.Z) / A.DistanceTo(BOnPlane))) *
-            A.DistanceTo(tempOnPlane);
+            A.DistanceTo(tempOnPlane) * Math.Sign((temp.X - A.X) * (B.X - A.X) + (temp.Y - A.Y) * (B.Y - A.Y));
         if (A.Z < B.Z)
         {
             return tempOnPlane.Z + MutlyByVector;

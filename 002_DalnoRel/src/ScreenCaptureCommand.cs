@@ -23,7 +23,7 @@ internal class ScreenCaptureCommand : LanriRen.AlnoviaConsoles.AlnoviaConsoleCom
         Bitmap bitmap = new Bitmap(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height);
         try
         {
-            Graphics graphics = Graphics.FromImage(bitmap);
+            using Graphics graphics = Graphics.FromImage(bitmap);
             // Copies from the primary screen's top-left corner, which is not always (0,0) in the
             // virtual desktop, to the bitmap's origin.
             graphics.CopyFromScreen(System.Windows.Forms.Screen.PrimaryScreen.Bounds.X, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Y, 0, 0, bitmap.Size, CopyPixelOperation.SourceCopy);

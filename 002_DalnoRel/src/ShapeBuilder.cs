@@ -68,7 +68,7 @@ internal class ShapeBuilder
         punto.Y = startY;
         using (StreamGeometryContext ctx = geometry.Open())
         {
-            ctx.BeginFigure(punto, false, IsClosed);
+            ctx.BeginFigure(punto, true, IsClosed);
             PointCollection collection = new PointCollection();
             // Parse pairs the numbers into points; an odd count throws.
             collection = PointCollection.Parse(puntosFinal);

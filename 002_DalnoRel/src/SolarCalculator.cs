@@ -361,9 +361,9 @@ class SolarCalculator
 
     private (List<double>, List<double>) SplitByNoon(List<double> hours)
     {
-        double zeroIndex = hours.IndexOf(0d);
-        // A range ending at or before 12 is all morning and keeps 12. Otherwise exactly 12 falls
-        // in neither half.
+        double zeroIndex = hours[0];
+        // A range ending at or before 12 is all morning and keeps 12, and one starting at or after
+        // 12 is all afternoon and keeps 12. Otherwise exactly 12 falls in neither half.
         if (hours.Last() <= 12)
         {
             return (hours, new List<double>());

@@ -13,7 +13,7 @@ internal class SolarCommandRunner
         try
         {
             SolarViewModel solarViewModel = new SolarViewModel();
-            solarViewModel.ClearPatternCanvasCommand.CanExecute(null);
+            solarViewModel.ClearPatternCanvasCommand.Execute(null);
             AlnoviaConsoleCommandWPF.ActiveConsole.ProgressBar.Value = 100;
             AlnoviaConsoleCommandWPF.ActiveConsole.ProgressBar.Foreground = Appearance.ProgressBar_Ok;
         }

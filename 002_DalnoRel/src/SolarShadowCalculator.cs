@@ -7,11 +7,11 @@ internal partial class SolarShadowCalculator
     private Point3d station;
 
     //Constructores
-    public SolarShadowCalculator(Point3d e, List<List<List<List<double>>>> r) { this.station = e; this.JaggedListBase = r; }
+    public SolarShadowCalculator(Point3d e, List<List<List<List<double>>>> r) { this.station = e; this.stations.Add(e); this.JaggedListBase = r; }
 
     /// <summary>
-    /// CalculateShadows walks only this list, so an instance built with a single station has no
-    /// stations and returns an empty result.
+    /// CalculateShadows walks only the stations list, which the single-station constructor fills
+    /// with its one station.
     /// </summary>
     public SolarShadowCalculator(List<Point3d> e, List<List<List<List<double>>>> r) { this.stations = e; this.JaggedListBase = r; }
 

@@ -12,7 +12,7 @@ internal class XmlFile<T> where T : class
 	{
 		XmlSerializer serializer = new XmlSerializer(typeof(T));
 
-		Stream fs = new FileStream(path, FileMode.Create);
+		using Stream fs = new FileStream(path, FileMode.Create);
 		serializer.Serialize(fs, objectToSerialize);
 		fs.Close();
 		fs.Dispose();
@@ -37,7 +37,7 @@ internal class XmlFile<T> where T : class
 	public static T LoadXml(string path)
 	{
 		XmlSerializer serializer = new XmlSerializer(typeof(T));
-		Stream reader = new FileStream(path, FileMode.Open);
+		using Stream reader = new FileStream(path, FileMode.Open);
 		T result = serializer.Deserialize(reader) as T;
 		reader.Close();
 		reader.Dispose();

@@ -30,4 +30,14 @@ public class ShadowCalculatorTests
     {
         Assert.Equal(new[] { new List<double> { 135, 0, 180, 0, 180, 45, 135, 35.26 }, new List<double> { -180, 0, -135, 0, -135, 35.26, -180, 45 } }, Rows(10));
     }
+
+    // A flat diamond roof over a single station has its corners on both cuts: one piece per quadrant.
+    [Fact]
+    public void CalculateShadows_FaceWithCornersOnTheCuts_SplitsIntoQuadrants()
+    {
+        var roof = new List<List<double>> { new() { 0, -5, 3 }, new() { 5, 0, 3 }, new() { 0, 5, 3 }, new() { -5, 0, 3 } };
+        var rows = new SolarShadowCalculator(new Point3d(0, 0, 0), new() { new() { roof } }).CalculateShadows().Single();
+        Assert.Equal(4, rows.Count);
+        Assert.All(rows, r => Assert.True(r.Where((v, i) => i % 2 == 0).All(az => az <= 0) || r.Where((v, i) => i % 2 == 0).All(az => az >= 0)));
+    }
 }

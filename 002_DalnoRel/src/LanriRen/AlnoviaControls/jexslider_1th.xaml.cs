@@ -72,13 +72,16 @@ namespace LanriRen.AlnoviaControls
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             InitializeComponent();
 
-            // Mouse handlers are attached on Loaded, so hover behavior starts only after the
-            // control first loads.
-            Loaded += (e, r) =>
+            // Mouse handlers are attached on the first Loaded only, so hover behavior starts after
+            // the control first loads and a later load adds no second pair.
+            RoutedEventHandler loaded = null;
+            loaded = (e, r) =>
             {
+                Loaded -= loaded;
                 this.userControl.MouseEnter += (s0, e0) => { this.mouseEnter(); };
                 this.userControl.MouseLeave += (s0, e0) => { this.mouseLeave(); };
             };
+            Loaded += loaded;
         }
 
         // EVENTOS =======================================================================================================

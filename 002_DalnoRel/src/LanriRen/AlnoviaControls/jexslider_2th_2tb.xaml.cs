@@ -82,13 +82,17 @@ namespace LanriRen.AlnoviaControls
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             InitializeComponent();
 
-            Loaded += (e, r) =>
+            // The handlers are attached on the first Loaded only, so a later load adds no second set.
+            RoutedEventHandler loaded = null;
+            loaded = (e, r) =>
             {
+                Loaded -= loaded;
                 this.LowerSlider_View.ValueChanged += (s, r0) => { this.lowerSlider_ValueChanged(); };
                 this.UpperSlider_View.ValueChanged += (s, r0) => { this.upperSlider_ValueChanged(); };
                 this.userControl.MouseEnter += (s0, e0) => { this.mouseEnter(); };
                 this.userControl.MouseLeave += (s0, e0) => { this.mouseLeave(); };
             };
+            Loaded += loaded;
         }
 
         // EVENTOS =======================================================================================================
