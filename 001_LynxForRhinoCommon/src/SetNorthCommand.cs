@@ -168,8 +168,8 @@ internal class SetNorthCommand : LynxCommandBase
     }
 
     /// <summary>
-    /// Angle from world X to the vector from the fixed point to A, in degrees. Z is included in the
-    /// vector, so the value is exact only when both points share a Z.
+    /// Angle from world X to the vector from the fixed point to A, in degrees. The vector is taken
+    /// in plan, like the preview's line, so a difference in Z does not change the angle.
     /// </summary>
     static double GetAngle( Point3d pPointFixed, Point3d pPointA )
     {
@@ -177,7 +177,7 @@ internal class SetNorthCommand : LynxCommandBase
         Vector3d _ref_axis_x = new Vector3d( 1, 0, 0 );
 
         // Vector3C_A  
-        Vector3d _va = new Vector3d( pPointA.X - pPointFixed.X, pPointA.Y - pPointFixed.Y, pPointA.Z - pPointFixed.Z);
+        Vector3d _va = new Vector3d( pPointA.X - pPointFixed.X, pPointA.Y - pPointFixed.Y, 0);
 
         // Saquemos el ángulo entre ellos
         double _angle_a = RhinoMath.ToDegrees( Vector3d.VectorAngle( _ref_axis_x, _va ) );

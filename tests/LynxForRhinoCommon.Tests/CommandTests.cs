@@ -89,6 +89,9 @@ public class CommandTests
         Run(new SetNorthCommand(session), "1,1,0\n1,3,0\n", out ECommandState state);
         Assert.Equal(ECommandState.Success, state);
         Assert.Equal(90, session.Document.Lights.Sun.North, 6);
+        // A second point at another height is taken in plan, as the preview shows it.
+        Run(new SetNorthCommand(session), "0,0,0\n1,1,5\n", out state);
+        Assert.Equal(45, session.Document.Lights.Sun.North, 6);
     }
 
     [Fact]
