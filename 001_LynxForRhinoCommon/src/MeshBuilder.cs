@@ -187,7 +187,7 @@ internal class MeshBuilder
     /// CustomObjRef
     /// </summary>
 
-    /// <returns>Returns a list of combined meshes for display, one for each object</returns>
+    /// <returns>Returns a list of combined meshes for display, one for each object that meshes</returns>
     public static List<Mesh> MeshFromObjects(List<TrackedObject> customObjectList, MeshingParameters meshSettings)
 
     {
@@ -202,7 +202,8 @@ internal class MeshBuilder
         foreach (TrackedObject brepCustomObjectRef in customObjectList)
         {
 
-            outMeshes.Add(MeshFromObject(brepCustomObjectRef, meshSettings));
+            Mesh mesh = MeshFromObject(brepCustomObjectRef, meshSettings);
+            if (mesh is not null) outMeshes.Add(mesh);
 
 
         }

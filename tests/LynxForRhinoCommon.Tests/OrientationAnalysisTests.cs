@@ -45,8 +45,10 @@ public class OrientationAnalysisTests
     {
         RhinoDoc doc = new RhinoDoc();
         int def = doc.InstanceDefinitions.Add("b", "", Point3d.Origin, new GeometryBase[] { Brep.CreateFromBox(new BoundingBox(0, 0, 0, 1, 1, 1)) });
+        int symbol = doc.InstanceDefinitions.Add("s", "", Point3d.Origin, new GeometryBase[] { new Point(Point3d.Origin) });
         List<Mesh> meshes = Meshes(doc,
             doc.Objects.AddInstanceObject(def, Transform.Identity),
+            doc.Objects.AddInstanceObject(symbol, Transform.Identity), // nothing to mesh: left out
             doc.Objects.AddInstanceObject(def, Transform.Translation(10, 0, 0)),
             doc.Objects.AddInstanceObject(def, Transform.Mirror(new Point3d(0, 0, -1), Vector3d.ZAxis)));
 
