@@ -335,23 +335,21 @@ class AddPointCommand : AlnoviaCommandWPF
         parameters = parameters.GetRange(0, 2);
 
         // false draws an open stroke, the same as a polyline.
-        ChartRenderer.AddInkStroke(parameters, false);
-
-        return GalneRa.Constants.ECommandState.Success;
+        return ChartRenderer.AddInkStroke(parameters, false) ? GalneRa.Constants.ECommandState.Success : GalneRa.Constants.ECommandState.IncorrectParameter;
     }
 
     protected override void SetParameters()
     {
         base.SetParameters();
 
-        // Values are parsed with the current culture, so the decimal separator follows the system
-        // locale. A non-numeric value throws FormatException. An empty list leaves the previously
-        // held values in place.
+        // Values are parsed with the invariant culture: the comma separates values, so the point is
+        // the decimal mark. A non-numeric value throws FormatException. An empty list leaves the
+        // previously held values in place.
         if (Parameters is List<string> parameterString)
         {
             if (parameterString.Any())
             {
-                this.parameters = parameterString.Select(x => Convert.ToDouble(x)).ToList();
+                this.parameters = parameterString.Select(x => Convert.ToDouble(x, System.Globalization.CultureInfo.InvariantCulture)).ToList();
             }
         }
     }
@@ -373,9 +371,7 @@ class AddPolygonCommand : AlnoviaCommandWPF
 
         // true closes the stroke back to its first point. Values are read as azimuth/altitude
         // pairs.
-        ChartRenderer.AddInkStroke(parameters, true);
-
-        return GalneRa.Constants.ECommandState.Success;
+        return ChartRenderer.AddInkStroke(parameters, true) ? GalneRa.Constants.ECommandState.Success : GalneRa.Constants.ECommandState.IncorrectParameter;
     }
 
     protected override void SetParameters()
@@ -386,7 +382,7 @@ class AddPolygonCommand : AlnoviaCommandWPF
         {
             if (parameterString.Any())
             {
-                this.parameters = parameterString.Select(x => Convert.ToDouble(x)).ToList();
+                this.parameters = parameterString.Select(x => Convert.ToDouble(x, System.Globalization.CultureInfo.InvariantCulture)).ToList();
             }
         }
     }
@@ -408,9 +404,7 @@ class AddPolylineCommand : AlnoviaCommandWPF
         base.Execute();
 
         // false leaves the stroke open between the last and first pair.
-        ChartRenderer.AddInkStroke(parameters, false);
-
-        return GalneRa.Constants.ECommandState.Success;
+        return ChartRenderer.AddInkStroke(parameters, false) ? GalneRa.Constants.ECommandState.Success : GalneRa.Constants.ECommandState.IncorrectParameter;
     }
 
     protected override void SetParameters()
@@ -421,7 +415,7 @@ class AddPolylineCommand : AlnoviaCommandWPF
         {
             if (parameterString.Any())
             {
-                this.parameters = parameterString.Select(x => Convert.ToDouble(x)).ToList();
+                this.parameters = parameterString.Select(x => Convert.ToDouble(x, System.Globalization.CultureInfo.InvariantCulture)).ToList();
             }
         }
     }

@@ -178,6 +178,11 @@ class SolarCalculator
             double hourAngle = HoursToAngle(item);
             double HBetaAngle = GetHBetaFact(latitude, delt, hourAngle);
             double ABetaAngle = GetABetaFact(hourAngle, delt, HBetaAngle, latitude);
+            // As in SunPathOverDay, a noon azimuth of −180 becomes +180 on the afternoon side.
+            if (Math.Round(ABetaAngle) == -180)
+            {
+                ABetaAngle = 180;
+            }
             afternoon.Add(ABetaAngle);
             afternoon.Add(HBetaAngle);
         }

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using GalneRa.Constants;
 using LanriRen.AlnoviaConsoles.AlnoviaConsoleCommandWPF.Initializer;
 using Xunit;
@@ -16,6 +19,21 @@ public class ConsoleTests
         Assert.Equal(new[] { "screencapture", "version", "lynx.solar.cspd.addpoint", "lynx.solar.cspd.addpolyline", "lynx.solar.cspd.addpolygon",
             "lyUpdateSun", "lyShadowAnalysisLD", "lyViewCaptureLynxToRhino", "lyViewCaptureRhinoToLynx", "cls", "fontsize", "help", "r", "rp" }, keys);
         Assert.Equal("lynx.solar.cspd.addpoint", KeyHelper.SplitTags("lynx.Solar.cspd.addpoint 45, 45")[0]);
+    }
+
+    // The comma separates the typed values, so a point is their decimal mark whatever the culture.
+    [Fact]
+    public void AddPoint_ReadsDecimalPointsInAnyCulture()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("es-ES");
+        try
+        {
+            var command = new AddPointCommand { Parameters = new List<string> { "12.5", "30" } };
+            typeof(AddPointCommand).GetMethod("SetParameters", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null);
+            Assert.Equal(new List<double> { 12.5, 30 }, typeof(AddPointCommand).GetField("parameters", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(command));
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     // The window loads the console texts at start (RuntimeSetup for the linked console,

@@ -306,8 +306,8 @@ public partial class MainWindow : Window
 
     private void ComboBox_InkCanvasColor_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-        // A DrawingAttributes item must be selected, since a null selection throws on .Color.
-        var Atributos = (DrawingAttributes)SolarPanelWindow.PaintColorsListBox.SelectedItem;
+        // A cleared selection (Ctrl+click on the selected colour) keeps the current pen colour.
+        if (SolarPanelWindow.PaintColorsListBox.SelectedItem is not DrawingAttributes Atributos) return;
 
         // Changing the defaults affects only new strokes. Existing strokes keep their attributes.
         var Atributo_DrawingAttribute_InkCanvas = SolarPanelWindow.PaintInkCanvas.DefaultDrawingAttributes;
