@@ -1111,11 +1111,11 @@ namespace LynxForRhinoCommon.Views
             {
                 // The previous selection is cleared first, so only the clicked bar's object stays
                 // selected.
-                RhinoDoc rDOx = RhinoDoc.ActiveDoc;
-                rDOx.Objects.UnselectAll();
-                if (rDOx.Objects.Select(diagrama.Alnovia_Id))
+                RhinoDoc rhinoDoc = RhinoDoc.ActiveDoc;
+                rhinoDoc.Objects.UnselectAll();
+                if (rhinoDoc.Objects.Select(diagrama.Alnovia_Id))
                 {
-                    rDOx.Views.Redraw();
+                    rhinoDoc.Views.Redraw();
                 }
             }
         }
@@ -1123,13 +1123,13 @@ namespace LynxForRhinoCommon.Views
         {
             if (diagrama != null)
             {
-                RhinoDoc rDOx = RhinoDoc.ActiveDoc;
+                RhinoDoc rhinoDoc = RhinoDoc.ActiveDoc;
                 // Unlike a single click, a double-click adds to the current selection. The zoom
                 // then fits everything that is selected.
-                if (rDOx.Objects.Select(diagrama.Alnovia_Id))
+                if (rhinoDoc.Objects.Select(diagrama.Alnovia_Id))
                 {
-                    rDOx.Views.ActiveView.ActiveViewport.ZoomExtentsSelected();
-                    rDOx.Views.Redraw();
+                    rhinoDoc.Views.ActiveView.ActiveViewport.ZoomExtentsSelected();
+                    rhinoDoc.Views.Redraw();
                 }
             }
         }
