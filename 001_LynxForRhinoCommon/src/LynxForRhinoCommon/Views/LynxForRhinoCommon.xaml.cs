@@ -438,7 +438,7 @@ namespace LynxForRhinoCommon.Views
                 bool? alambreMalla = Analisis_Orientacion_Comun_Mostrar_AlambreDeMalla.IsChecked;
                 bool? coloresFalsos = Analisis_Orientacion_Comun_Mostrar_ColoresFalsosDeMalla.IsChecked;
                 bool? mostrarValores = Analisis_Orientacion_Comun_MostrarValores.IsChecked;
-                bool? mostrarValoresTexto = Analisis_Orientacion_Comun_MostrarValores_Tipo_Dot.IsChecked;
+                bool? mostrarValoresDot = Analisis_Orientacion_Comun_MostrarValores_Tipo_Dot.IsChecked;
                 bool? mostrarValoresColoresNegro = Analisis_Orientacion_Comun_MostrarValores_Color_Negro.IsChecked;
                 bool? PuntosAnalizados = Analisis_Orientacion_Comun_Mostrar_PuntosAnalizados.IsChecked;
                 // The mesh wire is added whichever orientation type is active.
@@ -726,7 +726,7 @@ namespace LynxForRhinoCommon.Views
                 bool? alambreMalla = AnalisisCurvatura_Comun_VisibilidadConducto_AlambreDeMalla.IsChecked;
                 bool? coloresFalsos = AnalisisCurvatura_Comun_VisibilidadConducto_ColoresFalsosDeMalla.IsChecked;
                 bool? mostrarValores = AnalisisCurvatura_Comun_Conducto_Valores_EstaHabilitado.IsChecked;
-                bool? mostrarValoresTexto = AnalisisCurvatura_Comun_Conducto_Valores_Tipo_Dot.IsChecked;
+                bool? mostrarValoresDot = AnalisisCurvatura_Comun_Conducto_Valores_Tipo_Dot.IsChecked;
                 bool? mostrarValoresColoresNegro = AnalisisCurvatura_Comun_Conducto_Valores_Color_Negro.IsChecked;
                 bool? PuntosAnalizados = AnalisisCurvatura_Comun_VisibilidadConducto_PuntoColor.IsChecked;
                 // The base meshes are added whichever curvature type is active.
