@@ -61,8 +61,8 @@ namespace LynxForRhinoCommon.Views
         public static Button Analisis_DSPC_MostrarPuntos_Button;
         public static Button Analisis_DSPC_MostrarObjetos_Button;
         public static CheckBox Analisis_DSPC_RealTime_CheckBox;
-        static RadioButton Analisis_Objeto_Desagregar_RadioButton_true;
-        static RadioButton Analisis_Objeto_Desagregar_RadioButton_false;
+        static RadioButton Analisis_DSPC_BajaDensidad_RadioButton;
+        static RadioButton Analisis_DSPC_AltaDensidad_RadioButton;
         public static TabItem Analisis_Objeto_TabItem;
         public static TabControl Analisis_Objeto_TabControl;
         public static TabItem Analisis_Objeto_Expresion_TabItem;
@@ -171,8 +171,8 @@ namespace LynxForRhinoCommon.Views
             Analisis_DSPC_MostrarObjetos_Button = DspcShowObjectsButtonView;
             Analisis_DSPC_RealTime_CheckBox = DspcRealTimeCheckBoxView;
             //
-            Analisis_Objeto_Desagregar_RadioButton_true = ShadowLowDetailRadioView;
-            Analisis_Objeto_Desagregar_RadioButton_false = ShadowHighDetailRadioView;
+            Analisis_DSPC_BajaDensidad_RadioButton = ShadowLowDetailRadioView;
+            Analisis_DSPC_AltaDensidad_RadioButton = ShadowHighDetailRadioView;
         }
         /// <summary>
         /// This copies both slider ranges into the orientation state and recomputes it. It is a
@@ -986,7 +986,7 @@ namespace LynxForRhinoCommon.Views
                 RhinoApp.RunScript("!_lyCancel", false);
                 // The low-density radio decides which pass runs. If neither density radio is
                 // checked, the high-density pass runs.
-                if (Analisis_Objeto_Desagregar_RadioButton_true.IsChecked == true)
+                if (Analisis_DSPC_BajaDensidad_RadioButton.IsChecked == true)
                 {
                     lyShadowAnalysisLD.Go(RhinoDoc.ActiveDoc);
                 }
