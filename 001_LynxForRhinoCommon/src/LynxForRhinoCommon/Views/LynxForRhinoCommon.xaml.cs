@@ -1080,11 +1080,9 @@ namespace LynxForRhinoCommon.Views
                 // field is assigned. The null check skips that call.
                 if (Analisis_Objeto_Apariencia_ComboBox != null)
                 {
-                    DocumentSession lynxDoc = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc);
-                    AnalysisManager analisisObjeto = lynxDoc.CommandState;
+                    AnalysisManager analisisObjeto = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CommandState;
                     //
-                    int indexSelected = Analisis_Objeto_Apariencia_ComboBox.SelectedIndex;
-                    analisisObjeto.CambiarApariencia_Indice(indexSelected);
+                    analisisObjeto.CambiarApariencia_Indice(Analisis_Objeto_Apariencia_ComboBox.SelectedIndex);
                     // Cambio de la apariencia de los diagramas
                     //
                     List<AlnoviaChart_HorizontalBar> lis = new List<AlnoviaChart_HorizontalBar>();
@@ -1163,8 +1161,7 @@ namespace LynxForRhinoCommon.Views
         {
             // Moving a range slider refilters its chart through the shared analysis manager. The
             // slider's bounds are passed as they are.
-            DocumentSession lynxDoc = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc);
-            AnalysisManager analisisObjeto = lynxDoc.CommandState;
+            AnalysisManager analisisObjeto = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CommandState;
             //
             analisisObjeto.CambiarRango_General
                 (Analisis_Objeto_Longitud_Diagrama,
@@ -1183,8 +1180,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Objeto_Area_Rango_Changed(object sender, RoutedEventArgs e)
         {
-            DocumentSession lynxDoc = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc);
-            AnalysisManager analisisObjeto = lynxDoc.CommandState;
+            AnalysisManager analisisObjeto = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CommandState;
             //
             analisisObjeto.CambiarRango_General
                 (Analisis_Objeto_Area_Diagrama,
@@ -1203,8 +1199,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Objeto_Volumen_Rango_Changed(object sender, RoutedEventArgs e)
         {
-            DocumentSession lynxDoc = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc);
-            AnalysisManager analisisObjeto = lynxDoc.CommandState;
+            AnalysisManager analisisObjeto = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CommandState;
             //
             analisisObjeto.CambiarRango_General
                 (Analisis_Objeto_Volumen_Diagrama,
@@ -1232,8 +1227,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Objeto_NumeroPuntos_Rango_Changed(object sender, RoutedEventArgs e)
         {
-            DocumentSession lynxDoc = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc);
-            AnalysisManager analisisObjeto = lynxDoc.CommandState;
+            AnalysisManager analisisObjeto = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CommandState;
             //
             analisisObjeto.CambiarRango_General
                 (Analisis_Objeto_NumeroPuntos_Diagrama,
