@@ -361,8 +361,8 @@ namespace LanriRen.AlnoviaConsoles.AlnoviaConsoleCommandWPF
                 return;
             }
 
-            // Lookup is by the first token exactly as typed, so it is case-sensitive against each
-            // command key.
+            // Lookup is by the first token, which SplitTags has lower-cased, so it is
+            // case-sensitive against each command key.
             if (_dictionaryCommands.TryGetValue(data[0], out AlnoviaCommandWPF alnoviaCommand) && alnoviaCommand.CanExecuteFromConsole)
             {
                 ClearInput();
