@@ -5,7 +5,7 @@ namespace LanriRen.AlnoviaConsoles.AlnoviaConsoleCommandWPF.Constants
         public enum ECommand
         {
             /// <summary>
-            /// Member names are lowercase and short, apparently typed as console command text.
+            /// Member names are lowercase and short, matching the command names typed in the console.
             /// </summary>
             cls,
             fontsize,
