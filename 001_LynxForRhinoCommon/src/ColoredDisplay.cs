@@ -58,9 +58,9 @@ internal class SunCompassConduit : ConduitBase
     private List<Circle> mCircles = new List<Circle>();
     private List<TextEntity> mTexts = new List<TextEntity>();
 
-    public SunCompassConduit(DocumentSession pDalnoRel)
+    public SunCompassConduit(DocumentSession pLynxLib)
     {
-        Context = pDalnoRel;
+        Context = pLynxLib;
         // North is read once, at construction; a later change to the sun's north needs a new
         // conduit to show on the compass.
         mNorth = Context.Document.Lights.Sun.North;
@@ -210,9 +210,9 @@ internal class SunCompassConduit : ConduitBase
 
 internal class ShadingTextConduit : ConduitBase
 {
-    public ShadingTextConduit(DocumentSession pDalnoRel)
+    public ShadingTextConduit(DocumentSession pLynxLib)
     {
-        Context = pDalnoRel;
+        Context = pLynxLib;
     }
 
     protected override void CalculateBoundingBox(CalculateBoundingBoxEventArgs e)
@@ -249,9 +249,9 @@ internal class ShadingTextConduit : ConduitBase
 
 internal class ObjectCountConduit : ConduitBase
 {
-    public ObjectCountConduit(DocumentSession pDalnoRel)
+    public ObjectCountConduit(DocumentSession pLynxLib)
     {
-        Context = pDalnoRel;
+        Context = pLynxLib;
     }
 
     protected override void CalculateBoundingBox(CalculateBoundingBoxEventArgs e)
@@ -274,7 +274,7 @@ internal class ObjectCountConduit : ConduitBase
 
 internal class MeshPointConduit : DisplayConduit
 {
-    private DocumentSession mDalnoRel;
+    private DocumentSession mLynxLib;
     private RhinoDoc mDoc;
 
     private List<Mesh> _MeshList = new List<Mesh>();               // lista de meshes
@@ -315,10 +315,10 @@ internal class MeshPointConduit : DisplayConduit
             return _MeshPointList;
         }
     }
-    public MeshPointConduit(DocumentSession pDalnoRel)
+    public MeshPointConduit(DocumentSession pLynxLib)
     {
-        mDalnoRel = pDalnoRel;
-        mDoc = mDalnoRel.Document;
+        mLynxLib = pLynxLib;
+        mDoc = mLynxLib.Document;
     }
 
     protected override void CalculateBoundingBox(CalculateBoundingBoxEventArgs e)
@@ -350,21 +350,21 @@ internal class NumberedDotConduit : DisplayConduit
 {
     private RhinoDoc mDoc;
 
-    private List<Point3d> _DalnoRelPointListConduit = new List<Point3d>();
+    private List<Point3d> _PositionList = new List<Point3d>();
     public List<Point3d> Positions
     {
         set
         {
-            _DalnoRelPointListConduit = value;
+            _PositionList = value;
         }
         get
         {
-            return _DalnoRelPointListConduit;
+            return _PositionList;
         }
     }
-    public NumberedDotConduit(DocumentSession pDalnoRel)
+    public NumberedDotConduit(DocumentSession pLynxLib)
     {
-        mDoc = pDalnoRel.Document;
+        mDoc = pLynxLib.Document;
     }
 
     protected override void CalculateBoundingBox(CalculateBoundingBoxEventArgs e)
