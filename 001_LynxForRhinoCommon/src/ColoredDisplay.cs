@@ -267,8 +267,8 @@ internal class ObjectCountConduit : ConduitBase
         var pt2d = new Rhino.Geometry.Point2d(left, top);
         e.Display.Draw2dText("Object Analysis", PrimaryColor, pt2d, false, TitleHeight);
 
-        Point2d ptNorthText = new Point2d(pt2d.X, pt2d.Y + LineSpacing);
-        e.Display.Draw2dText("Objects: " + Context.CommandState.mDictionaryObjetos.Count.ToString(), SecondaryColor, ptNorthText, false, TextHeight);
+        Point2d ptObjectsText = new Point2d(pt2d.X, pt2d.Y + LineSpacing);
+        e.Display.Draw2dText("Objects: " + Context.CommandState.mDictionaryObjetos.Count.ToString(), SecondaryColor, ptObjectsText, false, TextHeight);
     }
 }
 
@@ -333,15 +333,15 @@ internal class MeshPointConduit : DisplayConduit
             e.Display.DrawMeshWires(mesh, DisplayStyles.HoverColor);
         }
 
-        foreach (var analyzedMesh in PointClouds)
+        foreach (var pointCloud in PointClouds)
         {
             // DisplayStyles.LineWidth is passed as the point size for point clouds.
-            e.Display.DrawPointCloud(analyzedMesh, DisplayStyles.LineWidth, DisplayStyles.SelectionColor);
+            e.Display.DrawPointCloud(pointCloud, DisplayStyles.LineWidth, DisplayStyles.SelectionColor);
         }
 
-        foreach (var analyzedMesh in Points)
+        foreach (var point in Points)
         {
-            e.Display.DrawPoint(analyzedMesh.Location, DisplayStyles.PointMarkerStyle, DisplayStyles.PointSize, DisplayStyles.SelectionColor);
+            e.Display.DrawPoint(point.Location, DisplayStyles.PointMarkerStyle, DisplayStyles.PointSize, DisplayStyles.SelectionColor);
         }
     }
 }
