@@ -60,8 +60,7 @@ internal partial class CurvatureAnalysis : ComponentBase
 
     private void UpdateGaussianStep()
     {
-        double denominador = (double)gaussianVisibleCount / stepDivisor;
-        gaussianStep = (int)Math.Round(denominador, MidpointRounding.AwayFromZero);
+        gaussianStep = (int)Math.Round((double)gaussianVisibleCount / stepDivisor, MidpointRounding.AwayFromZero);
 
         if (gaussianStep < 1)
             gaussianStep = 1;
@@ -69,8 +68,7 @@ internal partial class CurvatureAnalysis : ComponentBase
 
     private void UpdateMeanStep()
     {
-        double denominador = (double)meanVisibleCount / stepDivisor;
-        meanStep = (int)Math.Round(denominador, MidpointRounding.AwayFromZero);
+        meanStep = (int)Math.Round((double)meanVisibleCount / stepDivisor, MidpointRounding.AwayFromZero);
 
         if (meanStep < 1)
             meanStep = 1;
@@ -163,8 +161,7 @@ internal partial class CurvatureAnalysis : ComponentBase
             h = c * (0.667 / gaussianSpan);
             h = 0.667 - h;
         }
-        var colorHSL = new Rhino.Display.ColorHSL(h, 1, 0.5);
-        return colorHSL.ToArgbColor();
+        return new Rhino.Display.ColorHSL(h, 1, 0.5).ToArgbColor();
     }
     private Color GetMeanColor(double value)
     {
@@ -182,8 +179,7 @@ internal partial class CurvatureAnalysis : ComponentBase
             h = c * (0.667 / meanSpan);
             h = 0.667 - h;
         }
-        var colorHSL = new Rhino.Display.ColorHSL(h, 1, 0.5);
-        return colorHSL.ToArgbColor();
+        return new Rhino.Display.ColorHSL(h, 1, 0.5).ToArgbColor();
     }
 
     private Color GetMaskedColor(Color color, bool condition)
