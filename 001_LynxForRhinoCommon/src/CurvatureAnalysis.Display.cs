@@ -501,19 +501,19 @@ internal partial class CurvatureAnalysis
         coloredDotConduit.Enabled = true;
     }
 
-    private void AddBrep(Rhino.Geometry.Brep value, Guid guid)
+    private void AddBrep(Rhino.Geometry.Brep brep, Guid guid)
     {
 
         if (!LynxForRhinoCommon.Views.LynxForRhinoCommonView.AnalisisCurvatura_Comun_VisibilidadConducto_Objetos.IsChecked!.Value)
             State.Document.Objects.Hide(guid, false);
 
-        BrepAnalysis brep = new BrepAnalysis(this)
+        BrepAnalysis analysis = new BrepAnalysis(this)
         {
-            Brep = value,
+            Brep = brep,
         };
-        brep.CreateMeshes();
+        analysis.CreateMeshes();
 
-        brepAnalyses.Add(brep);
+        brepAnalyses.Add(analysis);
     }
 
     #region Internal Classes
@@ -527,9 +527,9 @@ internal partial class CurvatureAnalysis
         protected override void PostDrawObjects(Rhino.Display.DrawEventArgs e)
         {
             System.Drawing.Rectangle rectangle = e.Viewport.Bounds;
-            double num = rectangle.Left + 10;
-            double num2 = rectangle.Top;
-            Rhino.Geometry.Point2d point = new Rhino.Geometry.Point2d(num, num2 + 40.0);
+            double left = rectangle.Left + 10;
+            double top = rectangle.Top;
+            Rhino.Geometry.Point2d point = new Rhino.Geometry.Point2d(left, top + 40.0);
 
             e.Display.Draw2dText("Curvature Analysis", DisplayStyles.SelectedColor, point, false, 16);
         }
@@ -841,19 +841,19 @@ internal partial class CurvatureAnalysis
             if (Brep is null)
                 return false;
 
-            Rhino.Geometry.Collections.BrepFaceList breps = Brep.Faces;
+            Rhino.Geometry.Collections.BrepFaceList faces = Brep.Faces;
 
-            if (breps.Count == 0) return false;
+            if (faces.Count == 0) return false;
 
             Rhino.Geometry.Mesh[] meshes = Rhino.Geometry.Mesh.CreateFromBrep(Brep, PreviewMeshSettings.MeshParameters);
 
-            if (breps.Count != meshes?.Count())
+            if (faces.Count != meshes?.Count())
                 return false;
 
-            for (int i = 0; i < breps.Count; i++)
+            for (int i = 0; i < faces.Count; i++)
             {
 
-                Rhino.Geometry.Surface surface = breps[i].UnderlyingSurface();
+                Rhino.Geometry.Surface surface = faces[i].UnderlyingSurface();
                 Rhino.Geometry.Mesh mesh = meshes[i];
 
                 MeshPatch item = new MeshPatch(owner)
@@ -957,20 +957,20 @@ internal partial class CurvatureAnalysis
                 Rhino.Geometry.SurfaceCurvature cur = Surface.CurvatureAt(u: u, v: v);
 
 
-                var gcv1 = Math.Round(cur.Gaussian, 15);
-                var gcv2 = Math.Round(cur.Mean, 15);
+                var gaussian = Math.Round(cur.Gaussian, 15);
+                var mean = Math.Round(cur.Mean, 15);
 
-                var gcgpoint = Surface.PointAt(u: u, v: v);
+                var surfacePoint = Surface.PointAt(u: u, v: v);
 
-                this.SurfacePoints.Add(gcgpoint);
-                this.GaussianValues.Add(gcv1);
-                this.MeanValues.Add(gcv2);
+                this.SurfacePoints.Add(surfacePoint);
+                this.GaussianValues.Add(gaussian);
+                this.MeanValues.Add(mean);
 
                 this.GaussianVisible.Add(true);
                 this.MeanVisible.Add(true);
 
-                owner.allGaussianValues.Add(gcv1);
-                owner.allMeanValues.Add(gcv2);
+                owner.allGaussianValues.Add(gaussian);
+                owner.allMeanValues.Add(mean);
 
                 owner.gaussianVisibleCount++;
                 owner.meanVisibleCount++;
@@ -986,13 +986,13 @@ internal partial class CurvatureAnalysis
             for (int i = 0; i < BaseMesh.Faces.Count; i++)
             {
 
-                Color gcv1 = owner.GetGaussianColor(GaussianValues[i]);
-                Color gcv2 = owner.GetMeanColor(MeanValues[i]);
+                Color gaussianColor = owner.GetGaussianColor(GaussianValues[i]);
+                Color meanColor = owner.GetMeanColor(MeanValues[i]);
 
-                this.GaussianColors.Add(gcv1);
-                this.MeanColors.Add(gcv2);
-                this.GaussianMaskedColors.Add(gcv1);
-                this.MeanMaskedColors.Add(gcv2);
+                this.GaussianColors.Add(gaussianColor);
+                this.MeanColors.Add(meanColor);
+                this.GaussianMaskedColors.Add(gaussianColor);
+                this.MeanMaskedColors.Add(meanColor);
 
             }
 
