@@ -44,11 +44,11 @@ internal class CurvatureAnalysisCommand : LynxCommandBase
         {
             // The analysis is stored as the session's PreviewState before it runs, so it is
             // reachable while it reads the objects.
-            CurvatureAnalysis iReadObjetcs = new CurvatureAnalysis(Context, iDataObjects);
-            Context.PreviewState = iReadObjetcs;
+            CurvatureAnalysis iCurvatureAnalysis = new CurvatureAnalysis(Context, iDataObjects);
+            Context.PreviewState = iCurvatureAnalysis;
 
             // Leer objetos
-            iReadObjetcs.RunAnalysis();
+            iCurvatureAnalysis.RunAnalysis();
 
             // Success is returned only when at least one object was selected. Selecting nothing
             // gives Cancel and starts no analysis.
