@@ -22,10 +22,10 @@ internal class OrientationAnalysis : ComponentBase {
     public int DecimalPlaces = 3;
 
     /// <summary>Objects to analyze.</summary>
-    private List<TrackedObject> _geo_guid_curve_line_pointCloud_Objects = new();
+    private List<TrackedObject> _inputObjects = new();
 
     /// <summary>Meshes to analyze.</summary>
-    private List<MeshAnalysis> _objectsToAnalize = new();
+    private List<MeshAnalysis> _meshAnalyses = new();
 
     /// <summary>Bounding box of the document objects.</summary>
     private BoundingBox _boundingBox;
@@ -37,7 +37,7 @@ internal class OrientationAnalysis : ComponentBase {
     private double _northAngleRadians;
 
     /// <summary>Title to show in the viewpor when the command is running. It is an additional display conduit.</summary>
-    private TitleConduit DisplayConduit_AngleAnalysis_Title;
+    private TitleConduit _displayConduit_Title;
 
     /// <summary>Mesh display conduit false colors.</summary>
     private FalseColorConduit _displayConduit_MeshFalseColors;
@@ -46,7 +46,7 @@ internal class OrientationAnalysis : ComponentBase {
     private MeshWireConduit _displayConduit_MeshWires;
 
     /// <summary>Analyzed points display conduit.</summary>
-    private PointConduit _displayConduit_DisplayUnAnalizedPoints;
+    private PointConduit _displayConduit_AnalyzedPoints;
 
     /// <summary>Values as black text display conduit.</summary>
     private ValueTextConduit _displayConduit_DisplayValuesLinesBlackText;
@@ -65,9 +65,9 @@ internal class OrientationAnalysis : ComponentBase {
     private int displayJump = 1;
     private readonly int maxPointsToDisplay = 1000;
 
-    public OrientationAnalysis(DocumentSession session, List<TrackedObject> geo_guid_curve_line_pointCloud_Objects) {
+    public OrientationAnalysis(DocumentSession session, List<TrackedObject> inputObjects) {
         State = session;
-        _geo_guid_curve_line_pointCloud_Objects = geo_guid_curve_line_pointCloud_Objects;
+        _inputObjects = inputObjects;
         _northAngle = State.Document.Lights.Sun.North;
         _northAngleRadians = RhinoMath.ToRadians((Math.PI / 2) - RhinoMath.ToRadians(_northAngle));
     }
@@ -230,7 +230,7 @@ internal class OrientationAnalysis : ComponentBase {
             // runs again.
             if ((bool) LynxForRhinoCommonView.Analisis_Orientacion_Tipo_Alpha.IsChecked) {
                 
-                foreach (MeshAnalysis objAngleAnalysis in this._objectsToAnalize) {                    
+                foreach (MeshAnalysis objAngleAnalysis in this._meshAnalyses) {                    
                     objAngleAnalysis.UpdateVisibility();
                     objAngleAnalysis.BuildHorizontalMesh();
                 }
@@ -238,7 +238,7 @@ internal class OrientationAnalysis : ComponentBase {
             }
             else {
 
-                foreach (MeshAnalysis objAngleAnalysis in this._objectsToAnalize) {                   
+                foreach (MeshAnalysis objAngleAnalysis in this._meshAnalyses) {                   
                     objAngleAnalysis.UpdateVisibility();
                     objAngleAnalysis.BuildVerticalMesh();
 
@@ -274,7 +274,7 @@ internal class OrientationAnalysis : ComponentBase {
             // the analysis uses this conversion: 90 degrees minus north, in radians.
             this._northAngleRadians = ((Math.PI / 2) - RhinoMath.ToRadians(northAngle));
 
-            List<Mesh> meshes = MeshBuilder.MeshFromObjects(this._geo_guid_curve_line_pointCloud_Objects, AnalysisMeshSettings.MeshParameters);           
+            List<Mesh> meshes = MeshBuilder.MeshFromObjects(this._inputObjects, AnalysisMeshSettings.MeshParameters);           
             // The range sliders get the spans Alpha (-180 to 180) and Beta (-90 to 90) fall in before
             // any face is tested against them, and the decimals slider shows DecimalPlaces.
             LynxForRhinoCommonView.Analisis_Orientacion_Alpha_Rango.Alnovia_Minimum = LynxForRhinoCommonView.Analisis_Orientacion_Alpha_Rango.Alnovia_LowerValue = -180;
@@ -296,7 +296,7 @@ internal class OrientationAnalysis : ComponentBase {
                     // Called after every mesh while the counter keeps growing, so only the stride
                     // after the last mesh matters, and it reflects all meshes together.
                     this.CalculateMaxPointsDisplayed();                    
-                    this._objectsToAnalize.Add(currentObject);
+                    this._meshAnalyses.Add(currentObject);
                 }                
             }
             else {
@@ -311,13 +311,13 @@ internal class OrientationAnalysis : ComponentBase {
                     currentObject.BuildVerticalMesh();
                     this.CalculateMaxPointsDisplayed();
                     
-                    this._objectsToAnalize.Add(currentObject);
+                    this._meshAnalyses.Add(currentObject);
                 }
             }
 
             // An empty list here means MeshFromObjects produced no meshes, so nothing is displayed
             // and the inputs are never hidden.
-            if (this._objectsToAnalize.Count <= 0) {
+            if (this._meshAnalyses.Count <= 0) {
                 RhinoApp.WriteLine("Lynx4D:: lyAngleAnalysis command cancelled. There aren't Breps, Surfaces, Polysurfaces, Extrusions and/or Meshes to analyze.");
                 return false;
             }
@@ -326,25 +326,25 @@ internal class OrientationAnalysis : ComponentBase {
             this._boundingBox = State.Document.Objects.BoundingBox;
 
             // Objects to display in the ViewPort
-            this.DisplayConduit_AngleAnalysis_Title = new TitleConduit("Angle Analysis");
+            this._displayConduit_Title = new TitleConduit("Angle Analysis");
             // Conduits are created only here. Before a successful run they are null, which is why
             // the enable and disable helpers check for null.
             this._displayConduit_MeshFalseColors = new FalseColorConduit(this);
             this._displayConduit_MeshWires = new MeshWireConduit(this);
-            this._displayConduit_DisplayUnAnalizedPoints = new PointConduit(this);
+            this._displayConduit_AnalyzedPoints = new PointConduit(this);
             this._displayConduit_DisplayValuesLinesBlackText = new ValueTextConduit(this);
             this._displayConduit_DisplayValuesLinesObjectColorText = new ColoredTextConduit(this);
             this._displayConduit_DisplayValuesDotsBlackText = new DotConduit(this);
             this._displayConduit_DisplayValuesDotsObjectColorText = new ColoredDotConduit(this);
             
             // Display objects are now visible to the Rhino ViewPort
-            this.DisplayConduit_AngleAnalysis_Title.Enabled = true;
+            this._displayConduit_Title.Enabled = true;
 
             // Visibility of input objects in ViewPort
             if (!(bool) LynxForRhinoCommonView.Analisis_Orientacion_Comun_Mostrar_Objetos.IsChecked) {
                 // Inputs are hidden so that they do not cover the false-colour meshes. They are
                 // shown again after Enter below, whatever this checkbox said.
-                foreach (TrackedObject currentObject in this._geo_guid_curve_line_pointCloud_Objects) {
+                foreach (TrackedObject currentObject in this._inputObjects) {
                     State.Document.Objects.Hide(currentObject.ObjectId, false);
                 }
             }
@@ -353,7 +353,7 @@ internal class OrientationAnalysis : ComponentBase {
             // Visibility of display objects in ViewPort
             this._displayConduit_MeshFalseColors.Enabled = (bool) LynxForRhinoCommonView.Analisis_Orientacion_Comun_Mostrar_ColoresFalsosDeMalla.IsChecked;
             this._displayConduit_MeshWires.Enabled = (bool) LynxForRhinoCommonView.Analisis_Orientacion_Comun_Mostrar_AlambreDeMalla.IsChecked;
-            this._displayConduit_DisplayUnAnalizedPoints.Enabled = (bool) LynxForRhinoCommonView.Analisis_Orientacion_Comun_Mostrar_PuntosAnalizados.IsChecked;
+            this._displayConduit_AnalyzedPoints.Enabled = (bool) LynxForRhinoCommonView.Analisis_Orientacion_Comun_Mostrar_PuntosAnalizados.IsChecked;
 
             // Depending on the requiered display params, Values are displayed on display conduit instead of on concrete geometry...
             if ((bool) LynxForRhinoCommonView.Analisis_Orientacion_Comun_MostrarValores.IsChecked) {
@@ -401,7 +401,7 @@ internal class OrientationAnalysis : ComponentBase {
             this.DisableAllConduits();
 
             // Input objects are shown again
-            foreach (TrackedObject currentObject in this._geo_guid_curve_line_pointCloud_Objects) {
+            foreach (TrackedObject currentObject in this._inputObjects) {
                 State.Document.Objects.Show(currentObject.ObjectId, false);
             }
 
@@ -424,7 +424,7 @@ internal class OrientationAnalysis : ComponentBase {
     public void AddMeshesToDocument() {
 
         int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Mesh_" + State.Document.Groups.Count);
-        foreach (MeshAnalysis objAngleAnalysis in this._objectsToAnalize) {
+        foreach (MeshAnalysis objAngleAnalysis in this._meshAnalyses) {
 
             Guid meshId = State.Document.Objects.Add(objAngleAnalysis.SourceMesh);
             State.Document.Groups.AddToGroup(groupIndex, meshId);
@@ -434,7 +434,7 @@ internal class OrientationAnalysis : ComponentBase {
     public void AddHorizontalFalseColorMeshes() {
 
         int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Horizontal_MeshFalseColors_" + State.Document.Groups.Count);
-        foreach (MeshAnalysis objAngleAnalysis in this._objectsToAnalize) {
+        foreach (MeshAnalysis objAngleAnalysis in this._meshAnalyses) {
 
             Guid meshFalseColorsId = State.Document.Objects.Add(objAngleAnalysis.HorizontalColorMesh);
             State.Document.Groups.AddToGroup(groupIndex, meshFalseColorsId);
@@ -444,7 +444,7 @@ internal class OrientationAnalysis : ComponentBase {
     public void AddVerticalFalseColorMeshes() {
 
         int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Vertical_MeshFalseColors_" + State.Document.Groups.Count);
-        foreach (MeshAnalysis objAngleAnalysis in this._objectsToAnalize) {
+        foreach (MeshAnalysis objAngleAnalysis in this._meshAnalyses) {
 
             Guid meshFalseColorsId = State.Document.Objects.Add(objAngleAnalysis.VerticalColorMesh);
             State.Document.Groups.AddToGroup(groupIndex, meshFalseColorsId);
@@ -457,7 +457,7 @@ internal class OrientationAnalysis : ComponentBase {
     /// </summary>
     public void AddHorizontalPointClouds() {
 
-        foreach (MeshAnalysis objAngleAnalysis in this._objectsToAnalize) {
+        foreach (MeshAnalysis objAngleAnalysis in this._meshAnalyses) {
 
             PointCloud unAnalisedPointsCloud = new PointCloud();
             for (int j = 0; j < objAngleAnalysis.FacePoints.Count; j++) {
@@ -474,7 +474,7 @@ internal class OrientationAnalysis : ComponentBase {
 
     public void AddVerticalPointClouds() {
 
-        foreach (MeshAnalysis objAngleAnalysis in this._objectsToAnalize) {
+        foreach (MeshAnalysis objAngleAnalysis in this._meshAnalyses) {
 
             PointCloud unAnalisedPointsCloud = new PointCloud();
             for (int j = 0; j < objAngleAnalysis.FacePoints.Count; j++) {
@@ -494,7 +494,7 @@ internal class OrientationAnalysis : ComponentBase {
     /// </summary>
     public void AddHorizontalTextDots() {
 
-        foreach (MeshAnalysis objAngleAnalysis in this._objectsToAnalize) {
+        foreach (MeshAnalysis objAngleAnalysis in this._meshAnalyses) {
 
             int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Horizontal_Values_" + State.Document.Groups.Count);
 
@@ -521,7 +521,7 @@ internal class OrientationAnalysis : ComponentBase {
 
     public void AddHorizontalColoredTextDots() {
 
-        foreach (MeshAnalysis objAngleAnalysis in this._objectsToAnalize) {
+        foreach (MeshAnalysis objAngleAnalysis in this._meshAnalyses) {
 
             int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Horizontal_Values_" + State.Document.Groups.Count);
 
@@ -546,7 +546,7 @@ internal class OrientationAnalysis : ComponentBase {
 
     public void AddVerticalTextDots() {
 
-        foreach (MeshAnalysis objAngleAnalysis in this._objectsToAnalize) {
+        foreach (MeshAnalysis objAngleAnalysis in this._meshAnalyses) {
 
             int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Vertical_Values_" + State.Document.Groups.Count);
 
@@ -564,7 +564,7 @@ internal class OrientationAnalysis : ComponentBase {
     }
 
     public void AddVerticalColoredTextDots() {
-        foreach (MeshAnalysis objAngleAnalysis in this._objectsToAnalize) {
+        foreach (MeshAnalysis objAngleAnalysis in this._meshAnalyses) {
 
             int groupIndex = State.Document.Groups.Add("Lynx_AngleAnalysis_Vertical_Values_" + State.Document.Groups.Count);
 
@@ -613,21 +613,21 @@ internal class OrientationAnalysis : ComponentBase {
     }
 
     public void EnableTitleConduit() {
-        EnableDisplayConduit(DisplayConduit_AngleAnalysis_Title);
+        EnableDisplayConduit(_displayConduit_Title);
     }
 
     public void DisableTitleConduit() {
-        DisableDisplayConduit(DisplayConduit_AngleAnalysis_Title);
+        DisableDisplayConduit(_displayConduit_Title);
     }
 
     public void ShowObjects() {
-        foreach (TrackedObject currentObject in this._geo_guid_curve_line_pointCloud_Objects) {
+        foreach (TrackedObject currentObject in this._inputObjects) {
             State.Document.Objects.Show(currentObject.ObjectId, false);
         }
     }
 
     public void HideObjects() {
-        foreach (TrackedObject currentObject in this._geo_guid_curve_line_pointCloud_Objects) {
+        foreach (TrackedObject currentObject in this._inputObjects) {
             State.Document.Objects.Hide(currentObject.ObjectId, false);
         }
     }
@@ -649,11 +649,11 @@ internal class OrientationAnalysis : ComponentBase {
     }
 
     public void EnablePointConduit() {
-        EnableDisplayConduit(_displayConduit_DisplayUnAnalizedPoints);
+        EnableDisplayConduit(_displayConduit_AnalyzedPoints);
     }
 
     public void DisablePointConduit() {
-        DisableDisplayConduit(_displayConduit_DisplayUnAnalizedPoints);
+        DisableDisplayConduit(_displayConduit_AnalyzedPoints);
     }
 
     public void DisableValueConduits() {
@@ -742,13 +742,13 @@ internal class OrientationAnalysis : ComponentBase {
             // is drawn without rerunning the analysis.
             if (LynxForRhinoCommonView.Analisis_Orientacion_Tipo_Alpha.IsChecked == true) {
 
-                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._objectsToAnalize) {                    
+                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._meshAnalyses) {                    
                     e.Display.DrawMeshFalseColors(objAngleAnalysis.HorizontalColorMesh);
                 }
             }
             else {
 
-                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._objectsToAnalize) {
+                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._meshAnalyses) {
                                         
                     e.Display.DrawMeshFalseColors(objAngleAnalysis.VerticalColorMesh);
                 }
@@ -770,7 +770,7 @@ internal class OrientationAnalysis : ComponentBase {
         }
 
         protected override void PostDrawObjects(DrawEventArgs e) {
-            foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._objectsToAnalize) {                
+            foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._meshAnalyses) {                
                 e.Display.DrawMeshWires(objAngleAnalysis.SourceMesh, Color.Black);
             }
         }
@@ -790,7 +790,7 @@ internal class OrientationAnalysis : ComponentBase {
         protected override void PostDrawObjects(DrawEventArgs e) {
 
             if (LynxForRhinoCommonView.Analisis_Orientacion_Tipo_Alpha.IsChecked == true) {
-                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._objectsToAnalize) {
+                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._meshAnalyses) {
 
                     for (int j = 0; j < objAngleAnalysis.FacePoints.Count; j++) {
                         if (objAngleAnalysis.IsInRange[j]) {
@@ -803,7 +803,7 @@ internal class OrientationAnalysis : ComponentBase {
                 }
             }
             else {
-                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._objectsToAnalize) {
+                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._meshAnalyses) {
 
                     for (int j = 0; j < objAngleAnalysis.FacePoints.Count; j++) {
                         if (objAngleAnalysis.IsInRange[j]) {
@@ -828,7 +828,7 @@ internal class OrientationAnalysis : ComponentBase {
 
         protected override void PostDrawObjects(DrawEventArgs e) {
             if (LynxForRhinoCommonView.Analisis_Orientacion_Tipo_Alpha.IsChecked == true) {
-                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._objectsToAnalize) {
+                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._meshAnalyses) {
                     // Labels are thinned by the shared displayJump stride, which RefreshAnalysis
                     // and RunAnalysis keep current.
                     for (int j = 0; j < objAngleAnalysis.FacePoints.Count; j += this._OrientationAnalysisClass.displayJump) {
@@ -839,7 +839,7 @@ internal class OrientationAnalysis : ComponentBase {
                 }
             }
             else {
-                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._objectsToAnalize) {
+                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._meshAnalyses) {
                     for (int j = 0; j < objAngleAnalysis.FacePoints.Count; j += this._OrientationAnalysisClass.displayJump) {
                         if (objAngleAnalysis.IsInRange[j]) {
                             e.Display.Draw2dText(objAngleAnalysis.VerticalValues[j].ToString(), Color.Black, objAngleAnalysis.FacePoints[j], true, 12);
@@ -862,7 +862,7 @@ internal class OrientationAnalysis : ComponentBase {
 
         protected override void PostDrawObjects(DrawEventArgs e) {
             if (LynxForRhinoCommonView.Analisis_Orientacion_Tipo_Alpha.IsChecked == true) {
-                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._objectsToAnalize) {
+                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._meshAnalyses) {
                     for (int j = 0; j < objAngleAnalysis.FacePoints.Count; j += this._OrientationAnalysisClass.displayJump) {
                         if (objAngleAnalysis.IsInRange[j]) {
                             e.Display.Draw2dText(objAngleAnalysis.HorizontalLabels[j], objAngleAnalysis.HorizontalColors[j], objAngleAnalysis.FacePoints[j], true, 12);
@@ -871,7 +871,7 @@ internal class OrientationAnalysis : ComponentBase {
                 }
             }
             else {
-                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._objectsToAnalize) {
+                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._meshAnalyses) {
                     for (int j = 0; j < objAngleAnalysis.FacePoints.Count; j += this._OrientationAnalysisClass.displayJump) {
                         if (objAngleAnalysis.IsInRange[j]) {
                             e.Display.Draw2dText(objAngleAnalysis.VerticalValues[j].ToString(), objAngleAnalysis.VerticalColors[j], objAngleAnalysis.FacePoints[j], true, 12);
@@ -894,7 +894,7 @@ internal class OrientationAnalysis : ComponentBase {
 
         protected override void PostDrawObjects(DrawEventArgs e) {
             if (LynxForRhinoCommonView.Analisis_Orientacion_Tipo_Alpha.IsChecked == true) {
-                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._objectsToAnalize) {
+                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._meshAnalyses) {
                     for (int j = 0; j < objAngleAnalysis.FacePoints.Count; j += this._OrientationAnalysisClass.displayJump) {
                         // Dots skip horizontal faces through their empty label, whereas the text
                         // conduits draw the empty string.
@@ -905,7 +905,7 @@ internal class OrientationAnalysis : ComponentBase {
                 }
             }
             else {
-                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._objectsToAnalize) {
+                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._meshAnalyses) {
                     for (int j = 0; j < objAngleAnalysis.FacePoints.Count; j += this._OrientationAnalysisClass.displayJump) {
                         if (objAngleAnalysis.IsInRange[j]) {
                             e.Display.DrawDot(objAngleAnalysis.FacePoints[j], objAngleAnalysis.VerticalValues[j].ToString());
@@ -928,7 +928,7 @@ internal class OrientationAnalysis : ComponentBase {
 
         protected override void PostDrawObjects(DrawEventArgs e) {
             if (LynxForRhinoCommonView.Analisis_Orientacion_Tipo_Alpha.IsChecked == true) {
-                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._objectsToAnalize) {
+                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._meshAnalyses) {
                     for (int j = 0; j < objAngleAnalysis.FacePoints.Count; j += this._OrientationAnalysisClass.displayJump) {
                         if ((objAngleAnalysis.IsInRange[j] == true) && (!String.IsNullOrEmpty(objAngleAnalysis.HorizontalLabels[j]))) {
                             e.Display.DrawDot(objAngleAnalysis.FacePoints[j], objAngleAnalysis.HorizontalLabels[j], objAngleAnalysis.HorizontalColors[j], Color.Black);
@@ -937,7 +937,7 @@ internal class OrientationAnalysis : ComponentBase {
                 }
             }
             else {
-                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._objectsToAnalize) {
+                foreach (MeshAnalysis objAngleAnalysis in this._OrientationAnalysisClass._meshAnalyses) {
                     for (int j = 0; j < objAngleAnalysis.FacePoints.Count; j += this._OrientationAnalysisClass.displayJump) {
                         if (objAngleAnalysis.IsInRange[j]) {
                             e.Display.DrawDot(objAngleAnalysis.FacePoints[j], objAngleAnalysis.VerticalValues[j].ToString(), objAngleAnalysis.VerticalColors[j], Color.Black);
