@@ -956,86 +956,86 @@ internal class OrientationAnalysis : ComponentBase {
 
         private OrientationAnalysis _OrientationAnalysisClass;
 
-        private Mesh _baseMesh = new Mesh();
-        private Mesh _baseMeshAlphaColors = new Mesh();
-        private Mesh _baseMeshBetaColors = new Mesh();
-        private List<Point3d> _meshSensorPoints = new List<Point3d>();
-        private List<Vector3d> _meshSensorPointVectors = new List<Vector3d>();
-        private List<double> _meshSensorPointAlphaValues = new List<double>();
-        private List<double> _meshSensorPointBetaValues = new List<double>();
-        private List<string> _meshSensorPointAlphaTextValues = new List<string>();
-        private List<Color> _meshSensorPointAlphaColors = new List<Color>();
-        private List<Color> _meshSensorPointBetaColors = new List<Color>();
-        private List<bool> _meshSensorPointVisibilityhAlpha = new List<bool>();
-        private List<Color> _meshSensorPointColorsAlpha = new List<Color>();
-        private List<Color> _meshSensorPointColorsBeta = new List<Color>();
+        private Mesh _sourceMesh = new Mesh();
+        private Mesh _horizontalColorMesh = new Mesh();
+        private Mesh _verticalColorMesh = new Mesh();
+        private List<Point3d> _facePoints = new List<Point3d>();
+        private List<Vector3d> _faceNormals = new List<Vector3d>();
+        private List<double> _horizontalValues = new List<double>();
+        private List<double> _verticalValues = new List<double>();
+        private List<string> _horizontalLabels = new List<string>();
+        private List<Color> _horizontalColors = new List<Color>();
+        private List<Color> _verticalColors = new List<Color>();
+        private List<bool> _isInRange = new List<bool>();
+        private List<Color> _horizontalDisplayColors = new List<Color>();
+        private List<Color> _verticalDisplayColors = new List<Color>();
         public MeshAnalysis(OrientationAnalysis OrientationAnalysisClass) {
             this._OrientationAnalysisClass = OrientationAnalysisClass;
         }
 
         public Mesh SourceMesh {
-            get => _baseMesh;
-            set => _baseMesh = value;
+            get => _sourceMesh;
+            set => _sourceMesh = value;
         }
 
         public Mesh HorizontalColorMesh {
-            get => _baseMeshAlphaColors;
-            set => _baseMeshAlphaColors = value;
+            get => _horizontalColorMesh;
+            set => _horizontalColorMesh = value;
         }
 
         public Mesh VerticalColorMesh {
-            get => _baseMeshBetaColors;
-            set => _baseMeshBetaColors = value;
+            get => _verticalColorMesh;
+            set => _verticalColorMesh = value;
         }
 
         public List<Point3d> FacePoints {
-            get => _meshSensorPoints;
-            set => _meshSensorPoints = value;
+            get => _facePoints;
+            set => _facePoints = value;
         }
 
         public List<Vector3d> FaceNormals {
-            get => _meshSensorPointVectors;
-            set => _meshSensorPointVectors = value;
+            get => _faceNormals;
+            set => _faceNormals = value;
         }
 
         public List<double> HorizontalValues {
-            get => _meshSensorPointAlphaValues;
-            set => _meshSensorPointAlphaValues = value;
+            get => _horizontalValues;
+            set => _horizontalValues = value;
         }
 
         public List<double> VerticalValues {
-            get => _meshSensorPointBetaValues;
-            set => _meshSensorPointBetaValues = value;
+            get => _verticalValues;
+            set => _verticalValues = value;
         }
 
         public List<string> HorizontalLabels {
-            get => _meshSensorPointAlphaTextValues;
-            set => _meshSensorPointAlphaTextValues = value;
+            get => _horizontalLabels;
+            set => _horizontalLabels = value;
         }
 
         public List<Color> HorizontalColors {
-            get => _meshSensorPointAlphaColors;
-            set => _meshSensorPointAlphaColors = value;
+            get => _horizontalColors;
+            set => _horizontalColors = value;
         }
 
         public List<Color> VerticalColors {
-            get => _meshSensorPointBetaColors;
-            set => _meshSensorPointBetaColors = value;
+            get => _verticalColors;
+            set => _verticalColors = value;
         }
 
         public List<bool> IsInRange {
-            get => _meshSensorPointVisibilityhAlpha;
-            set => _meshSensorPointVisibilityhAlpha = value;
+            get => _isInRange;
+            set => _isInRange = value;
         }
 
         public List<Color> HorizontalDisplayColors {
-            get => _meshSensorPointColorsAlpha;
-            set => _meshSensorPointColorsAlpha = value;
+            get => _horizontalDisplayColors;
+            set => _horizontalDisplayColors = value;
         }
 
         public List<Color> VerticalDisplayColors {
-            get => _meshSensorPointColorsBeta;
-            set => _meshSensorPointColorsBeta = value;
+            get => _verticalDisplayColors;
+            set => _verticalDisplayColors = value;
         }
 
 
