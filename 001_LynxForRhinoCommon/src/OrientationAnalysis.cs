@@ -79,8 +79,8 @@ internal class OrientationAnalysis : ComponentBase {
     /// </summary>
     private void CalculateMaxPointsDisplayed() {
         // This is the integer quotient; the Round that follows has nothing left to round.
-        double TotalPointsToDisplay = num_PointsDisplayed / this.maxPointsToDisplay;
-        this.displayJump = (int) Math.Round(TotalPointsToDisplay, 0);
+        double quotient = num_PointsDisplayed / this.maxPointsToDisplay;
+        this.displayJump = (int) Math.Round(quotient, 0);
 
         // Min jump value
         if (this.displayJump < 1) {
@@ -119,14 +119,14 @@ internal class OrientationAnalysis : ComponentBase {
         
         // Rounding before the zero test makes a normal like (0.0004, 0, 1) count as horizontal, so
         // it gets the infinite Alpha rather than an unstable heading.
-        Vector3d normalChromatic = new Vector3d(Math.Round(normal.X, 3), Math.Round(normal.Y, 3), Math.Round(normal.Z, 3));
+        Vector3d roundedNormal = new Vector3d(Math.Round(normal.X, 3), Math.Round(normal.Y, 3), Math.Round(normal.Z, 3));
         // Horizontal projection of the normal; Beta is measured between the normal and this
         // vector.
-        Vector3d normalForBeta = new Vector3d(normalChromatic.X, normalChromatic.Y, 0);
+        Vector3d normalForBeta = new Vector3d(roundedNormal.X, roundedNormal.Y, 0);
         // A second copy of the projection, rotated about world Z by the north angle so that Alpha
         // is measured against the model's north rather than the world Y axis.
-        Vector3d northVector = new Vector3d(normalChromatic.X, normalChromatic.Y, 0);
-        northVector.Rotate(northAngleRadians, new Vector3d(0, 0, 1));
+        Vector3d rotatedProjection = new Vector3d(roundedNormal.X, roundedNormal.Y, 0);
+        rotatedProjection.Rotate(northAngleRadians, new Vector3d(0, 0, 1));
 
         // A face whose rounded normal has no horizontal part has no heading. Alpha becomes
         // +Infinity (facing up) or -Infinity (facing down) and its label is empty, so label-based
@@ -135,7 +135,7 @@ internal class OrientationAnalysis : ComponentBase {
             alphaAngle = Double.PositiveInfinity;
             betaAngle = 90;
             alphaText = string.Empty;         
-            if (point.Z + normalChromatic.Z < point.Z) {
+            if (point.Z + roundedNormal.Z < point.Z) {
                 alphaAngle = Double.NegativeInfinity;
                 betaAngle = -betaAngle;
                 alphaText = string.Empty;
@@ -147,18 +147,18 @@ internal class OrientationAnalysis : ComponentBase {
             // VectorAngle gives 0 to 180 degrees against (0,-1,0). Example with no rotation:
             // normal (1,0,0) is 90 degrees from (0,-1,0) and has X > 0, so the next test flips it
             // to -90. Normal (0,-1,0) gives 0, and (0,1,0) gives 180.
-            alphaAngle = Math.Round(RhinoMath.ToDegrees(Vector3d.VectorAngle(_globalNormalVector, northVector)), 3);
+            alphaAngle = Math.Round(RhinoMath.ToDegrees(Vector3d.VectorAngle(_globalNormalVector, rotatedProjection)), 3);
             // Sign rule: a rotated projection pointing toward +X gives a negative Alpha, so Alpha
             // covers -180 to 180.
-            if (point.X + northVector.X > point.X) {
+            if (point.X + rotatedProjection.X > point.X) {
                 alphaAngle = -alphaAngle;
             }
 
             // Beta is 0 for a vertical wall and approaches 90 as the face turns toward up.
             // Example: normal (0.707, 0, 0.707) gives 45.
-            betaAngle = Math.Round(RhinoMath.ToDegrees(Vector3d.VectorAngle(normalChromatic, normalForBeta)), 3);            
+            betaAngle = Math.Round(RhinoMath.ToDegrees(Vector3d.VectorAngle(roundedNormal, normalForBeta)), 3);            
             // Faces pointing downward get a negative Beta, so Beta covers -90 to 90.
-            if (point.Z + normalChromatic.Z < point.Z) {
+            if (point.Z + roundedNormal.Z < point.Z) {
                 betaAngle = -betaAngle;
             }
 
@@ -186,11 +186,11 @@ internal class OrientationAnalysis : ComponentBase {
             // Maps |angle| from 0 to 180 onto hue 0 to about 0.667. Example: 90 gives 0.333 and
             // 180 gives 0.6669. East and west headings of equal size share a colour because the
             // sign is dropped.
-            const double doubleRange = 0.003705;
-            const double value = 0.5;
+            const double huePerDegree = 0.003705;
+            const double lightness = 0.5;
 
-            double hue = anglePositive * doubleRange;
-            ColorHSL colorHSL = new ColorHSL(hue, 1, value);
+            double hue = anglePositive * huePerDegree;
+            ColorHSL colorHSL = new ColorHSL(hue, 1, lightness);
             alphaColor = colorHSL.ToArgbColor();
         }
         return alphaColor;
@@ -201,14 +201,14 @@ internal class OrientationAnalysis : ComponentBase {
     /// <returns>A Color value.</returns>
     private static Color SetBetaColor(double angle) {
 
-        const double doubleRange = 0.003705;
-        const double value = 0.5;
+        const double huePerDegree = 0.003705;
+        const double lightness = 0.5;
 
         // Reverses Beta so that up-facing (90) gives hue 0, vertical (0) gives 0.333, and
         // down-facing (-90) gives 0.6669. Beta is never infinite, so no guard is needed here.
-        double newAngle = (-angle   + 90) * doubleRange;
+        double hue = (-angle   + 90) * huePerDegree;
 
-        ColorHSL colorHSL = new ColorHSL(newAngle, 1, value);
+        ColorHSL colorHSL = new ColorHSL(hue, 1, lightness);
 
         return colorHSL.ToArgbColor();
     }
@@ -459,16 +459,16 @@ internal class OrientationAnalysis : ComponentBase {
 
         foreach (MeshAnalysis objAngleAnalysis in this._meshAnalyses) {
 
-            PointCloud unAnalisedPointsCloud = new PointCloud();
+            PointCloud pointCloud = new PointCloud();
             for (int j = 0; j < objAngleAnalysis.FacePoints.Count; j++) {
 
                 if (objAngleAnalysis.IsInRange[j]) {
-                    unAnalisedPointsCloud.Add(objAngleAnalysis.FacePoints[j], objAngleAnalysis.HorizontalColors[j]);
+                    pointCloud.Add(objAngleAnalysis.FacePoints[j], objAngleAnalysis.HorizontalColors[j]);
 
                 }
             }
 
-            State.Document.Objects.Add(unAnalisedPointsCloud);
+            State.Document.Objects.Add(pointCloud);
         }
     }
 
@@ -476,15 +476,15 @@ internal class OrientationAnalysis : ComponentBase {
 
         foreach (MeshAnalysis objAngleAnalysis in this._meshAnalyses) {
 
-            PointCloud unAnalisedPointsCloud = new PointCloud();
+            PointCloud pointCloud = new PointCloud();
             for (int j = 0; j < objAngleAnalysis.FacePoints.Count; j++) {
 
                 if (objAngleAnalysis.IsInRange[j]) {
-                    unAnalisedPointsCloud.Add(objAngleAnalysis.FacePoints[j], objAngleAnalysis.VerticalColors[j]);
+                    pointCloud.Add(objAngleAnalysis.FacePoints[j], objAngleAnalysis.VerticalColors[j]);
                 }
             }
 
-            State.Document.Objects.Add(unAnalisedPointsCloud);
+            State.Document.Objects.Add(pointCloud);
         }
     }
 
@@ -513,8 +513,8 @@ internal class OrientationAnalysis : ComponentBase {
 
                 // Rounded to DecimalPlaces, unlike the on-screen labels, which always show 3
                 // decimals.
-                Guid textId1 = State.Document.Objects.AddTextDot(Math.Round(objAngleAnalysis.HorizontalValues[j], this.DecimalPlaces).ToString(), objAngleAnalysis.FacePoints[j]);
-                State.Document.Groups.AddToGroup(groupIndex, textId1);
+                Guid textId = State.Document.Objects.AddTextDot(Math.Round(objAngleAnalysis.HorizontalValues[j], this.DecimalPlaces).ToString(), objAngleAnalysis.FacePoints[j]);
+                State.Document.Groups.AddToGroup(groupIndex, textId);
             }
         }
     }
@@ -537,9 +537,9 @@ internal class OrientationAnalysis : ComponentBase {
                 attributes.ObjectColor = objAngleAnalysis.HorizontalColors[j];
                 attributes.ColorSource = ObjectColorSource.ColorFromObject;
 
-                Guid textId1 = State.Document.Objects.AddTextDot(Math.Round(objAngleAnalysis.HorizontalValues[j], this.DecimalPlaces).ToString(), objAngleAnalysis.FacePoints[j], attributes);
+                Guid textId = State.Document.Objects.AddTextDot(Math.Round(objAngleAnalysis.HorizontalValues[j], this.DecimalPlaces).ToString(), objAngleAnalysis.FacePoints[j], attributes);
 
-                State.Document.Groups.AddToGroup(groupIndex, textId1);
+                State.Document.Groups.AddToGroup(groupIndex, textId);
             }
         }
     }
@@ -556,9 +556,9 @@ internal class OrientationAnalysis : ComponentBase {
                     continue;
                 }
 
-                Guid textId1 = State.Document.Objects.AddTextDot(Math.Round(objAngleAnalysis.VerticalValues[j], this.DecimalPlaces).ToString(), objAngleAnalysis.FacePoints[j]);
+                Guid textId = State.Document.Objects.AddTextDot(Math.Round(objAngleAnalysis.VerticalValues[j], this.DecimalPlaces).ToString(), objAngleAnalysis.FacePoints[j]);
 
-                State.Document.Groups.AddToGroup(groupIndex, textId1);
+                State.Document.Groups.AddToGroup(groupIndex, textId);
             }
         }
     }
@@ -577,9 +577,9 @@ internal class OrientationAnalysis : ComponentBase {
                 attributes.ObjectColor = objAngleAnalysis.VerticalColors[j];
                 attributes.ColorSource = ObjectColorSource.ColorFromObject;
 
-                Guid textId1 = State.Document.Objects.AddTextDot(Math.Round(objAngleAnalysis.VerticalValues[j], this.DecimalPlaces).ToString(), objAngleAnalysis.FacePoints[j], attributes);
+                Guid textId = State.Document.Objects.AddTextDot(Math.Round(objAngleAnalysis.VerticalValues[j], this.DecimalPlaces).ToString(), objAngleAnalysis.FacePoints[j], attributes);
 
-                State.Document.Groups.AddToGroup(groupIndex, textId1);
+                State.Document.Groups.AddToGroup(groupIndex, textId);
             }
         }
     }
@@ -697,10 +697,10 @@ internal class OrientationAnalysis : ComponentBase {
 
     public class TitleConduit : DisplayConduit {
 
-        private string value = "Title";
+        private string title = "Title";
 
         public TitleConduit(string name) {
-            this.value = name;
+            this.title = name;
         }
 
         protected override void CalculateBoundingBox(CalculateBoundingBoxEventArgs e) {
@@ -717,7 +717,7 @@ internal class OrientationAnalysis : ComponentBase {
             double y = bounds.Top;
             Point2d location = new Point2d(x, y + 40);
 
-            e.Display.Draw2dText(this.value, DisplayStyles.SelectedColor, location, false, 16);
+            e.Display.Draw2dText(this.title, DisplayStyles.SelectedColor, location, false, 16);
         }
     }
 
@@ -1044,7 +1044,7 @@ internal class OrientationAnalysis : ComponentBase {
         /// range. Both bounds are inclusive and are rounded to 3 decimals to match the rounded
         /// angles. Horizontal faces, with infinite Alpha, pass on Beta alone.
         /// </summary>
-        private static bool IsSensorVisible(double angleAlpha, double angleBeta, OrientationAnalysis _OrientationAnalysis) {
+        private static bool IsSensorVisible(double angleAlpha, double angleBeta, OrientationAnalysis analysis) {
             double angleAlphaLowerValue = Math.Round(LynxForRhinoCommonView.Analisis_Orientacion_Alpha_Rango.Alnovia_LowerValue, 3);
             double angleAlphaUpperValue = Math.Round(LynxForRhinoCommonView.Analisis_Orientacion_Alpha_Rango.Alnovia_UpperValue, 3);
 
@@ -1058,13 +1058,13 @@ internal class OrientationAnalysis : ComponentBase {
                     // Side effect: each passing face increments the owner's num_PointsDisplayed,
                     // which drives the label stride. Callers must reset the counter before a full
                     // pass, or counts from earlier passes accumulate.
-                    _OrientationAnalysis.num_PointsDisplayed += 1;
+                    analysis.num_PointsDisplayed += 1;
 
                     return true;
                 }
                 
                 if ((angleAlpha >= angleAlphaLowerValue) && (angleAlpha <= angleAlphaUpperValue)) {
-                    _OrientationAnalysis.num_PointsDisplayed += 1;                    
+                    analysis.num_PointsDisplayed += 1;                    
                     return true;
                 }
                 else {
@@ -1097,7 +1097,7 @@ internal class OrientationAnalysis : ComponentBase {
         /// with one entry per face in SourceMesh. FaceNormals must be current, which is why callers
         /// run RebuildNormals first.
         /// </summary>
-        public void AnalyzeFaces(double northAngle) {
+        public void AnalyzeFaces(double northAngleRadians) {
 
             this.FacePoints = new List<Point3d>();
             this.FaceNormals = new List<Vector3d>();
@@ -1116,7 +1116,7 @@ internal class OrientationAnalysis : ComponentBase {
                 // face reports the opposite heading and a Beta of the opposite sign.
                 Vector3d currentVector = this.SourceMesh.FaceNormals[i];
 
-                (double Alpha, double Beta, string AlphaText) angles = OrientationAnalysis.ComputeOrientation(currentPoint, currentVector, northAngle);
+                (double Alpha, double Beta, string AlphaText) angles = OrientationAnalysis.ComputeOrientation(currentPoint, currentVector, northAngleRadians);
 
                 double angleAlpha = angles.Alpha;
                 double angleBeta = angles.Beta;
