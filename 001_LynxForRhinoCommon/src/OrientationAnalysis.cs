@@ -171,10 +171,10 @@ internal class OrientationAnalysis : ComponentBase {
         return (alphaAngle, betaAngle, alphaText);
     }
 
-    /// <summary>Set Alpha color based on an angle.</summary>
+    /// <summary>Gets the Alpha color for an angle.</summary>
     /// <param name="angle">Angle value.</param>
     /// <returns>A Color value.</returns>
-    private static Color SetAlphaColor(double angle) {
+    private static Color GetAlphaColor(double angle) {
 
         Color alphaColor = DisplayStyles.LabelColor;
 
@@ -196,10 +196,10 @@ internal class OrientationAnalysis : ComponentBase {
         return alphaColor;
     }
 
-    /// <summary>Set Beta color based on an angle.</summary>
+    /// <summary>Gets the Beta color for an angle.</summary>
     /// <param name="angle">Angle value.</param>
     /// <returns>A Color value.</returns>
-    private static Color SetBetaColor(double angle) {
+    private static Color GetBetaColor(double angle) {
 
         const double huePerDegree = 0.003705;
         const double lightness = 0.5;
@@ -1122,8 +1122,8 @@ internal class OrientationAnalysis : ComponentBase {
                 double angleBeta = angles.Beta;
                 string angleAlphaText = angles.AlphaText;
 
-                Color newSensorPointAlphaColor = OrientationAnalysis.SetAlphaColor(angleAlpha);
-                Color newSensorPointBetaColor = OrientationAnalysis.SetBetaColor(angleBeta);
+                Color newSensorPointAlphaColor = OrientationAnalysis.GetAlphaColor(angleAlpha);
+                Color newSensorPointBetaColor = OrientationAnalysis.GetBetaColor(angleBeta);
 
                 // Must run after the counter reset in RunAnalysis, because this call increments
                 // num_PointsDisplayed.
