@@ -190,8 +190,7 @@ internal class OrientationAnalysis : ComponentBase {
             const double lightness = 0.5;
 
             double hue = anglePositive * huePerDegree;
-            ColorHSL colorHSL = new ColorHSL(hue, 1, lightness);
-            alphaColor = colorHSL.ToArgbColor();
+            alphaColor = new ColorHSL(hue, 1, lightness).ToArgbColor();
         }
         return alphaColor;
     }
@@ -208,9 +207,7 @@ internal class OrientationAnalysis : ComponentBase {
         // down-facing (-90) gives 0.6669. Beta is never infinite, so no guard is needed here.
         double hue = (-angle   + 90) * huePerDegree;
 
-        ColorHSL colorHSL = new ColorHSL(hue, 1, lightness);
-
-        return colorHSL.ToArgbColor();
+        return new ColorHSL(hue, 1, lightness).ToArgbColor();
     }
     /// <summary>Refreshes de Rhino ViewPort.</summary>
     public void RedrawViews() {
