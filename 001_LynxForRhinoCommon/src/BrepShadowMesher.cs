@@ -55,120 +55,120 @@ internal class BrepShadowMesher {
 	/// Uses the same dispatch order as the scene collector: solid, instance, cloud, point. The
 	/// meshing settings come from ProfileName rather than the session's object mode.
 	/// </summary>
-	public static (List<Mesh>, List<PointCloud>, List<Point>) CollectSelectedGeometry(List<TrackedObject> ss) {
-		List<Mesh> meshs = new List<Mesh>();
+	public static (List<Mesh>, List<PointCloud>, List<Point>) CollectSelectedGeometry(List<TrackedObject> trackedObjects) {
+		List<Mesh> meshes = new List<Mesh>();
 		List<PointCloud> pointClouds = new List<PointCloud>();
 		List<Point> points = new List<Point>();
 		MeshingParameters meshingParameters = CreateMeshingParameterSet();
-		foreach (TrackedObject trackedObject in ss) {
-			ObjRef val = new ObjRef(trackedObject.ObjectId);
+		foreach (TrackedObject trackedObject in trackedObjects) {
+			ObjRef objRef = new ObjRef(trackedObject.ObjectId);
 
-			if (val == null) {
+			if (objRef == null) {
 				continue;
 			}
 
-			Brep brep = val.Brep();
+			Brep brep = objRef.Brep();
 
 			if (brep != null) {
-				Mesh[] array = Mesh.CreateFromBrep(brep, meshingParameters);
+				Mesh[] brepMeshes = Mesh.CreateFromBrep(brep, meshingParameters);
 
-				foreach (Mesh item in array ?? new Mesh[0]) {
-					meshs.Add(item);
+				foreach (Mesh mesh in brepMeshes ?? new Mesh[0]) {
+					meshes.Add(mesh);
 				}
 
 				continue;
 			}
 
-			InstanceObject val2 = val.Object() as InstanceObject;
+			InstanceObject instance = objRef.Object() as InstanceObject;
 
-			if (val2 != null) {
-				var val3 = InstanceExploder.ExplodeInstance(val2);
+			if (instance != null) {
+				var parts = InstanceExploder.ExplodeInstance(instance);
 
-				foreach (GeometryBase item2 in val3) {
-					Brep val4 = item2 as Brep;
+				foreach (GeometryBase part in parts) {
+					Brep partBrep = part as Brep;
 
-					if (val4 != null) {
-						Mesh[] array = Mesh.CreateFromBrep(val4, meshingParameters);
+					if (partBrep != null) {
+						Mesh[] brepMeshes = Mesh.CreateFromBrep(partBrep, meshingParameters);
 
-						foreach (Mesh item3 in array ?? new Mesh[0]) {
-							meshs.Add(item3);
+						foreach (Mesh mesh in brepMeshes ?? new Mesh[0]) {
+							meshes.Add(mesh);
 						}
 
 						continue;
 					}
 
-					Extrusion val5 = item2 as Extrusion;
+					Extrusion extrusion = part as Extrusion;
 
-					if (val5 != null) {
-						Mesh[] array = Mesh.CreateFromBrep(val5.ToBrep(), meshingParameters);
+					if (extrusion != null) {
+						Mesh[] brepMeshes = Mesh.CreateFromBrep(extrusion.ToBrep(), meshingParameters);
 
-						foreach (Mesh item4 in array ?? new Mesh[0]) {
-							meshs.Add(item4);
+						foreach (Mesh mesh in brepMeshes ?? new Mesh[0]) {
+							meshes.Add(mesh);
 						}
 
 						continue;
 					}
 
-					PointCloud val6 = item2 as PointCloud;
+					PointCloud partCloud = part as PointCloud;
 
-					if (val6 != null) {
-						pointClouds.Add(val6); 
+					if (partCloud != null) {
+						pointClouds.Add(partCloud); 
 						continue; 
 					}
 
-					Point val7 = item2 as Point;
+					Point partPoint = part as Point;
 
-					if (val7 != null) {
-						points.Add(val7); 
+					if (partPoint != null) {
+						points.Add(partPoint); 
 					}
 				}
 
 				continue; 
 			}
 
-			PointCloud val8 = val.PointCloud();
+			PointCloud pointCloud = objRef.PointCloud();
 
-			if (val8 != null) {
-			    pointClouds.Add(val8);
+			if (pointCloud != null) {
+			    pointClouds.Add(pointCloud);
 
 				continue; 
 			}
 
-			Point val9 = val.Point();
+			Point point = objRef.Point();
 
-			if (val9 != null) {
-			    points.Add(val9);
+			if (point != null) {
+			    points.Add(point);
 			}
 		}
 
-		return (meshs, pointClouds, points);
+		return (meshes, pointClouds, points);
 	}
 
 	/// <summary>
 	/// Mirrors the object-mode parameters. GridMode 0 is coarse, and any other value is fine.
 	/// </summary>
 	public static MeshingParameters CreateBasicMeshingParameters() {
-		MeshingParameters val = new MeshingParameters();
-		val.RelativeTolerance = 0.0;
-		val.GridAspectRatio = 1.0;
-		val.MinimumEdgeLength = 0.5;
-		val.MaximumEdgeLength = 0.0;
-		val.Tolerance = 0.1;
+		MeshingParameters parameters = new MeshingParameters();
+		parameters.RelativeTolerance = 0.0;
+		parameters.GridAspectRatio = 1.0;
+		parameters.MinimumEdgeLength = 0.5;
+		parameters.MaximumEdgeLength = 0.0;
+		parameters.Tolerance = 0.1;
 
 		if (GridMode == 0) {
-			val.GridAngle = RhinoMath.ToRadians(35.0);
-			val.GridMinCount = 50;
-			val.GridMaxCount = 50;
+			parameters.GridAngle = RhinoMath.ToRadians(35.0);
+			parameters.GridMinCount = 50;
+			parameters.GridMaxCount = 50;
 		} else {
-			val.GridAngle = RhinoMath.ToRadians(15.0);
-			val.GridMinCount = 100;
-			val.GridMaxCount = 100;
+			parameters.GridAngle = RhinoMath.ToRadians(15.0);
+			parameters.GridMinCount = 100;
+			parameters.GridMaxCount = 100;
 		}
 
-		val.RefineGrid = false;
-		val.JaggedSeams = false;
-		val.SimplePlanes = false;
-		return val;
+		parameters.RefineGrid = false;
+		parameters.JaggedSeams = false;
+		parameters.SimplePlanes = false;
+		return parameters;
 	}
 
 	/// <summary>
@@ -177,85 +177,85 @@ internal class BrepShadowMesher {
 	/// for the grid counts.
 	/// </summary>
 	public static MeshingParameters CreateDensityMeshingParameters() {
-		MeshingParameters val = new MeshingParameters();
-		val.RelativeTolerance = 0.0;
-		val.GridAspectRatio = 1.0;
-		val.MinimumEdgeLength = 0.5;
-		val.MaximumEdgeLength = 0.0;
-		val.Tolerance = 0.1;
+		MeshingParameters parameters = new MeshingParameters();
+		parameters.RelativeTolerance = 0.0;
+		parameters.GridAspectRatio = 1.0;
+		parameters.MinimumEdgeLength = 0.5;
+		parameters.MaximumEdgeLength = 0.0;
+		parameters.Tolerance = 0.1;
 
 		if (GridMode == 0) {
-			val.GridAngle = RhinoMath.ToRadians(35.0);
+			parameters.GridAngle = RhinoMath.ToRadians(35.0);
 
 			switch (densityLevel) {
 				case 10:
-					val.GridMinCount = 5;
-					val.GridMaxCount = 5;
+					parameters.GridMinCount = 5;
+					parameters.GridMaxCount = 5;
 					break;
 				case 11:
-					val.GridMinCount = 10;
-					val.GridMaxCount = 10;
+					parameters.GridMinCount = 10;
+					parameters.GridMaxCount = 10;
 					break;
 				case 12:
-					val.GridMinCount = 20;
-					val.GridMaxCount = 20;
+					parameters.GridMinCount = 20;
+					parameters.GridMaxCount = 20;
 					break;
 				case 13:
-					val.GridMinCount = 30;
-					val.GridMaxCount = 30;
+					parameters.GridMinCount = 30;
+					parameters.GridMaxCount = 30;
 					break;
 				case 14:
-					val.GridMinCount = 40;
-					val.GridMaxCount = 40;
+					parameters.GridMinCount = 40;
+					parameters.GridMaxCount = 40;
 					break;
 				case 15:
-					val.GridMinCount = 50;
-					val.GridMaxCount = 50;
+					parameters.GridMinCount = 50;
+					parameters.GridMaxCount = 50;
 					break;
 				case 16:
-					val.GridMinCount = 200;
-					val.GridMaxCount = 200;
+					parameters.GridMinCount = 200;
+					parameters.GridMaxCount = 200;
 					break;
 			} 
 		} else {
-			val.GridAngle = RhinoMath.ToRadians(15.0);
+			parameters.GridAngle = RhinoMath.ToRadians(15.0);
 
 			switch (densityLevel) {
 				case 10:
-					val.GridMinCount = 10;
-					val.GridMaxCount = 10;
+					parameters.GridMinCount = 10;
+					parameters.GridMaxCount = 10;
 					break;
 				case 11:
-					val.GridMinCount = 15;
-					val.GridMaxCount = 15;
+					parameters.GridMinCount = 15;
+					parameters.GridMaxCount = 15;
 					break;
 				case 12:
-					val.GridMinCount = 30;
-					val.GridMaxCount = 30;
+					parameters.GridMinCount = 30;
+					parameters.GridMaxCount = 30;
 					break;
 				case 13:
-					val.GridMinCount = 60;
-					val.GridMaxCount = 60;
+					parameters.GridMinCount = 60;
+					parameters.GridMaxCount = 60;
 					break;
 				case 14:
-					val.GridMinCount = 80;
-					val.GridMaxCount = 80;
+					parameters.GridMinCount = 80;
+					parameters.GridMaxCount = 80;
 					break;
 				case 15:
-					val.GridMinCount = 100;
-					val.GridMaxCount = 100;
+					parameters.GridMinCount = 100;
+					parameters.GridMaxCount = 100;
 					break;
 				case 16:
-					val.GridMinCount = 500;
-					val.GridMaxCount = 500;
+					parameters.GridMinCount = 500;
+					parameters.GridMaxCount = 500;
 					break;
 			} 
 		}
 
-		val.RefineGrid = false;
-		val.JaggedSeams = false;
-		val.SimplePlanes = false;
-		return val;
+		parameters.RefineGrid = false;
+		parameters.JaggedSeams = false;
+		parameters.SimplePlanes = false;
+		return parameters;
 	}
 
 	/// <summary>
@@ -285,49 +285,49 @@ internal class BrepShadowMesher {
 		} else if (sector == "5" || sector == "6") {
 			result = 2 * Math.PI;
 		} else if (sector == "1") {
-			Rhino.Geometry.Vector3d val = DirectionTo(origin, levelCorner4);
-			Rhino.Geometry.Vector3d val2 = DirectionTo(origin, levelCorner1);
-			Rhino.Geometry.Vector3d val3 = DirectionTo(origin, levelCorner2);
-			double num = Rhino.Geometry.Vector3d.VectorAngle(val, val2);
-			double num2 = Rhino.Geometry.Vector3d.VectorAngle(val2, val3);
-			result = num + num2;
+			Rhino.Geometry.Vector3d toCorner4 = DirectionTo(origin, levelCorner4);
+			Rhino.Geometry.Vector3d toCorner1 = DirectionTo(origin, levelCorner1);
+			Rhino.Geometry.Vector3d toCorner2 = DirectionTo(origin, levelCorner2);
+			double firstAngle = Rhino.Geometry.Vector3d.VectorAngle(toCorner4, toCorner1);
+			double secondAngle = Rhino.Geometry.Vector3d.VectorAngle(toCorner1, toCorner2);
+			result = firstAngle + secondAngle;
 		} else if (sector == "12") {
-			Rhino.Geometry.Vector3d val4 = DirectionTo(origin, levelCorner4);
-			Rhino.Geometry.Vector3d val5 = DirectionTo(origin, levelCorner1);
-			result = Rhino.Geometry.Vector3d.VectorAngle(val4, val5);
+			Rhino.Geometry.Vector3d toCorner4 = DirectionTo(origin, levelCorner4);
+			Rhino.Geometry.Vector3d toCorner1 = DirectionTo(origin, levelCorner1);
+			result = Rhino.Geometry.Vector3d.VectorAngle(toCorner4, toCorner1);
 		} else if (sector == "2") {
-			Rhino.Geometry.Vector3d val6 = DirectionTo(origin, levelCorner3);
-			Rhino.Geometry.Vector3d val7 = DirectionTo(origin, levelCorner4);
-			Rhino.Geometry.Vector3d val8 = DirectionTo(origin, levelCorner1);
-			double num3 = Rhino.Geometry.Vector3d.VectorAngle(val6, val7);
-			double num4 = Rhino.Geometry.Vector3d.VectorAngle(val7, val8);
-			result = num3 + num4;
+			Rhino.Geometry.Vector3d toCorner3 = DirectionTo(origin, levelCorner3);
+			Rhino.Geometry.Vector3d toCorner4 = DirectionTo(origin, levelCorner4);
+			Rhino.Geometry.Vector3d toCorner1 = DirectionTo(origin, levelCorner1);
+			double firstAngle = Rhino.Geometry.Vector3d.VectorAngle(toCorner3, toCorner4);
+			double secondAngle = Rhino.Geometry.Vector3d.VectorAngle(toCorner4, toCorner1);
+			result = firstAngle + secondAngle;
 		} else if (sector == "23") {
-			Rhino.Geometry.Vector3d val9 = DirectionTo(origin, levelCorner3);
-			Rhino.Geometry.Vector3d val10 = DirectionTo(origin, levelCorner4);
-			result = Rhino.Geometry.Vector3d.VectorAngle(val9, val10);
+			Rhino.Geometry.Vector3d toCorner3 = DirectionTo(origin, levelCorner3);
+			Rhino.Geometry.Vector3d toCorner4 = DirectionTo(origin, levelCorner4);
+			result = Rhino.Geometry.Vector3d.VectorAngle(toCorner3, toCorner4);
 		} else if (sector == "3") {
-			Rhino.Geometry.Vector3d val11 = DirectionTo(origin, levelCorner2);
-			Rhino.Geometry.Vector3d val12 = DirectionTo(origin, levelCorner3);
-			Rhino.Geometry.Vector3d val13 = DirectionTo(origin, levelCorner4);
-			double num5 = Rhino.Geometry.Vector3d.VectorAngle(val11, val12);
-			double num6 = Rhino.Geometry.Vector3d.VectorAngle(val12, val13);
-			result = num5 + num6;
+			Rhino.Geometry.Vector3d toCorner2 = DirectionTo(origin, levelCorner2);
+			Rhino.Geometry.Vector3d toCorner3 = DirectionTo(origin, levelCorner3);
+			Rhino.Geometry.Vector3d toCorner4 = DirectionTo(origin, levelCorner4);
+			double firstAngle = Rhino.Geometry.Vector3d.VectorAngle(toCorner2, toCorner3);
+			double secondAngle = Rhino.Geometry.Vector3d.VectorAngle(toCorner3, toCorner4);
+			result = firstAngle + secondAngle;
 		} else if (sector == "34") {
-			Rhino.Geometry.Vector3d val14 = DirectionTo(origin, levelCorner2);
-			Rhino.Geometry.Vector3d val15 = DirectionTo(origin, levelCorner3);
-			result = Rhino.Geometry.Vector3d.VectorAngle(val14, val15);
+			Rhino.Geometry.Vector3d toCorner2 = DirectionTo(origin, levelCorner2);
+			Rhino.Geometry.Vector3d toCorner3 = DirectionTo(origin, levelCorner3);
+			result = Rhino.Geometry.Vector3d.VectorAngle(toCorner2, toCorner3);
 		} else if (sector == "4") {
-			Rhino.Geometry.Vector3d val16 = DirectionTo(origin, levelCorner1);
-			Rhino.Geometry.Vector3d val17 = DirectionTo(origin, levelCorner2);
-			Rhino.Geometry.Vector3d val18 = DirectionTo(origin, levelCorner3);
-			double num7 = Rhino.Geometry.Vector3d.VectorAngle(val16, val17);
-			double num8 = Rhino.Geometry.Vector3d.VectorAngle(val17, val18);
-			result = num7 + num8;
+			Rhino.Geometry.Vector3d toCorner1 = DirectionTo(origin, levelCorner1);
+			Rhino.Geometry.Vector3d toCorner2 = DirectionTo(origin, levelCorner2);
+			Rhino.Geometry.Vector3d toCorner3 = DirectionTo(origin, levelCorner3);
+			double firstAngle = Rhino.Geometry.Vector3d.VectorAngle(toCorner1, toCorner2);
+			double secondAngle = Rhino.Geometry.Vector3d.VectorAngle(toCorner2, toCorner3);
+			result = firstAngle + secondAngle;
 		} else {
-			Rhino.Geometry.Vector3d val19 = DirectionTo(origin, levelCorner1);
-			Rhino.Geometry.Vector3d val20 = DirectionTo(origin, levelCorner2);
-			result = Rhino.Geometry.Vector3d.VectorAngle(val19, val20);
+			Rhino.Geometry.Vector3d toCorner1 = DirectionTo(origin, levelCorner1);
+			Rhino.Geometry.Vector3d toCorner2 = DirectionTo(origin, levelCorner2);
+			result = Rhino.Geometry.Vector3d.VectorAngle(toCorner1, toCorner2);
 		}
 
 		return RhinoMath.ToDegrees(result);
@@ -342,11 +342,11 @@ internal class BrepShadowMesher {
 
 		switch (sector) {
 			default:
-				(Point3d, Point3d) tuple = GetFarthestAndNearestCorners();
-				Rhino.Geometry.Point3d item = tuple.Item1;
-				Rhino.Geometry.Point3d item2 = tuple.Item2;
-				new Rhino.Geometry.Point3d(item.X, item.X, origin.Z);
-				new Rhino.Geometry.Point3d(item2.X, item2.X, origin.Z);
+				(Point3d, Point3d) corners = GetFarthestAndNearestCorners();
+				Rhino.Geometry.Point3d farthest = corners.Item1;
+				Rhino.Geometry.Point3d nearest = corners.Item2;
+				new Rhino.Geometry.Point3d(farthest.X, farthest.X, origin.Z);
+				new Rhino.Geometry.Point3d(nearest.X, nearest.X, origin.Z);
 				result = 45.0; break;
 			case "0":
 				result = 0d; break;
@@ -357,8 +357,8 @@ internal class BrepShadowMesher {
 		return result;
 	}
 
-	private static Rhino.Geometry.Vector3d DirectionTo(Rhino.Geometry.Point3d r, Rhino.Geometry.Point3d item) {
-		return new Rhino.Geometry.Vector3d(item.X - r.X, item.Y - r.Y, item.Z - r.Z);
+	private static Rhino.Geometry.Vector3d DirectionTo(Rhino.Geometry.Point3d from, Rhino.Geometry.Point3d to) {
+		return new Rhino.Geometry.Vector3d(to.X - from.X, to.Y - from.Y, to.Z - from.Z);
 	}
 
     /// <summary>
@@ -438,23 +438,23 @@ internal class BrepShadowMesher {
 	/// comparison always returns equal, so the ordering comes only from OrderByDescending.
 	/// </summary>
 	private static (Rhino.Geometry.Point3d, Rhino.Geometry.Point3d) GetFarthestAndNearestCorners() {
-		List<Rhino.Geometry.Point3d> list = new List<Rhino.Geometry.Point3d>{ bottomCorner1, bottomCorner2, bottomCorner3, bottomCorner4, topCorner1, topCorner2, topCorner3, topCorner4 };
-		list.Sort((Rhino.Geometry.Point3d r, Rhino.Geometry.Point3d item) => r.DistanceTo(item).CompareTo(r.DistanceTo(item)));
-		List<Rhino.Geometry.Point3d> list2 = list.OrderByDescending((Rhino.Geometry.Point3d r) => r.DistanceTo(origin)).ToList(); ;
-		return (list2[0], list2[list2.Count - 1]);
+		List<Rhino.Geometry.Point3d> corners = new List<Rhino.Geometry.Point3d>{ bottomCorner1, bottomCorner2, bottomCorner3, bottomCorner4, topCorner1, topCorner2, topCorner3, topCorner4 };
+		corners.Sort((Rhino.Geometry.Point3d a, Rhino.Geometry.Point3d b) => a.DistanceTo(b).CompareTo(a.DistanceTo(b)));
+		List<Rhino.Geometry.Point3d> byDistance = corners.OrderByDescending((Rhino.Geometry.Point3d corner) => corner.DistanceTo(origin)).ToList();
+		return (byDistance[0], byDistance[byDistance.Count - 1]);
 	}
 
 	/// <summary>
 	/// Takes the larger of the two angles, so a small sector angle is lifted to the fallback value.
 	/// </summary>
 	private static double ComputeViewAngle() {
-		double num = ComputeSectorAngle();
-		double num2 = ComputeFallbackAngle();
-		if (num >= num2) {
-			return num;
+		double sectorAngle = ComputeSectorAngle();
+		double fallbackAngle = ComputeFallbackAngle();
+		if (sectorAngle >= fallbackAngle) {
+			return sectorAngle;
 		}
 
-		return num2;
+		return fallbackAngle;
 	}
 
 	/// <summary>
@@ -462,29 +462,29 @@ internal class BrepShadowMesher {
 	/// 2.2578 ≈ 101.6 gives 15, and 3 × 2.2578 ≈ 6.8 gives 10. A scaled value under 0.2 gives 0,
 	/// which matches no density case.
 	/// </summary>
-	private static int AngleToDensityLevel(double value) {
-		double num = value * 2.2578;
-		if (num >= 50.0) {
+	private static int AngleToDensityLevel(double angle) {
+		double scaled = angle * 2.2578;
+		if (scaled >= 50.0) {
 			return 15;
 		}
 
-		if (num >= 40.0) {
+		if (scaled >= 40.0) {
 			return 14;
 		}
 
-		if (num >= 30.0) {
+		if (scaled >= 30.0) {
 			return 13;
 		}
 
-		if (num >= 20.0) {
+		if (scaled >= 20.0) {
 			return 12;
 		}
 
-		if (num >= 10.0) {
+		if (scaled >= 10.0) {
 			return 11;
 		}
 
-		if (num >= 0.2) {
+		if (scaled >= 0.2) {
 			return 10;
 		}
 
@@ -492,8 +492,6 @@ internal class BrepShadowMesher {
 	}
 
 	private static int ComputeDensityLevel() {
-		double arg;
-
 		// When the origin is over the footprint, sectors "5" and "6", the densest level is always
 		// used.
 		switch (sector) {
@@ -503,8 +501,7 @@ internal class BrepShadowMesher {
 				shadowBrep.IsPointInside(origin, 1E-05, false);
 				return 16;
 			default:
-				arg = ComputeViewAngle();
-				return AngleToDensityLevel(arg);
+				return AngleToDensityLevel(ComputeViewAngle());
 		}
 	}
 
@@ -512,16 +509,16 @@ internal class BrepShadowMesher {
 	/// The order matters. The state is set, then corners, then sector, then density, and that
 	/// density feeds the meshing parameters. Reordering would read the previous object's state.
 	/// </summary>
-	private static Rhino.Geometry.Mesh[] CreateShadowMesh(Rhino.Geometry.Point3d r, Rhino.Geometry.Brep item) {
-		origin = r;
-		shadowBrep = item;
+	private static Rhino.Geometry.Mesh[] CreateShadowMesh(Rhino.Geometry.Point3d point, Rhino.Geometry.Brep brep) {
+		origin = point;
+		shadowBrep = brep;
 		// The box is taken in world coordinates, which the corners and sectors assume.
-		boundingBox = item.GetBoundingBox(Plane.WorldXY);
+		boundingBox = brep.GetBoundingBox(Plane.WorldXY);
 
 		ComputeCorners();
 		ComputeSector();
 		densityLevel = ComputeDensityLevel();
 		MeshingParameters meshingParameters = CreateMeshingParameterSet();
-		return Rhino.Geometry.Mesh.CreateFromBrep(item, meshingParameters);
+		return Rhino.Geometry.Mesh.CreateFromBrep(brep, meshingParameters);
 	}
 }
