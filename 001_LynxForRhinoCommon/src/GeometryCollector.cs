@@ -4,13 +4,13 @@ internal class GeometryCollector {
 	/// handled by the first kind that matches, in this order: solid, block instance, point cloud,
 	/// point. Anything else is skipped silently.
 	/// </summary>
-	public static (System.Collections.Generic.List<Rhino.Geometry.Mesh>, System.Collections.Generic.List<Rhino.Geometry.PointCloud>, System.Collections.Generic.List<Rhino.Geometry.Point>) CollectSceneObjects(DocumentSession r, System.Collections.Generic.List<TrackedObject> ss) {
-		System.Collections.Generic.List<Rhino.Geometry.Mesh> list = new System.Collections.Generic.List<Rhino.Geometry.Mesh>();
-		System.Collections.Generic.List<Rhino.Geometry.PointCloud> list2 = new System.Collections.Generic.List<Rhino.Geometry.PointCloud>();
-		System.Collections.Generic.List<Rhino.Geometry.Point> list3 = new System.Collections.Generic.List<Rhino.Geometry.Point>();
-		Rhino.Geometry.MeshingParameters meshingParameters = CreateMeshingParameters(r.GeometryState.ObjectMode);
-		foreach (TrackedObject ss2 in ss) {
-			Rhino.DocObjects.ObjRef objRef = new Rhino.DocObjects.ObjRef(ss2.ObjectId);
+	public static (System.Collections.Generic.List<Rhino.Geometry.Mesh>, System.Collections.Generic.List<Rhino.Geometry.PointCloud>, System.Collections.Generic.List<Rhino.Geometry.Point>) CollectSceneObjects(DocumentSession session, System.Collections.Generic.List<TrackedObject> trackedObjects) {
+		System.Collections.Generic.List<Rhino.Geometry.Mesh> meshes = new System.Collections.Generic.List<Rhino.Geometry.Mesh>();
+		System.Collections.Generic.List<Rhino.Geometry.PointCloud> pointClouds = new System.Collections.Generic.List<Rhino.Geometry.PointCloud>();
+		System.Collections.Generic.List<Rhino.Geometry.Point> points = new System.Collections.Generic.List<Rhino.Geometry.Point>();
+		Rhino.Geometry.MeshingParameters meshingParameters = CreateMeshingParameters(session.GeometryState.ObjectMode);
+		foreach (TrackedObject trackedObject in trackedObjects) {
+			Rhino.DocObjects.ObjRef objRef = new Rhino.DocObjects.ObjRef(trackedObject.ObjectId);
 
 			if (objRef == null) {
 				continue;
@@ -20,57 +20,57 @@ internal class GeometryCollector {
 
 			if (brep != null) {
 				// One solid can yield several meshes, and all of them are kept.
-				Rhino.Geometry.Mesh[] array = Rhino.Geometry.Mesh.CreateFromBrep(brep, meshingParameters);
-				foreach (Rhino.Geometry.Mesh item in array ?? new Rhino.Geometry.Mesh[0]) {
-					list.Add(item);
+				Rhino.Geometry.Mesh[] brepMeshes = Rhino.Geometry.Mesh.CreateFromBrep(brep, meshingParameters);
+				foreach (Rhino.Geometry.Mesh mesh in brepMeshes ?? new Rhino.Geometry.Mesh[0]) {
+					meshes.Add(mesh);
 				}
 
 				continue;
 			}
 
-			Rhino.DocObjects.InstanceObject val = objRef.Object() as Rhino.DocObjects.InstanceObject;
+			Rhino.DocObjects.InstanceObject instance = objRef.Object() as Rhino.DocObjects.InstanceObject;
 
-			if (val != null) {
+			if (instance != null) {
 				// Only solids, extrusions, point clouds and points inside the exploded block are
 				// used. Other geometry types inside it are dropped.
-				var val2 = InstanceExploder.ExplodeInstance(val);
+				var parts = InstanceExploder.ExplodeInstance(instance);
 
-				foreach (Rhino.Geometry.GeometryBase item2 in val2) {
-					Rhino.Geometry.Brep val3 = item2 as Rhino.Geometry.Brep;
+				foreach (Rhino.Geometry.GeometryBase part in parts) {
+					Rhino.Geometry.Brep partBrep = part as Rhino.Geometry.Brep;
 
-					if (val3 != null) {
-						Rhino.Geometry.Mesh[] array = Rhino.Geometry.Mesh.CreateFromBrep(val3, meshingParameters);
+					if (partBrep != null) {
+						Rhino.Geometry.Mesh[] brepMeshes = Rhino.Geometry.Mesh.CreateFromBrep(partBrep, meshingParameters);
 
-						foreach (Rhino.Geometry.Mesh val4 in array ?? new Rhino.Geometry.Mesh[0]) {
-							list.Add(val4);
+						foreach (Rhino.Geometry.Mesh mesh in brepMeshes ?? new Rhino.Geometry.Mesh[0]) {
+							meshes.Add(mesh);
 						}
 
 						continue;
 					}
 
-					Rhino.Geometry.Extrusion val5 = item2 as Rhino.Geometry.Extrusion;
+					Rhino.Geometry.Extrusion extrusion = part as Rhino.Geometry.Extrusion;
 
-					if (val5 != null) {
-						Rhino.Geometry.Mesh[] array = Rhino.Geometry.Mesh.CreateFromBrep(val5.ToBrep(), meshingParameters);
+					if (extrusion != null) {
+						Rhino.Geometry.Mesh[] brepMeshes = Rhino.Geometry.Mesh.CreateFromBrep(extrusion.ToBrep(), meshingParameters);
 
-						foreach (Rhino.Geometry.Mesh val6 in array ?? new Rhino.Geometry.Mesh[0]) {
-							list.Add(val6);
+						foreach (Rhino.Geometry.Mesh mesh in brepMeshes ?? new Rhino.Geometry.Mesh[0]) {
+							meshes.Add(mesh);
 						}
 
 						continue;
 					}
 
-					Rhino.Geometry.PointCloud val7 = item2 as Rhino.Geometry.PointCloud;
+					Rhino.Geometry.PointCloud partCloud = part as Rhino.Geometry.PointCloud;
 
-					if (val7 != null) {
-						list2.Add(val7); 
+					if (partCloud != null) {
+						pointClouds.Add(partCloud); 
 						continue;
 					}
 
-					Rhino.Geometry.Point val8 = item2 as Rhino.Geometry.Point;
+					Rhino.Geometry.Point partPoint = part as Rhino.Geometry.Point;
 
-					if (val8 != null) {
-						list3.Add(val8);
+					if (partPoint != null) {
+						points.Add(partPoint);
 					}
 				}
 
@@ -79,52 +79,52 @@ internal class GeometryCollector {
 				continue;
 			}
 
-			Rhino.Geometry.PointCloud val9 = objRef.PointCloud();
+			Rhino.Geometry.PointCloud pointCloud = objRef.PointCloud();
 
-			if (val9 != null) {
-				list2.Add(val9);
+			if (pointCloud != null) {
+				pointClouds.Add(pointCloud);
 				continue;
 			}
 
-			Rhino.Geometry.Point val10 = objRef.Point();
+			Rhino.Geometry.Point point = objRef.Point();
 
-			if (val10 != null) {
-				list3.Add(val10);
+			if (point != null) {
+				points.Add(point);
 			}
 		}
 
-		return (list, list2, list3);
+		return (meshes, pointClouds, points);
 	}
 
 	/// <summary>
 	/// Mode 0 gives the coarse grid, with 50 cells and a 35° angle. Every other mode value falls
 	/// through to the fine grid, with 100 cells and a 15° angle.
 	/// </summary>
-	private static Rhino.Geometry.MeshingParameters CreateMeshingParameters(AnalysisController.ObjectMode2 r) {
-        Rhino.Geometry.MeshingParameters val = new Rhino.Geometry.MeshingParameters();
-		val.RelativeTolerance = 0.0;
-		val.GridAspectRatio = 1.0;
-		val.MinimumEdgeLength = 0.5;
+	private static Rhino.Geometry.MeshingParameters CreateMeshingParameters(AnalysisController.ObjectMode2 objectMode) {
+        Rhino.Geometry.MeshingParameters parameters = new Rhino.Geometry.MeshingParameters();
+		parameters.RelativeTolerance = 0.0;
+		parameters.GridAspectRatio = 1.0;
+		parameters.MinimumEdgeLength = 0.5;
 		// Zero leaves the maximum edge length unbounded, so only the grid counts and tolerance
 		// limit face size.
-		val.MaximumEdgeLength = 0.0;
-		val.Tolerance = 0.1;
-		switch (r) {
-			case 0:
-				val.GridAngle = Rhino.RhinoMath.ToRadians(35.0);
-				val.GridMinCount = 50;
-				val.GridMaxCount = 50;
+		parameters.MaximumEdgeLength = 0.0;
+		parameters.Tolerance = 0.1;
+		switch (objectMode) {
+			case AnalysisController.ObjectMode2.LowDensity:
+				parameters.GridAngle = Rhino.RhinoMath.ToRadians(35.0);
+				parameters.GridMinCount = 50;
+				parameters.GridMaxCount = 50;
 				break;
 			default:
-				val.GridAngle = Rhino.RhinoMath.ToRadians(15.0);
-				val.GridMinCount = 100;
-				val.GridMaxCount = 100;
+				parameters.GridAngle = Rhino.RhinoMath.ToRadians(15.0);
+				parameters.GridMinCount = 100;
+				parameters.GridMaxCount = 100;
 				break;
 		}
 
-		val.RefineGrid = false;
-		val.JaggedSeams = false;
-		val.SimplePlanes = false;
-		return val;
+		parameters.RefineGrid = false;
+		parameters.JaggedSeams = false;
+		parameters.SimplePlanes = false;
+		return parameters;
 	}
 }
