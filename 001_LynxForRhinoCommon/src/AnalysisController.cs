@@ -29,9 +29,9 @@ class AnalysisController : ComponentBase
     List<TrackedObject> _objectsReadTargetPoints = new List<TrackedObject>();
     List<TrackedObject> _objectsReadInterference = new List<TrackedObject>();
 
-    public AnalysisController(DocumentSession rhPlugIn)
+    public AnalysisController(DocumentSession session)
     {
-        State = rhPlugIn;
+        State = session;
     }
 
     public List<TrackedObject> SelectedPoints
@@ -78,9 +78,9 @@ class AnalysisController : ComponentBase
     {
         if (_oPointsConduit == null || !_oPointsConduit.Enabled)
         {
-            (List<TrackedObject>, List<TrackedObject>, List<TrackedObject>) xsPoints = TrackedObject.Partition(SelectedPoints);
-            List<TrackedObject> pointsInLayer = xsPoints.Item1;
-            List<TrackedObject> pointsInSelection = xsPoints.Item2;
+            (List<TrackedObject>, List<TrackedObject>, List<TrackedObject>) pointGroups = TrackedObject.Partition(SelectedPoints);
+            List<TrackedObject> pointsInLayer = pointGroups.Item1;
+            List<TrackedObject> pointsInSelection = pointGroups.Item2;
             // The stored selection is replaced by the first partition group. Only the second group
             // is drawn.
             SelectedPoints = pointsInLayer;
@@ -143,15 +143,15 @@ class AnalysisController : ComponentBase
     {
         if (_oInterferenceConduit == null || !_oInterferenceConduit.Enabled)
         {
-            (List<TrackedObject>, List<TrackedObject>, List<TrackedObject>) xsObjects = TrackedObject.Partition(SelectedObjects);
-            List<TrackedObject> objectsInLayer = xsObjects.Item1;
-            List<TrackedObject> objectsInSelection = xsObjects.Item2;
+            (List<TrackedObject>, List<TrackedObject>, List<TrackedObject>) objectGroups = TrackedObject.Partition(SelectedObjects);
+            List<TrackedObject> objectsInLayer = objectGroups.Item1;
+            List<TrackedObject> objectsInSelection = objectGroups.Item2;
             SelectedObjects = objectsInLayer;
 
-            (List<Mesh>, List<PointCloud>, List<Rhino.Geometry.Point>) xsGeometry = GeometryCollector.CollectSceneObjects(State, objectsInSelection);
-            List<Mesh> meshes = xsGeometry.Item1;
-            List<PointCloud> pointClouds = xsGeometry.Item2;
-            List<Rhino.Geometry.Point> points = xsGeometry.Item3;
+            (List<Mesh>, List<PointCloud>, List<Rhino.Geometry.Point>) geometry = GeometryCollector.CollectSceneObjects(State, objectsInSelection);
+            List<Mesh> meshes = geometry.Item1;
+            List<PointCloud> pointClouds = geometry.Item2;
+            List<Rhino.Geometry.Point> points = geometry.Item3;
 
             if (meshes.Count > 0 || pointClouds.Count > 0 || points.Count > 0)
             {
@@ -281,10 +281,10 @@ class AnalysisController : ComponentBase
         // Turns the sun's north angle into the value saved as Norte and sent for analysis. North
         // 30 gives 360 - 30 + 90 = 420, which wraps to 60. North 90 gives exactly 360, which is
         // not greater than 360, so it stays 360 rather than 0.
-        double Longitud = 360 - Sun_North_Value + 90;
-        if(Longitud > 360) 
+        double Norte = 360 - Sun_North_Value + 90;
+        if(Norte > 360) 
         {
-            Longitud = Longitud - 360;
+            Norte = Norte - 360;
         }
         
         double Latitud = session.Document.Lights.Sun.Latitude;
@@ -293,20 +293,20 @@ class AnalysisController : ComponentBase
 
         // This default is what gets saved when no points or no objects are found, because the
         // record below is written on every path.
-        EAnalysis_CSPD_Shadow_Result _ShadowResult = EAnalysis_CSPD_Shadow_Result.ThereIsNotMeshes;
+        EAnalysis_CSPD_Shadow_Result shadowResult = EAnalysis_CSPD_Shadow_Result.ThereIsNotMeshes;
 
-        (List<TrackedObject>, List<TrackedObject>, List<TrackedObject>) xsPointLayer = TrackedObject.Partition(session.GeometryState.SelectedPoints);
-        List<TrackedObject> targetPointInLayer = xsPointLayer.Item1;
-        List<TrackedObject> targetPointInSelection = xsPointLayer.Item2;
+        (List<TrackedObject>, List<TrackedObject>, List<TrackedObject>) pointGroups = TrackedObject.Partition(session.GeometryState.SelectedPoints);
+        List<TrackedObject> targetPointInLayer = pointGroups.Item1;
+        List<TrackedObject> targetPointInSelection = pointGroups.Item2;
         session.GeometryState.SelectedPoints = targetPointInLayer;
 
         // Counts the tracked entries, not the points that resolved below. The watcher compares
         // against this same kind of count, so both must keep counting the same list.
         session.GeometryState.PointCount = targetPointInSelection.Count;
 
-        foreach (TrackedObject oTargetInSelectionInteference in targetPointInSelection)
+        foreach (TrackedObject oTargetPoint in targetPointInSelection)
         {
-            Rhino.Geometry.Point ptarget = new ObjRef(oTargetInSelectionInteference.ObjectId).Point();
+            Rhino.Geometry.Point ptarget = new ObjRef(oTargetPoint.ObjectId).Point();
             if (ptarget != null)
             {
                 TargetPoints.Add(new List<double>() { ptarget.Location.X, ptarget.Location.Y, ptarget.Location.Z });
@@ -319,9 +319,9 @@ class AnalysisController : ComponentBase
         }
         else
         {
-            (List<TrackedObject>, List<TrackedObject>, List<TrackedObject>) xsDspcLayer = TrackedObject.Partition(session.GeometryState.SelectedObjects);
-            session.GeometryState.SelectedObjects = xsDspcLayer.Item1;
-            List<TrackedObject> objectsInSelectionInterference = xsDspcLayer.Item2;
+            (List<TrackedObject>, List<TrackedObject>, List<TrackedObject>) objectGroups = TrackedObject.Partition(session.GeometryState.SelectedObjects);
+            session.GeometryState.SelectedObjects = objectGroups.Item1;
+            List<TrackedObject> objectsInSelectionInterference = objectGroups.Item2;
             session.GeometryState.ObjectCount = objectsInSelectionInterference.Count;
 
             if (objectsInSelectionInterference.Count == 0)
@@ -330,15 +330,15 @@ class AnalysisController : ComponentBase
             }
             else
             {
-                (List<List<List<List<double>>>>, EAnalysis_CSPD_Shadow_Result) xsDegenerateInterferenceMesh = ShadowGeometryCollector.CollectShadowGeometry(session, objectsInSelectionInterference);
-                Interference = xsDegenerateInterferenceMesh.Item1;
-                _ShadowResult = xsDegenerateInterferenceMesh.Item2;
+                (List<List<List<List<double>>>>, EAnalysis_CSPD_Shadow_Result) shadowGeometry = ShadowGeometryCollector.CollectShadowGeometry(session, objectsInSelectionInterference);
+                Interference = shadowGeometry.Item1;
+                shadowResult = shadowGeometry.Item2;
 
                 // An empty mesh list overrides whatever result the collector reported, so the
                 // saved code matches the empty Mallas.
                 if (Interference.Count == 0)
                 {
-                    _ShadowResult = EAnalysis_CSPD_Shadow_Result.ThereIsNotMeshes;
+                    shadowResult = EAnalysis_CSPD_Shadow_Result.ThereIsNotMeshes;
                     RhinoApp.WriteLine("Lynx4D:: Select Objects for analysis. Help: 'CSPDiagrama panel' > 'Get Objects button'");
                 }
 
@@ -347,19 +347,19 @@ class AnalysisController : ComponentBase
 
         // Saved even when points or objects are missing, with empty lists and the default result
         // code.
-        NegocioPlugin xs = new()
+        NegocioPlugin negocioPlugin = new()
         {
             Producto = "rhino",
             Version = AppInfo.GetInfo().Version,
             Comando = "lyShadowAnalysisLD",
-            Codigo = _ShadowResult.ToString(),
-            Norte = Longitud,
+            Codigo = shadowResult.ToString(),
+            Norte = Norte,
             Latitud = Latitud,
             Puntos = TargetPoints,
             Mallas = Interference
         };
 
-        new PluginSaver().Save(xs);
+        new PluginSaver().Save(negocioPlugin);
 
     }
 
@@ -371,9 +371,9 @@ class AnalysisController : ComponentBase
     {
         private bool _sunChanged;
 
-        public AnalysisWatcher(DocumentSession rhPlugIn)
+        public AnalysisWatcher(DocumentSession session)
         {
-            Request = rhPlugIn;
+            Request = session;
 
         }
 
@@ -385,8 +385,8 @@ class AnalysisController : ComponentBase
         /// </summary>
         private bool ContentChangeInSelectObjects()
         {
-            (var targetInLayerTargetPoint, var targetInSelectionTargetPoint, var objectsTargetPoint) = TrackedObject.Partition(Request.GeometryState.SelectedPoints);
-            (var objectsInLayerInterference, var targetInSelectionInterference, var objectsInterference) = TrackedObject.Partition(Request.GeometryState.SelectedObjects);
+            (var targetInLayerTargetPoint, var targetInSelectionTargetPoint, var nonSelectableTargetPoint) = TrackedObject.Partition(Request.GeometryState.SelectedPoints);
+            (var objectsInLayerInterference, var targetInSelectionInterference, var nonSelectableInterference) = TrackedObject.Partition(Request.GeometryState.SelectedObjects);
 
             int countTargetPoint = targetInSelectionTargetPoint.Count;
             int countInterference = targetInSelectionInterference.Count;
@@ -401,18 +401,18 @@ class AnalysisController : ComponentBase
                 Request.GeometryState.ObjectCount = countInterference;
             }
 
-            (bool addObjectsTargetPoint, List<TrackedObject> allObjectsTargetPoint) = TrackedObject.RefreshSerials(targetInSelectionTargetPoint);
-            (bool addObjectsInteference, List<TrackedObject> allObjectsInterference) = TrackedObject.RefreshSerials(targetInSelectionInterference);
+            (bool targetPointUpdated, List<TrackedObject> refreshedTargetPoint) = TrackedObject.RefreshSerials(targetInSelectionTargetPoint);
+            (bool interferenceUpdated, List<TrackedObject> refreshedInterference) = TrackedObject.RefreshSerials(targetInSelectionInterference);
 
-            List<TrackedObject> delObjectsTargetPoint = TrackedObject.RefreshSerials(objectsTargetPoint).Item2;
-            List<TrackedObject> delObjectsInterference = TrackedObject.RefreshSerials(objectsInterference).Item2;
+            List<TrackedObject> refreshedNonSelectableTargetPoint = TrackedObject.RefreshSerials(nonSelectableTargetPoint).Item2;
+            List<TrackedObject> refreshedNonSelectableInterference = TrackedObject.RefreshSerials(nonSelectableInterference).Item2;
 
             // Writes back the refreshed entries together with the refreshed third group, so that
             // group is kept in the stored selection.
-            Request.GeometryState.SelectedPoints = TrackedObject.Union(allObjectsTargetPoint, delObjectsTargetPoint);
-            Request.GeometryState.SelectedObjects = TrackedObject.Union(allObjectsInterference, delObjectsInterference);
+            Request.GeometryState.SelectedPoints = TrackedObject.Union(refreshedTargetPoint, refreshedNonSelectableTargetPoint);
+            Request.GeometryState.SelectedObjects = TrackedObject.Union(refreshedInterference, refreshedNonSelectableInterference);
 
-            if (addObjectsTargetPoint || addObjectsInteference)
+            if (targetPointUpdated || interferenceUpdated)
             {
                 return true;
             } else
@@ -514,8 +514,8 @@ class AnalysisController : ComponentBase
             // IsReady.
             if (_sunChanged)
             {
-                UpdateSunCommand cSP = new(Request);
-                cSP.Go();
+                UpdateSunCommand updateSun = new(Request);
+                updateSun.Go();
             }
 
             // Both flags are cleared on every idle, so several events between idles lead to at
