@@ -36,9 +36,9 @@ internal class AnalysisManager : ComponentBase
     List<TrackedObject> _objectsToSelect = new List<TrackedObject>();
     List<TrackedObject> _selectedObjects = new List<TrackedObject>();
 
-    public AnalysisManager(DocumentSession rhPlugIn)
+    public AnalysisManager(DocumentSession session)
     {
-        State = rhPlugIn;
+        State = session;
     }
 
     /// <summary>
@@ -443,9 +443,9 @@ internal class AnalysisManager : ComponentBase
     /// </summary>
     internal class AnalysisWatcher : ShadowAnalysisBase
     {
-        public AnalysisWatcher(DocumentSession rhPlugIn)
+        public AnalysisWatcher(DocumentSession session)
         {
-            Request = rhPlugIn;
+            Request = session;
         }
 
         public bool AutoUpdate
