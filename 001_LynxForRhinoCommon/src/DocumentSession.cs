@@ -96,33 +96,33 @@ internal class DocumentSession
     ///  Disables all the session objects, EXCEPT the one whose type is passed
     ///  into the arguments
     /// </summary>
-    /// <param name="CustomObjToIgnore"></param>
+    /// <param name="typeToIgnore"></param>
     /// <param name="redrawSwitch"></param>
-    public void DeactivateExcept(System.Type CustomObjToIgnore, bool redrawSwitch = false)
+    public void DeactivateExcept(System.Type typeToIgnore, bool redrawSwitch = false)
     {
 
         // Compares exact types, so a subclass of the ignored type is still disabled.
-        if (CustomObjToIgnore != typeof(AnalysisController))
+        if (typeToIgnore != typeof(AnalysisController))
         {
             GeometryState?.Disable();
         }
 
-        if (CustomObjToIgnore != typeof(AnalysisManager))
+        if (typeToIgnore != typeof(AnalysisManager))
         {
             CommandState?.Disable();
         }
 
-        if (CustomObjToIgnore != typeof(OrientationAnalysis))
+        if (typeToIgnore != typeof(OrientationAnalysis))
         {
             ExplodeState?.Disable();
         }
 
-        if (CustomObjToIgnore != typeof(CurvatureAnalysis))
+        if (typeToIgnore != typeof(CurvatureAnalysis))
         {
             PreviewState?.Disable();
         }
 
-        if (CustomObjToIgnore != typeof(SunCompassConduit))
+        if (typeToIgnore != typeof(SunCompassConduit))
         {
             DisplayState?.Disable();
         }
