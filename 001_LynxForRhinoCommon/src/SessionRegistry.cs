@@ -26,7 +26,7 @@ internal class SessionRegistry
     {
         // The key is computed before the availability check, so GetSessionKey must cope with
         // unavailable documents.
-        string docSerialString = GetSessionKey(rhinoDoc);
+        string sessionKey = GetSessionKey(rhinoDoc);
 
 
         // Check that the passed in Rhino Document is available/not null
@@ -39,7 +39,7 @@ internal class SessionRegistry
 
 
         // If the Document exists in the Global Dictionary Library of documents, then return it
-        if (Sessions.TryGetValue(docSerialString, out DocumentSession? value))
+        if (Sessions.TryGetValue(sessionKey, out DocumentSession? value))
         {
             return value;
         }
@@ -48,9 +48,9 @@ internal class SessionRegistry
         // Other wise create a new one
         else
         {
-            DocumentSession newRhinoDocItem = new DocumentSession(rhinoDoc);
-            Sessions[newRhinoDocItem.SessionKey] = newRhinoDocItem;
-            return newRhinoDocItem;
+            DocumentSession newSession = new DocumentSession(rhinoDoc);
+            Sessions[newSession.SessionKey] = newSession;
+            return newSession;
         }
     }
 
@@ -89,9 +89,9 @@ internal class SessionRegistry
     public static void ResetAllSessions(bool redrawSwitch = false)
     {
 
-        foreach (DocumentSession rhinoDocEvents in Sessions.Values)
+        foreach (DocumentSession session in Sessions.Values)
         {
-            rhinoDocEvents.ResetTransient(redrawSwitch);
+            session.ResetTransient(redrawSwitch);
         }
 
 
@@ -105,9 +105,9 @@ internal class SessionRegistry
     {
 
         // The redraw flag applies to each session, so every document's views may be redrawn.
-        foreach (var rhinoDocEvents in Sessions.Values)
+        foreach (var session in Sessions.Values)
         {
-            rhinoDocEvents.Deactivate(redrawSwitch);
+            session.Deactivate(redrawSwitch);
         }
     }
 
