@@ -149,13 +149,13 @@ internal class TrackedObject : IEquatable<TrackedObject>
     /// </summary>
     /// <param name="rObjs"></param>
     /// <returns></returns>
-    public static (List<TrackedObject> allObjs, List<TrackedObject> selectable, List<TrackedObject> nonObjects) Partition(List<TrackedObject> rObjs)
+    public static (List<TrackedObject> allObjs, List<TrackedObject> selectable, List<TrackedObject> nonSelectable) Partition(List<TrackedObject> rObjs)
     {
         List<Guid> guids = new List<Guid>();
 
         List<TrackedObject> cleanObjRefs = new List<TrackedObject>();
-        List<TrackedObject> filteredObjRefs = new List<TrackedObject>();
-        List<TrackedObject> nonObjectObjRef = new List<TrackedObject>();
+        List<TrackedObject> selectableObjRefs = new List<TrackedObject>();
+        List<TrackedObject> nonSelectableObjRefs = new List<TrackedObject>();
 
         foreach (TrackedObject rObj in rObjs)
         {
@@ -169,28 +169,28 @@ internal class TrackedObject : IEquatable<TrackedObject>
 
             if (!isDupe)
             {
-                RhinoObject? robj = new ObjRef(rObj.ObjectId).Object();
-                if (robj != null)
+                RhinoObject? rhinoObject = new ObjRef(rObj.ObjectId).Object();
+                if (rhinoObject != null)
                 {
                     guids.Add(rObj.ObjectId);
                     cleanObjRefs.Add(rObj);
 
                     // Objects on locked or hidden layers still count as selectable, since layer
                     // locking and visibility are ignored here.
-                    if (robj.IsSelectable(true, true, true, false)) // ignore selection state, ignore gripped, ignore layer locking, ignore layer visibility
+                    if (rhinoObject.IsSelectable(true, true, true, false)) // ignore selection state, ignore gripped, ignore layer locking, ignore layer visibility
                     {
-                        filteredObjRefs.Add(rObj);
+                        selectableObjRefs.Add(rObj);
                     }
                     else
                     {
-                        nonObjectObjRef.Add(rObj);
+                        nonSelectableObjRefs.Add(rObj);
                     }
 
                 }
             }
         }
 
-        return (cleanObjRefs, filteredObjRefs, nonObjectObjRef);
+        return (cleanObjRefs, selectableObjRefs, nonSelectableObjRefs);
     }
 
     /// <summary>
@@ -217,9 +217,9 @@ internal class TrackedObject : IEquatable<TrackedObject>
         // object refs added by the user
         if (go.CommandResult() == Result.Success)
         {
-            int _objCount = go.ObjectCount;
+            int objectCount = go.ObjectCount;
 
-            for (int i = 0; i < _objCount; i++)
+            for (int i = 0; i < objectCount; i++)
             {
                 ObjRef rObjRef = go.Object(i);
                 // Serial number 0 marks the entry as never refreshed, so RefreshSerials always
@@ -232,7 +232,7 @@ internal class TrackedObject : IEquatable<TrackedObject>
                 customObjList.Add(tempCustomObj);
             }
 
-            RhinoApp.WriteLine(String.Format("Lynx4D:: {0} object/s selected", _objCount));
+            RhinoApp.WriteLine(String.Format("Lynx4D:: {0} object/s selected", objectCount));
         }
 
         return customObjList;
