@@ -96,8 +96,7 @@ internal class MeshBuilder
     // Function to mesh a Surface
     public static Mesh MeshFromSurface(Surface srf_in, MeshingParameters meshSettings)
     {
-        Brep brep_in = srf_in.ToBrep();
-        return MeshFromBrep(brep_in, meshSettings);
+        return MeshFromBrep(srf_in.ToBrep(), meshSettings);
     }
 
 
@@ -216,9 +215,9 @@ internal class MeshBuilder
     /// Colour a combined array of  (tri and quad)  meshes acording to the list of face colours
     /// </summary>
     /// <param name="mesh"></param>
-    /// <param name="m_meshColors"></param>
+    /// <param name="faceColors"></param>
     /// <returns></returns>
-    public static Mesh ApplyFaceColors(Mesh mesh, List<System.Drawing.Color> m_meshColors)
+    public static Mesh ApplyFaceColors(Mesh mesh, List<System.Drawing.Color> faceColors)
     {
         MeshFaceList meshFaceList = mesh.Faces;
         MeshVertexList meshVertexList = mesh.Vertices;
@@ -229,10 +228,10 @@ internal class MeshBuilder
         int count = 0;
         // The loop runs over colours, so extra colours beyond the face count throw, and fewer
         // leave the remaining faces out.
-        for (int i = 0; i < m_meshColors.Count; i++)
+        for (int i = 0; i < faceColors.Count; i++)
         {
             MeshFace meshFace = meshFaceList[i];
-            System.Drawing.Color color = m_meshColors[i];
+            System.Drawing.Color color = faceColors[i];
 
             newlyDefinedMesh.Vertices.Add(meshVertexList[meshFace.A]);
             newlyDefinedMesh.Vertices.Add(meshVertexList[meshFace.B]);
