@@ -59,7 +59,7 @@ internal class InstanceExploder
         // True for a valid transform, the identity included (a block placed where it was defined);
         // when it is false nothing from this level is added, though nested instances below are
         // still visited.
-        bool tmIsUnity = currentTM.IsValid;
+        bool transformIsValid = currentTM.IsValid;
 
         ObjectAttributes attributes = rObject_in.Attributes.Duplicate();
         attributes.ObjectId = Guid.Empty;
@@ -92,7 +92,7 @@ internal class InstanceExploder
                 // into the correct space
 
 
-                if (tmIsUnity)
+                if (transformIsValid)
                 {
 
                     // A non-similarity transform cannot be applied to some geometry as is; curves
@@ -130,10 +130,10 @@ internal class InstanceExploder
 
                             if (convertedGeometry is Brep)
                             {
-                                Brep b = (convertedGeometry as Brep);
-                                b.Flip();
+                                Brep brep = (convertedGeometry as Brep);
+                                brep.Flip();
 
-                                instanceObjectGeometryListClean.Add(b);
+                                instanceObjectGeometryListClean.Add(brep);
 
 
                             }
@@ -143,23 +143,23 @@ internal class InstanceExploder
                             // instances.
                             if (convertedGeometry is Extrusion)
                             {
-                                Extrusion b = (convertedGeometry as Extrusion);
-                                Brep b2 = b.ToBrep();
+                                Extrusion extrusion = (convertedGeometry as Extrusion);
+                                Brep brep = extrusion.ToBrep();
 
-                                b2.Flip();
+                                brep.Flip();
 
-                                instanceObjectGeometryListClean.Add(b2);
+                                instanceObjectGeometryListClean.Add(brep);
 
 
                             }
 
                             if (convertedGeometry is Mesh)
                             {
-                                Mesh b = (convertedGeometry as Mesh);
-                                b.Flip(true, true, true);
+                                Mesh mesh = (convertedGeometry as Mesh);
+                                mesh.Flip(true, true, true);
 
 
-                                instanceObjectGeometryListClean.Add(b);
+                                instanceObjectGeometryListClean.Add(mesh);
 
 
                             }
