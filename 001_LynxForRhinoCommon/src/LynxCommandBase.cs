@@ -15,7 +15,7 @@ internal abstract class LynxCommandBase : GalneRa.Commands.AlnoviaCommand
     /// </summary>
     protected DocumentSession Context;
 
-    public LynxCommandBase(DocumentSession pDalnoRel)
+    public LynxCommandBase(DocumentSession pLynxLib)
     {
 
     }
