@@ -83,24 +83,24 @@ internal class BakeCompassCommand : LynxCommandBase
         iConsolePrompt.AcceptNothing( true );
 
         // Añadir viewport al objeto
-        iConsolePrompt.DynamicDraw += Prompt_DynamoDraw;
+        iConsolePrompt.DynamicDraw += Prompt_DynamicDraw;
 
         // There are three ways out: an Option result takes the typed radius, Nothing keeps the
         // current radius, and a Point result measures the radius from the centre.
-        GetResult ggr = iConsolePrompt.Get( );
+        GetResult iRadiusGetResult = iConsolePrompt.Get( );
 
         // Comprobar si el usuario cancelómanualmente la accción del comando
         if ( iConsolePrompt.CommandResult( ) != Rhino.Commands.Result.Success )
             return ECommandState.Cancel;
 
-        switch( ggr )
+        switch( iRadiusGetResult )
         {
             case GetResult.Option:
                 {
                     // The radius comes from the typed value; no bounds are applied to it here.
                     _curve_radius = iConsoleOptionDouble.CurrentValue;
 
-                    (_circle, _line) = NewMethod( _center, _curve_radius );
+                    (_circle, _line) = BuildCompass( _center, _curve_radius );
                     AddCompassToDocument( Context );
                 }
                 break;
@@ -108,7 +108,7 @@ internal class BakeCompassCommand : LynxCommandBase
             // A right-click or Enter lands here because of AcceptNothing(true).
             case GetResult.Nothing:
                 {
-                    (_circle, _line) = NewMethod( _center, _curve_radius );
+                    (_circle, _line) = BuildCompass( _center, _curve_radius );
                     AddCompassToDocument( Context );
                 }
                 break;
@@ -121,7 +121,7 @@ internal class BakeCompassCommand : LynxCommandBase
                     // (3,4,9) give a radius of 5.
                     _curve_radius = GetPlanarDistance( _center, _radius_end );
 
-                    (_circle, _line) = NewMethod( _center, _curve_radius );
+                    (_circle, _line) = BuildCompass( _center, _curve_radius );
                     AddCompassToDocument( Context );
                 }
                 break;
@@ -140,35 +140,33 @@ internal class BakeCompassCommand : LynxCommandBase
     double GetPlanarDistance( Point3d pPointA, Point3d pPointB )
     {
         // Vamos a propiedad del punto en z
-        Point3d _pointa_with_z = new Point3d( pPointB.X, pPointB.Y, pPointA.Z );
+        Point3d _pointb_at_a_z = new Point3d( pPointB.X, pPointB.Y, pPointA.Z );
 
         // Calcularle la distnacia
-        double _distance = pPointA.DistanceTo( _pointa_with_z );
-
-        return _distance;
+        return pPointA.DistanceTo( _pointb_at_a_z );
     }
 
-    (Circle, Line) NewMethod( Point3d _center, double pRadius )
+    (Circle, Line) BuildCompass( Point3d pCenter, double pRadius )
     {
         // Primero una circunferencia
-        _circle = new Circle( _center, pRadius );
+        _circle = new Circle( pCenter, pRadius );
 
         // Por defecto obtener el norte del sol
         double _north = RhinoDoc.ActiveDoc.Lights.Sun.North;
 
         // North is measured in degrees counterclockwise from world X about Z. For example, a north
         // of 90 gives the direction (0,1,0).
-        Vector3d ggr = new Vector3d( 1, 0, 0 );
+        Vector3d _north_direction = new Vector3d( 1, 0, 0 );
 
-        ggr.Rotate( RhinoMath.ToRadians( _north ), new Vector3d( 0, 0, 1 ) );
+        _north_direction.Rotate( RhinoMath.ToRadians( _north ), new Vector3d( 0, 0, 1 ) );
 
         // The vector is made unit length, so the line length equals the radius.
-        ggr.Unitize( );
+        _north_direction.Unitize( );
 
         // Ya tenemos una dirección
 
         // Desde el centro saquemos una línea a ese radio
-        _line = new Line( _center, ggr * pRadius );
+        _line = new Line( pCenter, _north_direction * pRadius );
 
         return (_circle, _line);
     }
@@ -193,14 +191,14 @@ internal class BakeCompassCommand : LynxCommandBase
     /// <summary>
     /// Preview while picking the radius, sized from the cursor's planar distance to the centre.
     /// </summary>
-    void Prompt_DynamoDraw(object sender, GetPointDrawEventArgs pDraw)
+    void Prompt_DynamicDraw(object sender, GetPointDrawEventArgs pDraw)
     {
         Rectangle viewport_bounds = pDraw.Viewport.Bounds;
 
         // Calcularemos a partir del punto de movimiento
         double radio = GetPlanarDistance( _center, pDraw.CurrentPoint );
 
-        (Circle _circle, Line _line) = NewMethod( _center, radio );
+        (Circle _circle, Line _line) = BuildCompass( _center, radio );
 
         // The line is drawn thicker than the circle so the north direction stands out.
         pDraw.Display.DrawLine( _line, _color, 3 );
