@@ -124,7 +124,7 @@ internal class SetNorthCommand : LynxCommandBase
                 iGetPointEnd.AddOptionDouble("Angle", ref current_northb);
 
                 // Añadir viewport al objeto
-                iGetPointEnd.DynamicDraw += Prompt_DynamoDraw_End;
+                iGetPointEnd.DynamicDraw += Prompt_DynamicDraw_End;
 
                 // Recoger resltado
                 GetResult get_rcb = iGetPointEnd.Get();
@@ -198,7 +198,7 @@ internal class SetNorthCommand : LynxCommandBase
     /// Preview for the second pick. It shows the X and Y axes, the north line projected onto the
     /// centre's plane, a circle and the live angle.
     /// </summary>
-    void Prompt_DynamoDraw_End(object sender, GetPointDrawEventArgs e)
+    void Prompt_DynamicDraw_End(object sender, GetPointDrawEventArgs e)
     {
         // The viewport bounds are read here, but nothing later uses them.
         Rectangle viewport_bounds = e.Viewport.Bounds;
@@ -246,17 +246,13 @@ internal class SetNorthCommand : LynxCommandBase
             _polyline_aux.Add(_point_b);
             _polyline_aux.Add(_point_parallel_x);
 
-            Polyline _segments_lines = _polyline_aux;
-
             // Debujar
-            e.Display.DrawDottedPolyline(_segments_lines, _color_circle, false);
+            e.Display.DrawDottedPolyline(_polyline_aux, _color_circle, false);
         }
 
         // Hagamos un "Círculo"
-        double _radius = _distance;
-
         // The circle radius equals the projected distance, so the line ends on the circle.
-        _circle = new Circle(_center, _radius);
+        _circle = new Circle(_center, _distance);
 
         e.Display.DrawCircle(_circle, _color_circle, 1);
 
