@@ -34,9 +34,9 @@ internal class ScreenCaptureToLynxCommand : LynxCommandBase
 
 
         // A false result from Save makes the command return Failure.
-        PluginSaver iLoggerTrack = new PluginSaver( );
+        PluginSaver iPluginSaver = new PluginSaver( );
 
-        if( iLoggerTrack.Save(iNegocioPlugin) )
+        if( iPluginSaver.Save(iNegocioPlugin) )
             return ECommandState.Success;
 
         return ECommandState.Failure;

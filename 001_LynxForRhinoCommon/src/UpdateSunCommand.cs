@@ -51,8 +51,8 @@ internal class UpdateSunCommand : LynxCommandBase
             Norte = _north_2,
             Latitud = _lat
         };
-        PluginSaver iLoggerTrack = new PluginSaver( );
-        if( iLoggerTrack.Save(iNegocioPlugin) )
+        PluginSaver iPluginSaver = new PluginSaver( );
+        if( iPluginSaver.Save(iNegocioPlugin) )
             return ECommandState.Success;
 
         return ECommandState.Failure;

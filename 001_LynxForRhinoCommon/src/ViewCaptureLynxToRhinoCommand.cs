@@ -49,9 +49,9 @@ internal class ViewCaptureLynxToRhinoCommand : LynxCommandBase
             Comando = "lyViewCaptureLynxToRhino",
             Objeto_1 = _name
         };
-        PluginSaver iLoggerTrack = new PluginSaver( );
+        PluginSaver iPluginSaver = new PluginSaver( );
         // If the request cannot be saved, the command fails without waiting.
-        if( !iLoggerTrack.Save(iNegocioPlugin) )
+        if( !iPluginSaver.Save(iNegocioPlugin) )
             return ECommandState.Failure;        
         
         // The loop ends only on success or when the viewer is closed, so it blocks the command

@@ -66,8 +66,8 @@ internal class ViewCaptureRhinoToLynxCommand : LynxCommandBase
             Version = AppInfo.GetInfo().Version,
             Comando = "lyViewCaptureRhinoToLynx"
         };
-        PluginSaver iLoggerTrack = new PluginSaver( );
-        if( iLoggerTrack.Save(iNegocioPlugin) )
+        PluginSaver iPluginSaver = new PluginSaver( );
+        if( iPluginSaver.Save(iNegocioPlugin) )
             return ECommandState.Success;
 
         return ECommandState.Failure;
