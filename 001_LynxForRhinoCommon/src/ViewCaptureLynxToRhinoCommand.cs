@@ -37,7 +37,7 @@ internal class ViewCaptureLynxToRhinoCommand : LynxCommandBase
         var _parent_directory_full_path = Storage.ScreenshotDirectory;
 
         // Agregar el nombre de la imagen "output_..."
-        var _name = _path_to_file();	
+        var _name = _image_file_name();	
 
         // The file name built here is sent to the viewer and polled for at the same path.
         _full_path= Path.Combine(_parent_directory_full_path, _name);
@@ -63,17 +63,17 @@ internal class ViewCaptureLynxToRhinoCommand : LynxCommandBase
             Thread.Sleep(1000);
 
             // The wait is abandoned as soon as no viewer instance is open.
-            var _is_open = SessionCleanup.CountOpenInstances();
+            var _open_count = SessionCleanup.CountOpenInstances();
 
             // Se ha cerrado Lynx
-            if (_is_open < 1)
+            if (_open_count < 1)
             {
                 RhinoApp.WriteLine("Lynx4D:: 'Lynx Standalone' is closed. Help: open 'Lynx Standalone' with the 'Lynx' command");
                 return ECommandState.Nothing;
             }
 
             // No está lista la imagen
-            if ( !_read_image( _full_path) )
+            if ( !_place_image( _full_path) )
                 RhinoApp.WriteLine("Lynx4D:: processing image... (Help: close 'Lynx Standalone' to cancel");
             else
                 return ECommandState.Success;
@@ -87,27 +87,27 @@ internal class ViewCaptureLynxToRhinoCommand : LynxCommandBase
     /// Returns false while the file is missing or unreadable, or when the rectangle prompt is
     /// cancelled, so the caller keeps waiting.
     /// </summary>
-    bool _read_image( string pull_path_to_file)
+    bool _place_image( string pFullPath)
     {
         // Comprobar primero si existe la imagen
-        if ( !File.Exists( pull_path_to_file ) )
+        if ( !File.Exists( pFullPath ) )
             return false;
 
         // Abrirla y leer sus dimensiones
         try
         {
-            double _width_ratio;
+            double _image_width;
             double _height_ratio;
 
             // Identificar propiedades de la misma
-            using (Image iImage = Image.FromFile(pull_path_to_file))
+            using (Image iImage = Image.FromFile(pFullPath))
             {
                 //Guardamos el ratio de la imagen
-                _width_ratio = iImage.Width;
+                _image_width = iImage.Width;
 
                 // This holds height divided by width. For example, an image 1920 wide and 1080
                 // high gives 0.5625.
-                _height_ratio = iImage.Height / _width_ratio;
+                _height_ratio = iImage.Height / _image_width;
 
                 iImage.Dispose();
             }
@@ -127,13 +127,13 @@ internal class ViewCaptureLynxToRhinoCommand : LynxCommandBase
             Plane plane = new Plane(pt_a, pt_b, pt_c);
 
             // Attention! Width in ratio. If not, we get a stretched image.
-            double _height = pt_a.DistanceTo(pt_b);
+            double _frame_width = pt_a.DistanceTo(pt_b);
             // The size along the second side follows the image ratio. For example, a first edge of
             // 10 with a ratio of 0.5625 gives 5.625.
-            double _width = _height_ratio * _height; 
+            double _frame_height = _height_ratio * _frame_width; 
 
             // Importar imagen
-            Context.Document.Objects.AddPictureFrame(plane, pull_path_to_file, false, _height, _width, true, true);
+            Context.Document.Objects.AddPictureFrame(plane, pFullPath, false, _frame_width, _frame_height, true, true);
 
             // Redibujar
             Context.Document.Views.Redraw();
@@ -150,24 +150,22 @@ internal class ViewCaptureLynxToRhinoCommand : LynxCommandBase
     /// Builds a file name from the local time with unpadded fields. For example, 5 March at
     /// 7:08:09.042 gives "_202535_789_42.png".
     /// </summary>
-    string _path_to_file()
+    string _image_file_name()
     {
         // Formato nombre de la imagen
-        DateTime date_string = DateTime.Now;
+        DateTime _date = DateTime.Now;
 
         // Esta cadena de texto no debe contener espacios
-        string _complete_name = "_" +
-            date_string.Year.ToString() +
-            date_string.Month.ToString() +
-            date_string.Day.ToString() +
+        return "_" +
+            _date.Year.ToString() +
+            _date.Month.ToString() +
+            _date.Day.ToString() +
             "_" +
-            date_string.Hour.ToString() +
-            date_string.Minute.ToString() +
-            date_string.Second.ToString() +
+            _date.Hour.ToString() +
+            _date.Minute.ToString() +
+            _date.Second.ToString() +
             "_" +
-            date_string.Millisecond.ToString() +
+            _date.Millisecond.ToString() +
             ".png";
-
-        return _complete_name;
     }
 }
