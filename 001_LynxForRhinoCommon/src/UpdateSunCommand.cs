@@ -33,11 +33,11 @@ internal class UpdateSunCommand : LynxCommandBase
 
         // The north is converted as 450 − north and then wrapped. For example, 30 gives 420, which
         // wraps to 60, and 0 gives 450, which wraps to 90.
-        double _north_2 = 360.0 - _north + 90.0;
+        double _viewer_north = 360.0 - _north + 90.0;
 
         // Only values above 360 wrap, so a north of 90 gives 360 rather than 0.
-        if (_north_2 > 360.0)
-            _north_2 -= 360;
+        if (_viewer_north > 360.0)
+            _viewer_north -= 360;
 
         // Volvamos a pasar la latitud
         var _lat = Context.Document.Lights.Sun.Latitude;
@@ -48,7 +48,7 @@ internal class UpdateSunCommand : LynxCommandBase
             Producto = "rhino",
             Version = AppInfo.GetInfo().Version,
             Comando = "lyUpdateSun",
-            Norte = _north_2,
+            Norte = _viewer_north,
             Latitud = _lat
         };
         PluginSaver iPluginSaver = new PluginSaver( );
