@@ -11,12 +11,12 @@ internal class AddObjectsCommand : LynxCommandBase
     /// <summary>
     /// Public constructor
     /// </summary>
-    public AddObjectsCommand(DocumentSession pDalnoRel)
+    public AddObjectsCommand(DocumentSession pLynxLib)
         : base(null)
     {
         // The session is assigned here because the base constructor is given null and keeps
         // nothing.
-        Context = pDalnoRel;
+        Context = pLynxLib;
     }
 
     /// <summary>
@@ -39,18 +39,18 @@ internal class AddObjectsCommand : LynxCommandBase
 
         if (refSelection.Count == 0) return GalneRa.Constants.ECommandState.Cancel;
 
-        var dalnoRelObjects = Context.CommandState;
-        if (dalnoRelObjects == null)
+        var analysisManager = Context.CommandState;
+        if (analysisManager == null)
         {
             return GalneRa.Constants.ECommandState.Failure;
         }
-        bool successAddObj = dalnoRelObjects.AddObjects(AnalysisManager.ModificationType.Baked, refSelection);
+        bool successAddObj = analysisManager.AddObjects(AnalysisManager.ModificationType.Baked, refSelection);
 
         // The point analysis restarts only when point display is on and at least one object was
         // added.
-        if (((dalnoRelObjects.Options != null) && dalnoRelObjects.Options.bDisplayConduitPointsAnalysis) && successAddObj)
+        if (((analysisManager.Options != null) && analysisManager.Options.bDisplayConduitPointsAnalysis) && successAddObj)
         {
-            dalnoRelObjects.RestartAnalysisData(true); // <- Points
+            analysisManager.RestartAnalysisData(true); // <- Points
         }
 
         Context.Document.Views.Redraw();

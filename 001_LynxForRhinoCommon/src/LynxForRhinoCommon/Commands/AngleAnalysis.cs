@@ -10,9 +10,9 @@ using LynxForRhinoCommon.Views;
 
 internal class AngleAnalysisCommand : LynxCommandBase
 {
-    public AngleAnalysisCommand(DocumentSession pDalnoRel) : base(null)
+    public AngleAnalysisCommand(DocumentSession pLynxLib) : base(null)
     {
-        Context = pDalnoRel;
+        Context = pLynxLib;
     }
 
     public override string Name { get { return "lyAngleAnalysis"; } }
@@ -33,11 +33,11 @@ internal class AngleAnalysisCommand : LynxCommandBase
 
         if (refSelection.Count > 0)
         {
-            OrientationAnalysis newDalnoRelObjects = new OrientationAnalysis(Context, refSelection);
+            OrientationAnalysis newAnalysis = new OrientationAnalysis(Context, refSelection);
             // The new analysis is stored on the session before it runs, so the session already
             // holds it while RunAnalysis executes.
-            Context.ExplodeState = newDalnoRelObjects;
-            newDalnoRelObjects.RunAnalysis();
+            Context.ExplodeState = newAnalysis;
+            newAnalysis.RunAnalysis();
             return GalneRa.Constants.ECommandState.Success;
         }
 
