@@ -39,8 +39,7 @@ internal class BinarySerializer
 			IFormatter formater = new BinaryFormatter();
 			using (Stream file = new FileStream(path, FileMode.Open))
 			{
-				var o = formater.Deserialize(file);
-				return o;
+				return formater.Deserialize(file);
 			}
 		}
 		catch { return false; }

@@ -45,8 +45,7 @@ internal class DataContractHelper
 				sr.Write(data, 0, data.Length);
 				sr.Position = 0;
 				DataContractSerializer serializer = new DataContractSerializer(type);
-				var o = serializer.ReadObject(sr);
-				return o;
+				return serializer.ReadObject(sr);
 			}
 		}
 		catch { return null; }

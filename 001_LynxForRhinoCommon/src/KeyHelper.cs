@@ -56,7 +56,6 @@ static internal class KeyHelper
 		if (string.IsNullOrEmpty(nameSpace))
 			return string.Empty;
 
-		var sNamespace = nameSpace.Replace("__", ".");
-		return sNamespace;
+		return nameSpace.Replace("__", ".");
 	}
 }

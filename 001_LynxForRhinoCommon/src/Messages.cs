@@ -43,8 +43,7 @@ internal class Messages
 	/// <returns>The formatted text.</returns>
 	public static string TranslateCommand(TranslationStore.ETranslation translation, ECommandState state)
 	{
-		string stringKey = Translate(translation);
-		return FormatCommandResult(stringKey, state);
+		return FormatCommandResult(Translate(translation), state);
 	}
 
 	/// <summary>

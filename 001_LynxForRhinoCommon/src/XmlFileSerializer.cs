@@ -59,7 +59,6 @@ internal class XmlFileSerializer<T>
 	{
 		XmlSerializer xml = new XmlSerializer(typeof(T));
 		StringReader file = new StringReader(text);
-		T o = xml.Deserialize(file) as T;
-		return o;
+		return xml.Deserialize(file) as T;
 	}
 }
