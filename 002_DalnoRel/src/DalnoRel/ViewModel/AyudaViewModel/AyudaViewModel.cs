@@ -7,7 +7,7 @@ namespace DalnoRel.ViewModel.AyudaViewModel
 {
 	internal class AyudaViewModel
 	{
-		private void PrAyudaHelp1()
+		private void AbrirForo()
 		{
 			try
 			{
@@ -19,9 +19,9 @@ namespace DalnoRel.ViewModel.AyudaViewModel
 			catch { }
 		}
 
-		public ICommand ForumCommand { get { return new RelayCommand(PrAyudaHelp1); } }
+		public ICommand ForumCommand { get { return new RelayCommand(AbrirForo); } }
 
-		private void PrAyudaHelp2()
+		private void EnviarListaDeDeseos()
 		{
 			try
 			{
@@ -31,6 +31,6 @@ namespace DalnoRel.ViewModel.AyudaViewModel
 			catch { }
 		}
 
-		public ICommand WishlistCommand { get { return new RelayCommand(PrAyudaHelp2); } }
+		public ICommand WishlistCommand { get { return new RelayCommand(EnviarListaDeDeseos); } }
 	}
 }
