@@ -16,9 +16,8 @@ public partial class MainWindow
     private void ControlDeUsuario_DSPC_Sombra_ConsolaComando_1_AgregarComandos()
     {
         //Agregar comandos de usuario
-        var Comandos = ControlDeUsuario_ConsolaComando_1_VIEW;
         // If the console control is null, no commands are added and no error is raised.
-        Comandos?.AddCommands(new CommandsInitializer());
+        ControlDeUsuario_ConsolaComando_1_VIEW?.AddCommands(new CommandsInitializer());
 
     }
 
