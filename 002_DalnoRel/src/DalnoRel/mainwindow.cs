@@ -237,12 +237,12 @@ public partial class MainWindow : Window
     {
         try
         {
-            var canvas1 = SolarPanelWindow.CoordinatesMainCanvas;
-            var casnvas2 = SolarPanelWindow.CoordinatesPointerCanvas;
+            var canvasPrincipal = SolarPanelWindow.CoordinatesMainCanvas;
+            var canvasPuntero = SolarPanelWindow.CoordinatesPointerCanvas;
             var coordenada = SolarPanelWindow.CoordinatesTextBlock;
 
             //Ubicar el objeto sobre el mouse
-            var point = e.GetPosition(canvas1);
+            var point = e.GetPosition(canvasPrincipal);
 
             //Calcular azimuth y elevacion
             var azimuth = Math.Round((point.X - 180), 3);
@@ -251,43 +251,43 @@ public partial class MainWindow : Window
             var elevacion = Math.Round(90 - (point.Y / 2), 3);
 
             //Cambiar la posición del objeto sobre el mouse
-            var translateTransform3D = new TranslateTransform()
+            var translateTransform = new TranslateTransform()
             {
                 X = point.X - 5,
                 Y = point.Y - 5
             };
 
             //Asignar la posición
-            casnvas2.RenderTransform = translateTransform3D;
+            canvasPuntero.RenderTransform = translateTransform;
 
             //Cambiar la posición del texto
-            var translateTransform3Dtexto = new TranslateTransform();
+            var translateTransformTexto = new TranslateTransform();
           
 
             // The label moves toward the middle: to the right on the west half, to the left on the
             // east half, and below the cursor in the upper half.
             if (azimuth <= 0)
             {
-                translateTransform3Dtexto.X = 5;
+                translateTransformTexto.X = 5;
             }
 
             else
             {
-                translateTransform3Dtexto.X = -28;
+                translateTransformTexto.X = -28;
             }
 
             if (elevacion >= 45)
             {
-                translateTransform3Dtexto.Y = 6;
+                translateTransformTexto.Y = 6;
             }
 
             else
             {
-                translateTransform3Dtexto.Y = -2;
+                translateTransformTexto.Y = -2;
             }
 
             //Asignar la posición
-            coordenada.RenderTransform = translateTransform3Dtexto;
+            coordenada.RenderTransform = translateTransformTexto;
 
             //Mostrar las coordenadas
             coordenada.Text = "  " + azimuth + ",  " + elevacion;
