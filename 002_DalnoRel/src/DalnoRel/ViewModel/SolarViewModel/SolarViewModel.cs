@@ -400,7 +400,7 @@ namespace DalnoRel.ViewModel.SolarViewModel
         /// null if any getter throws. Title (EtiquetaTexto_MV) is not part of the snapshot, so
         /// label text is never saved or loaded.
         /// </summary>
-        private Apariencia ApariencefActual()
+        private Apariencia AparienciaActual()
         {
             try
             {
@@ -492,7 +492,7 @@ namespace DalnoRel.ViewModel.SolarViewModel
         {
             try
             {
-                Apariencia solarPS_Apariencia = ApariencefActual();
+                Apariencia solarPS_Apariencia = AparienciaActual();
 
                 if (solarPS_Apariencia == null)
                 {
@@ -550,7 +550,7 @@ namespace DalnoRel.ViewModel.SolarViewModel
         {
             try
             {
-                Apariencia solarPS_Apariencia = ApariencefActual();
+                Apariencia solarPS_Apariencia = AparienciaActual();
 
                 if (solarPS_Apariencia == null)
                 {
@@ -1627,7 +1627,7 @@ namespace DalnoRel.ViewModel.SolarViewModel
                 return new RelayCommand(BorrarTodaLaTinta);
             }
         }
-        private void Diagrama_DSPC_Imagen_Ampliar()
+        private void SeleccionarTinta()
         {
             try
             {
@@ -1643,7 +1643,7 @@ namespace DalnoRel.ViewModel.SolarViewModel
         {
             get
             {
-                return new RelayCommand(Diagrama_DSPC_Imagen_Ampliar);
+                return new RelayCommand(SeleccionarTinta);
             }
         }
 
@@ -1725,7 +1725,7 @@ namespace DalnoRel.ViewModel.SolarViewModel
                 {
                     coordenadaSolar_MV.ShadingMaxSteps = value;
                     PropiedadCambiada("Dia_MV");
-                    CargarNuevaProyecciónSolarHora();
+                    CargarNuevaProyeccionSolarDia();
                 }
             }
         }
@@ -1739,7 +1739,7 @@ namespace DalnoRel.ViewModel.SolarViewModel
                 {
                     coordenadaSolar_MV.SolarNoonHour = value;
                     PropiedadCambiada("Hora_MV");
-                    CargarNuevaProyeccionSolarMinutos();
+                    CargarNuevaProyeccionSolarHora();
                 }
             }
         }
@@ -1752,7 +1752,7 @@ namespace DalnoRel.ViewModel.SolarViewModel
                 {
                     coordenadaSolar_MV.DayOfYear = value;
                     PropiedadCambiada("Minuto_MV");
-                    CargarNuevaProyeccionSolarSegundo();
+                    CargarNuevaProyeccionSolarMinuto();
                 }
             }
         }
@@ -1831,12 +1831,12 @@ namespace DalnoRel.ViewModel.SolarViewModel
 
         private void Solar_DSPC_Diagrama_Capa_Visibilidad_MV_Actualizado()
         {
-            CargarPatrones();
+            DibujarDiagrama();
         }
 
         private void Solar_DSPC_TrayectoriaSolar_Capa_Visibilidad_MV_Actualizado()
         {
-            DibujarPatrones();
+            DibujarTrayectoriaSolar();
         }
 
         /// <summary>
@@ -1845,8 +1845,8 @@ namespace DalnoRel.ViewModel.SolarViewModel
         /// </summary>
         public void RefreshAllLayers()
         {
-            CargarPatrones();
-            DibujarPatrones();
+            DibujarDiagrama();
+            DibujarTrayectoriaSolar();
         }
 
         private void ActualizarCapasLatitud()
@@ -1873,17 +1873,17 @@ namespace DalnoRel.ViewModel.SolarViewModel
         {
             Solar_DSPC_TrayectoriaSolar_Capa_Visibilidad_MV_Actualizado();
         }
-        private void CargarNuevaProyecciónSolarHora()
+        private void CargarNuevaProyeccionSolarDia()
         {
             Solar_DSPC_TrayectoriaSolar_Capa_Visibilidad_MV_Actualizado();
         }
 
-        private void CargarNuevaProyeccionSolarMinutos()
+        private void CargarNuevaProyeccionSolarHora()
         {
             Solar_DSPC_TrayectoriaSolar_Capa_Visibilidad_MV_Actualizado();
         }
 
-        private void CargarNuevaProyeccionSolarSegundo()
+        private void CargarNuevaProyeccionSolarMinuto()
         {
             Solar_DSPC_TrayectoriaSolar_Capa_Visibilidad_MV_Actualizado();
         }
@@ -2053,7 +2053,7 @@ namespace DalnoRel.ViewModel.SolarViewModel
             }
         }
 
-        private void CargarPatrones()
+        private void DibujarDiagrama()
         {
             Canvas GrillaPrincipal = SolarPanelWindow.DiagramLayerCanvas;
             GrillaPrincipal.Children.Clear();
@@ -2066,11 +2066,11 @@ namespace DalnoRel.ViewModel.SolarViewModel
         {
             get
             {
-                return new RelayCommand(CargarPatrones);
+                return new RelayCommand(DibujarDiagrama);
             }
         }
 
-        private void DibujarPatrones()
+        private void DibujarTrayectoriaSolar()
         {
             Canvas GrillaPrincipal = SolarPanelWindow.SunPathLayerCanvas;
             GrillaPrincipal.Children.Clear();
@@ -2089,7 +2089,7 @@ namespace DalnoRel.ViewModel.SolarViewModel
         {
             get
             {
-                return new RelayCommand(DibujarPatrones);
+                return new RelayCommand(DibujarTrayectoriaSolar);
             }
         }
 
@@ -2122,7 +2122,7 @@ namespace DalnoRel.ViewModel.SolarViewModel
             }
         }
 
-        private void TrazarTrayectoriaInteractiva2()
+        private void TrazarPuntoTrayectoriaInteractiva()
         {
             Canvas ct0 = SolarPanelWindow.SunPathBakedCanvas;
             SunChartBuilder AnguloOptimizado = new SunChartBuilder();
@@ -2140,7 +2140,7 @@ namespace DalnoRel.ViewModel.SolarViewModel
         {
             get
             {
-                return new RelayCommand(TrazarTrayectoriaInteractiva2);
+                return new RelayCommand(TrazarPuntoTrayectoriaInteractiva);
             }
         }
 
