@@ -563,15 +563,15 @@ namespace DalnoRel.ViewModel.SolarViewModel
                     throw new Exception();
                 }
 
-                string ST_RutaAModulos = AppConfig.AppearancesFolder;
+                string ST_RutaApariencias = AppConfig.AppearancesFolder;
 
-                if (!Directory.Exists(ST_RutaAModulos))
+                if (!Directory.Exists(ST_RutaApariencias))
                 {
-                    Directory.CreateDirectory(ST_RutaAModulos);
+                    Directory.CreateDirectory(ST_RutaApariencias);
                 }
 
                 if (TextFiles.SaveTextAs(solarApariencia_String, out string PS_Nombre_Archivo, "Lynx4D | Save as",
-                                         "Appearance|*.lynxui", ST_RutaAModulos))
+                                         "Appearance|*.lynxui", ST_RutaApariencias))
                 {
                     AppConfig.SetLastFilePath(PS_Nombre_Archivo);
 
@@ -601,29 +601,29 @@ namespace DalnoRel.ViewModel.SolarViewModel
         {
             try
             {
-                string ST_RutaAModulos = AppConfig.AppearancesFolder;
+                string ST_RutaApariencias = AppConfig.AppearancesFolder;
 
-                if (!Directory.Exists(ST_RutaAModulos))
+                if (!Directory.Exists(ST_RutaApariencias))
                 {
-                    Directory.CreateDirectory(ST_RutaAModulos);
+                    Directory.CreateDirectory(ST_RutaApariencias);
                 }
 
 
                 // OpenTextAs returns the file's text, not a path. That text is what gets
                 // deserialized, and null means the dialog was cancelled.
-                string newPathRead = TextFiles.OpenTextAs(out string pathName,
+                string contenidoLeido = TextFiles.OpenTextAs(out string pathName,
                     CommandMessages.Translate(Translator.ETranslation.TituloVentana_AbrirArchivo), 
                     CommandMessages.Translate(Translator.ETranslation.Archivo_Extension_Lynx4D_Apariencia), 
-                    ST_RutaAModulos);
+                    ST_RutaApariencias);
 
-                if (newPathRead == null)
+                if (contenidoLeido == null)
                 {
                     AlnoviaConsoleCommandWPF.ActiveConsole.WriteLineInOutput(CommandMessages.TranslateWithState(Translator.ETranslation.lyImportFile, ECommandState.Cancel),
                ConsoleAppearance.Console_Text_Warning);
                     return;
                 }
 
-                Apariencia solarApariencia = (Apariencia)ContractSerializer.DeserializeFromText(newPathRead, typeof(Apariencia));
+                Apariencia solarApariencia = (Apariencia)ContractSerializer.DeserializeFromText(contenidoLeido, typeof(Apariencia));
 
                 if (solarApariencia == null)
                 {
@@ -1081,9 +1081,9 @@ namespace DalnoRel.ViewModel.SolarViewModel
                 // If either grid name is missing, FindName returns null and the column access
                 // throws. The empty catch then silently skips the layout change.
                 Grid PrincipalGrid = (Grid)Application.Current.MainWindow.FindName("GrillaPrincipal");
-                Grid Vist2dGrid = (Grid)Application.Current.MainWindow.FindName("GrillaVista2d");
+                Grid Vista2dGrid = (Grid)Application.Current.MainWindow.FindName("GrillaVista2d");
                 PrincipalGrid.ColumnDefinitions[0].Width = new GridLength(200);
-                Vist2dGrid.ColumnDefinitions[2].Width = new GridLength(127);
+                Vista2dGrid.ColumnDefinitions[2].Width = new GridLength(127);
             }
             catch { }
         }
@@ -1112,9 +1112,9 @@ namespace DalnoRel.ViewModel.SolarViewModel
                 Application.Current.MainWindow.Top = SystemParameters.PrimaryScreenHeight - 455;
 
                 Grid PrincipalGrid = (Grid)Application.Current.MainWindow.FindName("GrillaPrincipal");
-                Grid Vist2dGrid = (Grid)Application.Current.MainWindow.FindName("GrillaVista2d");
+                Grid Vista2dGrid = (Grid)Application.Current.MainWindow.FindName("GrillaVista2d");
                 PrincipalGrid.ColumnDefinitions[0].Width = new GridLength(200);
-                Vist2dGrid.ColumnDefinitions[2].Width = new GridLength(127);
+                Vista2dGrid.ColumnDefinitions[2].Width = new GridLength(127);
             }
             catch { }
         }
@@ -1132,9 +1132,9 @@ namespace DalnoRel.ViewModel.SolarViewModel
             try
             {
                 Grid PrincipalGrid = (Grid)Application.Current.MainWindow.FindName("GrillaPrincipal");
-                Grid Vist2dGrid = (Grid)Application.Current.MainWindow.FindName("GrillaVista2d");
+                Grid Vista2dGrid = (Grid)Application.Current.MainWindow.FindName("GrillaVista2d");
                 PrincipalGrid.ColumnDefinitions[0].Width = new GridLength(0);
-                Vist2dGrid.ColumnDefinitions[2].Width = new GridLength(0);
+                Vista2dGrid.ColumnDefinitions[2].Width = new GridLength(0);
             }
             catch { }
         }
@@ -1159,9 +1159,9 @@ namespace DalnoRel.ViewModel.SolarViewModel
                 Application.Current.MainWindow.Top = SystemParameters.PrimaryScreenHeight - 455;
 
                 Grid PrincipalGrid = (Grid)Application.Current.MainWindow.FindName("GrillaPrincipal");
-                Grid Vist2dGrid = (Grid)Application.Current.MainWindow.FindName("GrillaVista2d");
+                Grid Vista2dGrid = (Grid)Application.Current.MainWindow.FindName("GrillaVista2d");
                 PrincipalGrid.ColumnDefinitions[0].Width = new GridLength(0);
-                Vist2dGrid.ColumnDefinitions[2].Width = new GridLength(0);
+                Vista2dGrid.ColumnDefinitions[2].Width = new GridLength(0);
             }
             catch { }
         }
@@ -1456,7 +1456,7 @@ namespace DalnoRel.ViewModel.SolarViewModel
                 UIElement Visual_grillaAnguloInteractivoQuemado = ShapeBuilder.CloneElement(grillaAnguloInteractivoQuemado);
                 UIElement Visual_grillaLeyenda = ShapeBuilder.CloneElement(grillaLeyenda);
                 UIElement Visual_grillaEtiquetas = ShapeBuilder.CloneElement(grillaEtiquetas);
-                UIElement Visual_PinturiaInkCanvas = ShapeBuilder.CloneElement(PinturaInkCanvas);
+                UIElement Visual_PinturaInkCanvas = ShapeBuilder.CloneElement(PinturaInkCanvas);
 
                 PrintDialog Imprimir = new PrintDialog();
 
@@ -1477,7 +1477,7 @@ namespace DalnoRel.ViewModel.SolarViewModel
                     Visual_grillaAnguloInteractivoQuemado,
                     Visual_grillaLeyenda,
                     Visual_grillaEtiquetas,
-                    Visual_PinturiaInkCanvas
+                    Visual_PinturaInkCanvas
                 }
                 , Ancho, Alto);
 
@@ -1692,21 +1692,21 @@ namespace DalnoRel.ViewModel.SolarViewModel
                 {
                     coordenadaSolar_MV.ShadingMinSteps = value;
                     PropiedadCambiada("Mes_MV");
-                    Slider SliderHora = SolarPanelWindow.DaySlider;
+                    Slider SliderDia = SolarPanelWindow.DaySlider;
                     // The day slider range follows the month number held in ShadingMinSteps.
                     // Months 4, 6, 9 and 11 give 30, month 2 gives 28 in every year, and all
                     // others give 31. The range is set before the sun path is redrawn.
                     if (new List<double> { 4, 6, 9, 11 }.Contains(coordenadaSolar_MV.ShadingMinSteps))
                     {
-                        SliderHora.Maximum = 30;
+                        SliderDia.Maximum = 30;
                     }
                     else if (coordenadaSolar_MV.ShadingMinSteps == 2)
                     {
-                        SliderHora.Maximum = 28;
+                        SliderDia.Maximum = 28;
                     }
                     else
                     {
-                        SliderHora.Maximum = 31;
+                        SliderDia.Maximum = 31;
                     }
                     CargarNuevaProyeccionSolarMes();
                 }
@@ -1863,9 +1863,9 @@ namespace DalnoRel.ViewModel.SolarViewModel
         {
             ChartRenderer direccionNorte = new ChartRenderer();
             Canvas grillaDireccionNorte = direccionNorte.CreateRepeatedCanvas(Convert.ToDouble(Norte_MV));
-            Canvas GrillaPrincipal = SolarPanelWindow.ShadowLayerCanvas;
-            GrillaPrincipal.Children.Clear();
-            GrillaPrincipal.Children.Add(grillaDireccionNorte);
+            Canvas grillaSombras = SolarPanelWindow.ShadowLayerCanvas;
+            grillaSombras.Children.Clear();
+            grillaSombras.Children.Add(grillaDireccionNorte);
             SinAccion();
         }
 
@@ -1949,8 +1949,8 @@ namespace DalnoRel.ViewModel.SolarViewModel
         /// </summary>
         private void LimpiarAnguloInteractivo()
         {
-            Canvas grillaTrayectoriaSolarInteractiva = SolarPanelWindow.InteractiveAngleBakedCanvas;
-            grillaTrayectoriaSolarInteractiva.Children.Clear();
+            Canvas grillaAnguloInteractivoQuemado = SolarPanelWindow.InteractiveAngleBakedCanvas;
+            grillaAnguloInteractivoQuemado.Children.Clear();
         }
 
         public ICommand Comando_Solar_DSPC_CapaAnguloInteractivo_Limpiar
@@ -1986,8 +1986,8 @@ namespace DalnoRel.ViewModel.SolarViewModel
         /// </summary>
         private void LimpiarPatrones()
         {
-            Canvas GrillaPrincipal = SolarPanelWindow.ShadowLayerCanvas;
-            GrillaPrincipal.Children.Clear();
+            Canvas grillaSombras = SolarPanelWindow.ShadowLayerCanvas;
+            grillaSombras.Children.Clear();
             SolarShadowCalculator.ProcessedCount = 0;
         }
 
@@ -2040,8 +2040,8 @@ namespace DalnoRel.ViewModel.SolarViewModel
         /// </summary>
         private void BorrarPatronesQuemada()
         {
-            Canvas ct0 = SolarPanelWindow.ShadowLayerBakedCanvas;
-            ct0.Children.Clear();
+            Canvas grillaSombrasQuemada = SolarPanelWindow.ShadowLayerBakedCanvas;
+            grillaSombrasQuemada.Children.Clear();
             SolarShadowCalculator.Step = 0;
         }
 
@@ -2055,11 +2055,11 @@ namespace DalnoRel.ViewModel.SolarViewModel
 
         private void DibujarDiagrama()
         {
-            Canvas GrillaPrincipal = SolarPanelWindow.DiagramLayerCanvas;
-            GrillaPrincipal.Children.Clear();
+            Canvas grillaDiagrama = SolarPanelWindow.DiagramLayerCanvas;
+            grillaDiagrama.Children.Clear();
             SunChartBuilder Dibujo_Personalizado = new SunChartBuilder();
-            Canvas PizzaPrincipal_Vector = Dibujo_Personalizado.CreateGridCanvas(Latitud_MV, 0.1);
-            GrillaPrincipal.Children.Add(PizzaPrincipal_Vector);
+            Canvas canvasDiagrama = Dibujo_Personalizado.CreateGridCanvas(Latitud_MV, 0.1);
+            grillaDiagrama.Children.Add(canvasDiagrama);
         }
 
         public ICommand RefreshLatitudeLayerCommand
@@ -2072,10 +2072,10 @@ namespace DalnoRel.ViewModel.SolarViewModel
 
         private void DibujarTrayectoriaSolar()
         {
-            Canvas GrillaPrincipal = SolarPanelWindow.SunPathLayerCanvas;
-            GrillaPrincipal.Children.Clear();
+            Canvas grillaTrayectoria = SolarPanelWindow.SunPathLayerCanvas;
+            grillaTrayectoria.Children.Clear();
             SunChartBuilder Dibujo_Personalizado = new SunChartBuilder();
-            Canvas PizzaPrincipal_Vector = Dibujo_Personalizado.CreateSunPathCanvasWithMarker(
+            Canvas canvasTrayectoria = Dibujo_Personalizado.CreateSunPathCanvasWithMarker(
                 Convert.ToDouble(Latitud_MV),
                 Convert.ToInt32(Mes_MV),
                 Convert.ToInt32(Dia_MV),
@@ -2083,7 +2083,7 @@ namespace DalnoRel.ViewModel.SolarViewModel
                 Convert.ToInt32(Minuto_MV),
                 0.1
                 );
-            GrillaPrincipal.Children.Add(PizzaPrincipal_Vector);
+            grillaTrayectoria.Children.Add(canvasTrayectoria);
         }
         public ICommand RefreshSunPathLayerCommand
         {
@@ -2103,13 +2103,13 @@ namespace DalnoRel.ViewModel.SolarViewModel
         /// </summary>
         private void TrazarTrayectoriaInteractiva()
         {
-            Canvas ct0 = SolarPanelWindow.SunPathBakedCanvas;
-            SunChartBuilder AnguloOptimizado = new SunChartBuilder();
-            AnguloOptimizado.DrawPathLines(
+            Canvas grillaTrayectoriaQuemada = SolarPanelWindow.SunPathBakedCanvas;
+            SunChartBuilder Dibujo_Personalizado = new SunChartBuilder();
+            Dibujo_Personalizado.DrawPathLines(
                 Convert.ToDouble(Latitud_MV),
                 Convert.ToInt32(Mes_MV),
                 Convert.ToInt32(Dia_MV),
-                ct0,
+                grillaTrayectoriaQuemada,
                 0.1
                 );
         }
@@ -2124,15 +2124,15 @@ namespace DalnoRel.ViewModel.SolarViewModel
 
         private void TrazarPuntoTrayectoriaInteractiva()
         {
-            Canvas ct0 = SolarPanelWindow.SunPathBakedCanvas;
-            SunChartBuilder AnguloOptimizado = new SunChartBuilder();
-            AnguloOptimizado.DrawPositionMarker(
+            Canvas grillaTrayectoriaQuemada = SolarPanelWindow.SunPathBakedCanvas;
+            SunChartBuilder Dibujo_Personalizado = new SunChartBuilder();
+            Dibujo_Personalizado.DrawPositionMarker(
                 Convert.ToDouble(Latitud_MV),
                 Convert.ToInt32(Mes_MV),
                 Convert.ToInt32(Dia_MV),
                 Convert.ToInt32(Hora_MV),
                 Convert.ToInt32(Minuto_MV),
-                ct0
+                grillaTrayectoriaQuemada
                 );
         }
 
@@ -2146,8 +2146,8 @@ namespace DalnoRel.ViewModel.SolarViewModel
 
         private void LimpiarTrayectoriaInteractiva()
         {
-            Canvas ct0 = SolarPanelWindow.SunPathBakedCanvas;
-            ct0.Children.Clear();
+            Canvas grillaTrayectoriaQuemada = SolarPanelWindow.SunPathBakedCanvas;
+            grillaTrayectoriaQuemada.Children.Clear();
         }
 
         public ICommand Comando_Solar_DSPC_TrayectoriaSolar_Capa_Limpiar
