@@ -2160,12 +2160,12 @@ namespace DalnoRel.ViewModel.SolarViewModel
 
         public void RefreshShadowMask()
         {
-            // All four edges use the same 0.3 opacity, and all four calls use the same 0.01667
-            // step, so they are sampled alike.
-            double ColorOpacidad_Junio = 0.3;
-            double ColorOpacidad_MarzoSeptiembre = 0.3;
-            double ColorOpacidad_Diciembre = 0.3;
-            double ColorOpacidad_AnguloSolar = 0.3;
+            // All four edges use the same 0.3 line thickness. The 0.01667 passed to all four calls
+            // is not read by CreateDayPolyline or CreateDayPolylines.
+            double GrosorLinea_HoraInicio = 0.3;
+            double GrosorLinea_FechaInicial = 0.3;
+            double GrosorLinea_FechaFinal = 0.3;
+            double GrosorLinea_HoraFinal = 0.3;
 
             // Contador_Sugerencia (0..3) chooses which saved slot takes the current inputs. Slot 0
             // is the start time, 1 the start date, 2 the end time and 3 the end date. The other
@@ -2196,7 +2196,7 @@ namespace DalnoRel.ViewModel.SolarViewModel
             // The first two polylines run across the date range, one at the start time and one at
             // the end time. The two lists below run across the time range, one on the start date
             // and one on the end date. Together the four edges outline the mask.
-            System.Windows.Shapes.Polyline trayectoria_P1_Pico = Dibujo_Personalizado.CreateDayPolyline(
+            System.Windows.Shapes.Polyline bordeHoraInicio = Dibujo_Personalizado.CreateDayPolyline(
             Latitud_MV,
             Sugerencia_Mes_Inicial,
             Sugerencia_Dia_Inicial,
@@ -2205,10 +2205,10 @@ namespace DalnoRel.ViewModel.SolarViewModel
             Sugerencia_Hora_Inicio,
             Sugerencia_Minuto_Inicio,
             0.01667,
-            ColorOpacidad_Junio
+            GrosorLinea_HoraInicio
             );
 
-            System.Windows.Shapes.Polyline trayectoria_P2_TGenerada = Dibujo_Personalizado.CreateDayPolyline(
+            System.Windows.Shapes.Polyline bordeHoraFinal = Dibujo_Personalizado.CreateDayPolyline(
             Latitud_MV,
             Sugerencia_Mes_Inicial,
             Sugerencia_Dia_Inicial,
@@ -2217,10 +2217,10 @@ namespace DalnoRel.ViewModel.SolarViewModel
             Sugerencia_Hora_Final,
             Sugerencia_Minuto_Final,
             0.01667,
-            ColorOpacidad_AnguloSolar
+            GrosorLinea_HoraFinal
             );
 
-            List<System.Windows.Shapes.Polyline> AnillosHorizonte_P3_T1 = Dibujo_Personalizado.CreateDayPolylines(
+            List<System.Windows.Shapes.Polyline> bordesFechaInicial = Dibujo_Personalizado.CreateDayPolylines(
             Latitud_MV,
             Sugerencia_Mes_Inicial,
             Sugerencia_Dia_Inicial,
@@ -2229,10 +2229,10 @@ namespace DalnoRel.ViewModel.SolarViewModel
             Sugerencia_Hora_Final,
             Sugerencia_Minuto_Final,
             0.01667,
-            ColorOpacidad_MarzoSeptiembre
+            GrosorLinea_FechaInicial
             );
 
-            List<System.Windows.Shapes.Polyline> AnillosHorizonte_P4_T2 = Dibujo_Personalizado.CreateDayPolylines(
+            List<System.Windows.Shapes.Polyline> bordesFechaFinal = Dibujo_Personalizado.CreateDayPolylines(
             Latitud_MV,
             Sugerencia_Mes_Final,
             Sugerencia_Dia_Final,
@@ -2241,29 +2241,29 @@ namespace DalnoRel.ViewModel.SolarViewModel
             Sugerencia_Hora_Final,
             Sugerencia_Minuto_Final,
             0.01667,
-            ColorOpacidad_Diciembre
+            GrosorLinea_FechaFinal
             );
 
             // The mask canvas is emptied before the four edges are added, so each call replaces
             // the previous mask instead of stacking on it. Null polylines are skipped.
-            Canvas grillaTrayectoriaSolarInteractiva = SolarPanelWindow.MaskLayerCanvas;
-            grillaTrayectoriaSolarInteractiva.Children.Clear();
+            Canvas grillaMascara = SolarPanelWindow.MaskLayerCanvas;
+            grillaMascara.Children.Clear();
 
-            if (trayectoria_P1_Pico != null)
+            if (bordeHoraInicio != null)
             {
-                grillaTrayectoriaSolarInteractiva.Children.Add(trayectoria_P1_Pico);
+                grillaMascara.Children.Add(bordeHoraInicio);
             }
-            if (trayectoria_P2_TGenerada != null)
+            if (bordeHoraFinal != null)
             {
-                grillaTrayectoriaSolarInteractiva.Children.Add(trayectoria_P2_TGenerada);
+                grillaMascara.Children.Add(bordeHoraFinal);
             }
-            foreach (var anillo in AnillosHorizonte_P3_T1)
+            foreach (var anillo in bordesFechaInicial)
             {
-                grillaTrayectoriaSolarInteractiva.Children.Add(anillo);
+                grillaMascara.Children.Add(anillo);
             }
-            foreach (var anillo in AnillosHorizonte_P4_T2)
+            foreach (var anillo in bordesFechaFinal)
             {
-                grillaTrayectoriaSolarInteractiva.Children.Add(anillo);
+                grillaMascara.Children.Add(anillo);
             }
         }
 
