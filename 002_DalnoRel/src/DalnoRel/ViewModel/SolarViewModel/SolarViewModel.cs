@@ -1393,8 +1393,8 @@ namespace DalnoRel.ViewModel.SolarViewModel
 
                 System.Windows.Shapes.Rectangle bordeArea = new System.Windows.Shapes.Rectangle
                 {
-                    Width = (int)Ancho,
-                    Height = (int)Alto,
+                    Width = Ancho,
+                    Height = Alto,
                     Stroke = Brushes.Black,
                     StrokeThickness = 1
                 };
@@ -1402,8 +1402,8 @@ namespace DalnoRel.ViewModel.SolarViewModel
                 Image image_Disco = new Image
                 {
                     Source = ImagenCargada,
-                    Width = (int)Ancho,
-                    Height = (int)Alto,
+                    Width = Ancho,
+                    Height = Alto,
                     Stretch = Stretch.Uniform
                 };
                 // The printed photo takes the opacity, offset and scale from the same sliders that
@@ -1430,8 +1430,8 @@ namespace DalnoRel.ViewModel.SolarViewModel
                 image_Disco.RenderTransform = transformGroup;
                 Canvas canvasDisco = new Canvas
                 {
-                    Width = (int)Ancho,
-                    Height = (int)Alto
+                    Width = Ancho,
+                    Height = Alto
                 };
                 canvasDisco.Children.Add(image_Disco);
                 Canvas grillaSombrasQuemada = SolarPanelWindow.ShadowLayerBakedCanvas;
@@ -1862,7 +1862,7 @@ namespace DalnoRel.ViewModel.SolarViewModel
         private void AplicarNuevaDireccionNorte()
         {
             ChartRenderer direccionNorte = new ChartRenderer();
-            Canvas grillaDireccionNorte = direccionNorte.CreateRepeatedCanvas(Convert.ToDouble(Norte_MV));
+            Canvas grillaDireccionNorte = direccionNorte.CreateRepeatedCanvas(Norte_MV);
             Canvas grillaSombras = SolarPanelWindow.ShadowLayerCanvas;
             grillaSombras.Children.Clear();
             grillaSombras.Children.Add(grillaDireccionNorte);
@@ -2076,11 +2076,11 @@ namespace DalnoRel.ViewModel.SolarViewModel
             grillaTrayectoria.Children.Clear();
             SunChartBuilder Dibujo_Personalizado = new SunChartBuilder();
             Canvas canvasTrayectoria = Dibujo_Personalizado.CreateSunPathCanvasWithMarker(
-                Convert.ToDouble(Latitud_MV),
-                Convert.ToInt32(Mes_MV),
-                Convert.ToInt32(Dia_MV),
-                Convert.ToInt32(Hora_MV),
-                Convert.ToInt32(Minuto_MV),
+                Latitud_MV,
+                Mes_MV,
+                Dia_MV,
+                Hora_MV,
+                Minuto_MV,
                 0.1
                 );
             grillaTrayectoria.Children.Add(canvasTrayectoria);
@@ -2106,9 +2106,9 @@ namespace DalnoRel.ViewModel.SolarViewModel
             Canvas grillaTrayectoriaQuemada = SolarPanelWindow.SunPathBakedCanvas;
             SunChartBuilder Dibujo_Personalizado = new SunChartBuilder();
             Dibujo_Personalizado.DrawPathLines(
-                Convert.ToDouble(Latitud_MV),
-                Convert.ToInt32(Mes_MV),
-                Convert.ToInt32(Dia_MV),
+                Latitud_MV,
+                Mes_MV,
+                Dia_MV,
                 grillaTrayectoriaQuemada,
                 0.1
                 );
@@ -2127,11 +2127,11 @@ namespace DalnoRel.ViewModel.SolarViewModel
             Canvas grillaTrayectoriaQuemada = SolarPanelWindow.SunPathBakedCanvas;
             SunChartBuilder Dibujo_Personalizado = new SunChartBuilder();
             Dibujo_Personalizado.DrawPositionMarker(
-                Convert.ToDouble(Latitud_MV),
-                Convert.ToInt32(Mes_MV),
-                Convert.ToInt32(Dia_MV),
-                Convert.ToInt32(Hora_MV),
-                Convert.ToInt32(Minuto_MV),
+                Latitud_MV,
+                Mes_MV,
+                Dia_MV,
+                Hora_MV,
+                Minuto_MV,
                 grillaTrayectoriaQuemada
                 );
         }
