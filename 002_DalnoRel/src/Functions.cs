@@ -476,9 +476,9 @@ class ShadowAnalysisCommand : AlnoviaCommandWPF
             // context that was current when RunWorkerAsync was called. That allows UI controls to
             // be touched here when the worker is started from the UI thread.
             worker.ProgressChanged +=
-                (e_sender, e_e) =>
+                (progressSender, progressArgs) =>
                 {
-                    AlnoviaConsoleCommandWPF.ActiveConsole.ProgressBar.Value = e_e.ProgressPercentage;
+                    AlnoviaConsoleCommandWPF.ActiveConsole.ProgressBar.Value = progressArgs.ProgressPercentage;
                 };
             worker.RunWorkerCompleted += (sender, e) =>
             {
@@ -591,7 +591,7 @@ class ShadowAnalysisCommand : AlnoviaCommandWPF
         // Other parameter types leave the fields from the previous run unchanged.
         if (this.Parameters is LynxCommon.NegocioPlugin parameterToAnalysis)
         {
-            this.analysisResult = Mystring_ToEnumerateResultadoAnalisis(parameterToAnalysis.Codigo);
+            this.analysisResult = ParseAnalysisResult(parameterToAnalysis.Codigo);
             this.norte = parameterToAnalysis.Norte;
             this.latitude = parameterToAnalysis.Latitud;
             this.Meshes = parameterToAnalysis.Mallas;
@@ -608,7 +608,7 @@ class ShadowAnalysisCommand : AlnoviaCommandWPF
         }
     }
 
-    private EAnalysis_CSPD_Shadow_Result Mystring_ToEnumerateResultadoAnalisis(string Codigo)
+    private EAnalysis_CSPD_Shadow_Result ParseAnalysisResult(string Codigo)
     {
         // An unrecognised or null code maps to Error, which reaches the default branch and
         // reports Code200004.
@@ -690,15 +690,15 @@ class ViewCaptureLynxToRhinoCommand : AlnoviaCommandWPF
             throw new Exception();
 
         string filename_output = carpetaPlugin + "\\" + fileName;
-        var lycontroladoravista = SolarPanelWindow.ImageWidthTextBox;
-        var lycontroladoravista_alto = SolarPanelWindow.ImageHeightTextBox;
+        var widthTextBox = SolarPanelWindow.ImageWidthTextBox;
+        var heightTextBox = SolarPanelWindow.ImageHeightTextBox;
         // Both text boxes must contain integers, otherwise Convert throws FormatException.
-        int width = Convert.ToInt32(lycontroladoravista.Text);
-        int height = Convert.ToInt32(lycontroladoravista_alto.Text);
+        int width = Convert.ToInt32(widthTextBox.Text);
+        int height = Convert.ToInt32(heightTextBox.Text);
         // The typed height is replaced so that the image is always 2:1, matching 360 degrees of
         // azimuth by 180 of altitude. The box is then updated to show the value actually used.
         height = width / 2;
-        lycontroladoravista_alto.Text = Convert.ToString(height);
+        heightTextBox.Text = Convert.ToString(height);
         // Integer arithmetic sets the DPI so that 360 DIPs fill the width. For example, width 1800
         // gives 1800*96/360 = 480 dpi, and height 900 gives 900*96/180 = 480. Width 1000 truncates
         // 266.67 to 266.
@@ -706,9 +706,7 @@ class ViewCaptureLynxToRhinoCommand : AlnoviaCommandWPF
         double unitario_dpi_y = Math.Abs(height * 96 / 180);
         ElementImageExporter viewCapture = new ElementImageExporter(width, height, unitario_dpi_x, unitario_dpi_y);
 
-        var borde = SolarPanelWindow.View2d;
-
-        viewCapture.Element = borde;
+        viewCapture.Element = SolarPanelWindow.View2d;
 
         // With a null fileName the path ends in a separator, File.Create fails and the export
         // reports false, which leads to this throw.
@@ -744,10 +742,10 @@ class ViewCaptureRhinoToLynxCommand : AlnoviaCommandWPF
         base.Execute();
 
         var carpetaPlugin = AppConfig.gf_CarpetaPlugin;
-        var carpetaArchivo = AppConfig.gf_ArchivoExportacion;
+        var nombreArchivo = AppConfig.gf_ArchivoExportacion;
         // The image is exchanged through a fixed file in the plugin folder. Without it the command
         // throws.
-        var file_path = Path.Combine(carpetaPlugin, carpetaArchivo);
+        var file_path = Path.Combine(carpetaPlugin, nombreArchivo);
 
         if (!File.Exists(file_path))
             throw new Exception();
@@ -767,8 +765,7 @@ class ViewCaptureRhinoToLynxCommand : AlnoviaCommandWPF
         ImageBrush brush = new ImageBrush(src);
         brush.Stretch = Stretch.Fill;
 
-        var viewCapturedImage = SolarPanelWindow.ImageBackgroundRectangle;
-        viewCapturedImage.Fill = brush;
+        SolarPanelWindow.ImageBackgroundRectangle.Fill = brush;
 
         // Deleting the file makes each exported image load only once. A repeat call without a new
         // export throws at File.Exists.
