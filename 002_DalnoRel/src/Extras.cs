@@ -20,16 +20,15 @@ internal class RhinoWindowFocuser
     /// </summary>
     public RhinoWindowFocuser()
     {
-        string stringFind = "Rhino";
-        Find(stringFind);
+        Find("Rhino");
     }
-    void Find(string stringFind)
+    void Find(string processName)
     {
         Process[] processes = Process.GetProcesses();
         Process target = null;
         foreach (Process pr in processes)
         {
-            if (pr.ProcessName == stringFind)
+            if (pr.ProcessName == processName)
             {
                 target = pr;
                 break;
@@ -46,15 +45,15 @@ internal class RhinoWindowFocuser
 /// <summary>
 /// Serializa y Deserializa
 /// </summary>
-internal class XmlFileStore<T0> where T0 : class
+internal class XmlFileStore<T> where T : class
 {
     /// <summary>
     /// Guerda y Serializa los datos
     /// </summary>
-    public static void SaveXml(T0 e, string nombreArchivo)
+    public static void SaveXml(T e, string nombreArchivo)
     {
         // Write the object to the XML file
-        XmlSerializer serializer = new XmlSerializer(typeof(T0));
+        XmlSerializer serializer = new XmlSerializer(typeof(T));
         // FileMode.Create overwrites an existing file.
         using Stream flujo = new FileStream(nombreArchivo, FileMode.Create);
         serializer.Serialize(flujo, e);
@@ -64,13 +63,13 @@ internal class XmlFileStore<T0> where T0 : class
     /// <summary>
     /// Carg y Deserializa los datos
     /// </summary>
-    public static T0 LoadXml(string file)
+    public static T LoadXml(string file)
     {
-        XmlSerializer serializer = new XmlSerializer(typeof(T0));
+        XmlSerializer serializer = new XmlSerializer(typeof(T));
         using Stream flujo = new FileStream(file, FileMode.Open);
-        // as returns null rather than throwing when the stored object is not a T0. FileMode.Open
+        // as returns null rather than throwing when the stored object is not a T. FileMode.Open
         // throws if the file is missing.
-        T0 salida = serializer.Deserialize(flujo) as T0;
+        T salida = serializer.Deserialize(flujo) as T;
         flujo.Close();
         flujo.Dispose();
         return salida;
@@ -96,19 +95,19 @@ internal class PluginRequestHandler
     {
         try
         {
-            string temporalFile = File.ReadAllText(AppConfig.RutaPluginCommand);
+            string requestJson = File.ReadAllText(AppConfig.RutaPluginCommand);
             // The command file is deleted before parsing, so a malformed request is consumed and
             // not read again.
             File.Delete(AppConfig.RutaPluginCommand);
-            LynxCommon.NegocioPlugin analycisSettingRhino = System.Text.Json.JsonSerializer.Deserialize<LynxCommon.NegocioPlugin>(temporalFile);
+            LynxCommon.NegocioPlugin request = System.Text.Json.JsonSerializer.Deserialize<LynxCommon.NegocioPlugin>(requestJson);
             // Product names match case-sensitively; a null product falls to the default error.
-            switch (analycisSettingRhino.Producto)
+            switch (request.Producto)
             {
                 case "rhino":
-                    RhinoRouter.RouteRhinoCommand(analycisSettingRhino);
+                    RhinoRouter.RouteRhinoCommand(request);
                     break;
                 case "blender":
-                    BlenderRouter.RouteBlenderCommand(analycisSettingRhino);
+                    BlenderRouter.RouteBlenderCommand(request);
                     break;
                 default:
                     AlnoviaConsoleCommandWPF.ActiveConsole.WriteLineInOutput(CommandMessages.Join(" ", new string[] { CommandMessages.Translate(Translator.ETranslation.error), ErrorCodes.Code100002 }), Appearance.Console_Text_Error);
@@ -131,12 +130,12 @@ internal class RhinoRouter
     /// The plugin version must equal the required version string exactly. The finally block sets
     /// the progress bar to 100 on every path, including errors.
     /// </summary>
-    public static void RouteRhinoCommand(LynxCommon.NegocioPlugin analycisSettingRhino)
+    public static void RouteRhinoCommand(LynxCommon.NegocioPlugin request)
     {
         try
         {
-            string VersionRhino = analycisSettingRhino.Version;
-            string Comando = analycisSettingRhino.Comando;
+            string VersionRhino = request.Version;
+            string Comando = request.Comando;
 
             NameHelper.QualifyName("lynx", "screencapture");
 
@@ -148,12 +147,12 @@ internal class RhinoRouter
                     // request.
                     case "lyShadowAnalysisLD":
                         AlnoviaCommandWPF cmd = AlnoviaConsoleCommandWPF.GetCommand("lyShadowAnalysisLD");
-                        cmd.Parameters = analycisSettingRhino;
+                        cmd.Parameters = request;
                         cmd.Go();
                         break;
                     case "lyUpdateSun":
                         AlnoviaCommandWPF cmd2 = AlnoviaConsoleCommandWPF.GetCommand("lyUpdateSun");
-                        cmd2.Parameters = analycisSettingRhino;
+                        cmd2.Parameters = request;
                         cmd2.Go();
                         break;
                     case "lyViewCaptureRhinoToLynx":
@@ -162,7 +161,7 @@ internal class RhinoRouter
                         break;
                     case "lyViewCaptureLynxToRhino":
                         AlnoviaCommandWPF cmd4 = AlnoviaConsoleCommandWPF.GetCommand("lyViewCaptureLynxToRhino");
-                        cmd4.Parameters = analycisSettingRhino;
+                        cmd4.Parameters = request;
                         cmd4.Go();
                         break;
                     case "screencapture":
@@ -194,7 +193,7 @@ internal class RhinoRouter
 }
 internal class BlenderRouter
 {
-    public static void RouteBlenderCommand(LynxCommon.NegocioPlugin analycisSettingRhino)
+    public static void RouteBlenderCommand(LynxCommon.NegocioPlugin request)
     {
 
     }
