@@ -58,9 +58,7 @@ internal class ScreenCaptureCommand : LanriRen.AlnoviaConsoles.AlnoviaConsoleCom
         ImageBrush brush = new ImageBrush(src);
         brush.Stretch = Stretch.Fill;
 
-        var viewCapturedImage = SolarPanelWindow.ImageBackgroundRectangle;
-
-        viewCapturedImage.Fill = brush;
+        SolarPanelWindow.ImageBackgroundRectangle.Fill = brush;
 
         // The capture file is removed once loaded, and the brush keeps the decoded image.
         if (File.Exists(filePath)) File.Delete(filePath);
