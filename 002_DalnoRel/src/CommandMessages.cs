@@ -3,9 +3,9 @@ using System;
 
 internal class CommandMessages
 {
-	public static void Initialize(Language e = Language.English)
+	public static void Initialize(Language language = Language.English)
 	{
-		switch (e)
+		switch (language)
 		{
 			case Language.English:
 				Translator.LoadEnglish();
@@ -31,8 +31,7 @@ internal class CommandMessages
 
 	public static string TranslateWithState(Translator.ETranslation translation, ECommandState commandResult)
 	{
-		string traduction = Translate(translation);
-		return FormatResult(traduction, commandResult);
+		return FormatResult(Translate(translation), commandResult);
 	}
 
 	public static string FormatResult(string text, ECommandState commandResult)
