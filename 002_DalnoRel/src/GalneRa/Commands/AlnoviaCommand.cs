@@ -13,7 +13,7 @@ namespace GalneRa.Commands
         #endregion
 
         #region private field
-        private object paramters;
+        private object parameters;
         private ECommandState result = ECommandState.Nothing;
         #endregion
 
@@ -30,8 +30,8 @@ namespace GalneRa.Commands
 
         public virtual object Parameters
         {
-            get { return paramters;}
-            set { paramters = value; }
+            get { return parameters;}
+            set { parameters = value; }
         }
 
         public virtual string Help 
