@@ -16,10 +16,10 @@ namespace LanriRen.AlnoviaConsoles.AlnoviaConsoleCommandWPF
         {
             base.Finally();
 
-            AlnoviaConsoleCommandWPF_Update();
+            WriteResultToConsole();
         }
 
-        void AlnoviaConsoleCommandWPF_Update()
+        void WriteResultToConsole()
         {
             AlnoviaConsoleCommandWPF? console = AlnoviaConsoleCommandWPF.ActiveConsole;
             console?.WriteLineInOutput(Name, Result);
