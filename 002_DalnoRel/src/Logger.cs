@@ -19,7 +19,7 @@ internal class Logger : LoggerBase
 
 	#region Private members...
 
-	private System.Text.StringBuilder _myTraceWriteLine;
+	private System.Text.StringBuilder _content;
 
 	#endregion Private members...
 
@@ -27,8 +27,8 @@ internal class Logger : LoggerBase
 
 	public System.Text.StringBuilder Content
 	{
-		get { return _myTraceWriteLine; }
-		private set { _myTraceWriteLine = value; }
+		get { return _content; }
+		private set { _content = value; }
 	}
 
 	#endregion Properties...
