@@ -114,8 +114,7 @@ namespace LanriRen.AlnoviaControls
         }
         void alnoviaValueChangedEventGenerate()
         {
-            RoutedEventArgs E = new RoutedEventArgs(Alnovia_ValueChangedEvent);
-            this.RaiseEvent(E);
+            this.RaiseEvent(new RoutedEventArgs(Alnovia_ValueChangedEvent));
         }
 
         /// <summary>

@@ -130,8 +130,7 @@ namespace LanriRen.AlnoviaControls
         }
         void alnoviaRangeChangedAndDragCompletedEventGenerate()
         {
-            RoutedEventArgs E = new RoutedEventArgs(Alnovia_RangeChangedAndDragCompletedEvent);
-            this.RaiseEvent(E);
+            this.RaiseEvent(new RoutedEventArgs(Alnovia_RangeChangedAndDragCompletedEvent));
         }
 
         private void lowerSlider_Value_DragCompletedGenerator(object sender, System.Windows.Controls.Primitives.DragCompletedEventArgs e)
