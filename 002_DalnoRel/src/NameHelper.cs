@@ -35,8 +35,7 @@ internal static class NameHelper
 			//Not string empty or null.
 			if (item.Trim() != "")
 			{
-				string keyword = item.ToLower();
-				list.Add(keyword);
+				list.Add(item.ToLower());
 			}
 		}
 
