@@ -88,103 +88,103 @@ class SolarCalculator
     /// </summary>
     public List<double> SunPositionAtTime(double latitude, int month, int day, int hh, int mm)
     {
-        double Hours = Hh_Mmtohours(hh, mm);
-        return SunPositionByHour(latitude, month, day, Hours);
+        double hours = ToHours(hh, mm);
+        return SunPositionByHour(latitude, month, day, hours);
     }
 
     public List<double> SunPositionByHour(double latitude, int month, int day, double hours)
     {
-        int Date = MakeDays(month, day);
-        double delt = GetDelta(Date);
+        int dayNumber = ToDayOfYear(month, day);
+        double declination = GetDeclination(dayNumber);
         double hourAngle = HoursToAngle(hours);
-        double HBetaAngle = GetHBetaFact(latitude, delt, hourAngle);
-        double ABetaAngle = GetABetaFact(hourAngle, delt, HBetaAngle, latitude);
-        return new List<double>() { ABetaAngle, HBetaAngle };
+        double altitude = GetAltitude(latitude, declination, hourAngle);
+        double azimuth = GetAzimuth(hourAngle, declination, altitude, latitude);
+        return new List<double>() { azimuth, altitude };
     }
     #endregion
 
     #region Get Up/Down
     /// <summary>
-    /// Flat list alternating azimuth and altitude. top "1" samples 0–12 h and any other value 12–24
+    /// Flat list alternating azimuth and altitude. half "1" samples 0–12 h and any other value 12–24
     /// h. Both ends are included, so step 0.1 gives 121 samples, or 242 values.
     /// </summary>
     public List<double> SunPathOverDay(double latitude, int month, int day,
-        double block = 0.1, string top = "1")
+        double step = 0.1, string half = "1")
     {
-        int Date = MakeDays(month, day);
-        double delt = GetDelta(Date);
-        List<double> tmpAll = new List<double>();
-        if (top == "1")
+        int dayNumber = ToDayOfYear(month, day);
+        double declination = GetDeclination(dayNumber);
+        List<double> values = new List<double>();
+        if (half == "1")
         {
-            foreach (var item in MakeList(0, 12, block))
+            foreach (var item in MakeList(0, 12, step))
             {
                 double hourAngle = HoursToAngle(item);
-                double HBetaAngle = GetHBetaFact(latitude, delt, hourAngle);
-                double ABetaAngle = GetABetaFact(hourAngle, delt, HBetaAngle, latitude);
-                tmpAll.Add(ABetaAngle);
-                tmpAll.Add(HBetaAngle);
+                double altitude = GetAltitude(latitude, declination, hourAngle);
+                double azimuth = GetAzimuth(hourAngle, declination, altitude, latitude);
+                values.Add(azimuth);
+                values.Add(altitude);
             }
         }
         else
         {
-            foreach (var item in MakeList(12, 24, block))
+            foreach (var item in MakeList(12, 24, step))
             {
                 double hourAngle = HoursToAngle(item);
-                double HBetaAngle = GetHBetaFact(latitude, delt, hourAngle);
-                double ABetaAngle = GetABetaFact(hourAngle, delt, HBetaAngle, latitude);
+                double altitude = GetAltitude(latitude, declination, hourAngle);
+                double azimuth = GetAzimuth(hourAngle, declination, altitude, latitude);
                 // An azimuth that rounds to −180, as at hour 24, becomes +180 so the afternoon
                 // half ends on the positive side.
-                if (Math.Round(ABetaAngle) == -180)
+                if (Math.Round(azimuth) == -180)
                 {
-                    ABetaAngle = 180;
+                    azimuth = 180;
                 }
-                tmpAll.Add(ABetaAngle);
-                tmpAll.Add(HBetaAngle);
+                values.Add(azimuth);
+                values.Add(altitude);
             }
         }
-        return tmpAll;
+        return values;
     }
 
     /// <summary>
     /// Times may come in either order. Equal times give two empty lists.
     /// </summary>
     public (List<double>, List<double>) MorningAndAfternoonPaths(double latitude, int month, int day,
-        int hh, int mm, int hh1, int mm1, double block = 0.1)
+        int hh, int mm, int hh1, int mm1, double step = 0.1)
     {
-        int Date = MakeDays(month, day);
-        double delt = GetDelta(Date);
+        int dayNumber = ToDayOfYear(month, day);
+        double declination = GetDeclination(dayNumber);
         List<double> morningHours = new List<double>();
         List<double> afternoonHours = new List<double>();
         List<double> morning = new List<double>();
         List<double> afternoon = new List<double>();
-        List<double> TimesList = MakeHoursList(hh, mm, hh1, mm1, block);
+        List<double> times = MakeHoursList(hh, mm, hh1, mm1, step);
         // SplitByNoon calls Last(), which throws on an empty list.
-        if (TimesList.Count != 0)
+        if (times.Count != 0)
         {
-            var halves = SplitByNoon(TimesList);
+            var halves = SplitByNoon(times);
             morningHours = halves.Item1;
             afternoonHours = halves.Item2;
         }
         foreach (var item in morningHours)
         {
             double hourAngle = HoursToAngle(item);
-            double HBetaAngle = GetHBetaFact(latitude, delt, hourAngle);
-            double ABetaAngle = GetABetaFact(hourAngle, delt, HBetaAngle, latitude);
-            morning.Add(ABetaAngle);
-            morning.Add(HBetaAngle);
+            double altitude = GetAltitude(latitude, declination, hourAngle);
+            double azimuth = GetAzimuth(hourAngle, declination, altitude, latitude);
+            morning.Add(azimuth);
+            morning.Add(altitude);
         }
         foreach (var item in afternoonHours)
         {
             double hourAngle = HoursToAngle(item);
-            double HBetaAngle = GetHBetaFact(latitude, delt, hourAngle);
-            double ABetaAngle = GetABetaFact(hourAngle, delt, HBetaAngle, latitude);
+            double altitude = GetAltitude(latitude, declination, hourAngle);
+            double azimuth = GetAzimuth(hourAngle, declination, altitude, latitude);
             // As in SunPathOverDay, a noon azimuth of −180 becomes +180 on the afternoon side.
-            if (Math.Round(ABetaAngle) == -180)
+            if (Math.Round(azimuth) == -180)
             {
-                ABetaAngle = 180;
+                azimuth = 180;
             }
-            afternoon.Add(ABetaAngle);
-            afternoon.Add(HBetaAngle);
+            afternoon.Add(azimuth);
+            afternoon.Add(altitude);
         }
         return (morning, afternoon);
     }
@@ -194,21 +194,21 @@ class SolarCalculator
     /// samples share each day.
     /// </summary>
     public List<double> SunPathOverDays(double latitude, int month, int day, int month1, int day1,
-        int hh, int mm, double block = 0.1)
+        int hh, int mm, double step = 0.1)
     {
-        List<double> tmpAll = new List<double>();
-        List<double> DaysList = MakeDaysList(month, day, month1, day1, block);
-        double Hours = Hh_Mmtohours(hh, mm);
-        foreach (var item in DaysList)
+        List<double> values = new List<double>();
+        List<double> days = MakeDaysList(month, day, month1, day1, step);
+        double hours = ToHours(hh, mm);
+        foreach (var item in days)
         {
-            double delt = GetDelta(Convert.ToInt32(item));
-            double hourAngle = HoursToAngle(Hours);
-            double HBetaAngle = GetHBetaFact(latitude, delt, hourAngle);
-            double ABetaAngle = GetABetaFact(hourAngle, delt, HBetaAngle, latitude);
-            tmpAll.Add(ABetaAngle);
-            tmpAll.Add(HBetaAngle);
+            double declination = GetDeclination(Convert.ToInt32(item));
+            double hourAngle = HoursToAngle(hours);
+            double altitude = GetAltitude(latitude, declination, hourAngle);
+            double azimuth = GetAzimuth(hourAngle, declination, altitude, latitude);
+            values.Add(azimuth);
+            values.Add(altitude);
         }
-        return tmpAll;
+        return values;
     }
     #endregion
 
@@ -217,9 +217,8 @@ class SolarCalculator
     /// Declination in degrees, within ±23.45. Day 81 gives sin 360° = 0, and day 172 gives about
     /// 23.45.
     /// </summary>
-    private double GetDelta(int D)
+    private double GetDeclination(int day)
     {
-        double day = Convert.ToDouble(D);
         return 23.45 * Math.Sin(AngleConverter.ToRadians(360d * ((284d + day) / 365d)));
     }
 
@@ -235,14 +234,14 @@ class SolarCalculator
     /// sin h = sin φ sin δ + cos φ cos δ cos H. At latitude 36.5 with δ 0 at noon: cos 36.5° = sin
     /// 53.5°, so 53.5.
     /// </summary>
-    private double GetHBetaFact(double latitude, double delt, double hourAngle)
+    private double GetAltitude(double latitude, double declination, double hourAngle)
     {
         double latRad = AngleConverter.ToRadians(latitude);
-        double deltRad = AngleConverter.ToRadians(delt);
+        double declinationRad = AngleConverter.ToRadians(declination);
         double hourRad = AngleConverter.ToRadians(hourAngle);
         return AngleConverter.ToDegrees(
-            Math.Asin(Math.Sin(latRad) * Math.Sin(deltRad) +
-                      Math.Cos(latRad) * Math.Cos(deltRad) * Math.Cos(hourRad)));
+            Math.Asin(Math.Sin(latRad) * Math.Sin(declinationRad) +
+                      Math.Cos(latRad) * Math.Cos(declinationRad) * Math.Cos(hourRad)));
     }
 
     /// <summary>
@@ -250,16 +249,16 @@ class SolarCalculator
     /// so when the sun is north of the east–west line the value is reflected to 180 − A or −(180 +
     /// A). The test's direction flips with the sign of latitude.
     /// </summary>
-    private double GetABetaFact(double hourAngle, double delt, double hBeta, double latitude)
+    private double GetAzimuth(double hourAngle, double declination, double altitude, double latitude)
     {
         double hourRad = AngleConverter.ToRadians(hourAngle);
-        double deltRad = AngleConverter.ToRadians(delt);
-        double HBetaRad = AngleConverter.ToRadians(hBeta);
+        double declinationRad = AngleConverter.ToRadians(declination);
+        double altitudeRad = AngleConverter.ToRadians(altitude);
         double latRad = AngleConverter.ToRadians(latitude);
 
         double val1 = Math.Sin(hourRad);
-        double val2 = Math.Cos(deltRad);
-        double val3 = Math.Cos(HBetaRad);
+        double val2 = Math.Cos(declinationRad);
+        double val3 = Math.Cos(altitudeRad);
         double A = AngleConverter.ToDegrees(Math.Asin(val1 * val2 / val3));
         // Latitude exactly 0 is nudged to 0.001 rad so tan(latRad) below is not 0.
         if (latRad == 0)
@@ -268,14 +267,14 @@ class SolarCalculator
         }
         if (latRad > 0)
         {
-            if (!(Math.Cos(hourRad) >= Math.Tan(deltRad) / Math.Tan(latRad)))
+            if (!(Math.Cos(hourRad) >= Math.Tan(declinationRad) / Math.Tan(latRad)))
             {
                 A = (A > 0) ? 180 - A : -(180 + A);
             }
         }
         else if (latRad < 0)
         {
-            if (Math.Cos(hourRad) >= Math.Tan(deltRad) / Math.Tan(latRad))
+            if (Math.Cos(hourRad) >= Math.Tan(declinationRad) / Math.Tan(latRad))
             {
                 A = (A > 0) ? 180 - A : -(180 + A);
             }
@@ -289,7 +288,7 @@ class SolarCalculator
     /// Day of year for a non-leap year: 1 March is 31 + 28 + 1 = 60, and 29 February also gives 60.
     /// A month below 1 throws from GetRange; day is not checked.
     /// </summary>
-    private int MakeDays(int m, int d)
+    private int ToDayOfYear(int m, int d)
     {
         List<int> DaysPerMonth = new List<int>();
         DaysPerMonth.Add(31);
@@ -304,8 +303,7 @@ class SolarCalculator
         DaysPerMonth.Add(31);
         DaysPerMonth.Add(30);
         DaysPerMonth.Add(31);
-        int _m = m - 1;
-        return DaysPerMonth.GetRange(0, _m).Sum() + d;
+        return DaysPerMonth.GetRange(0, m - 1).Sum() + d;
     }
     #endregion
 
@@ -313,20 +311,19 @@ class SolarCalculator
     /// <summary>
     /// Convert hh:mm to double hours
     /// </summary>
-    private double Hh_Mmtohours(int hours, int min)
+    private double ToHours(int hours, int min)
     {
-        double dblMinute;
+        double exactHours;
         if (min == 0)
         {
-            dblMinute = hours;
+            exactHours = hours;
         }
         else
         {
-            dblMinute = hours + (min / 60.0);
+            exactHours = hours + (min / 60.0);
         }
         // Rounded to 5 decimals, so 20 minutes adds 0.33333.
-        double dblHours = Math.Round(dblMinute, 5);
-        return dblHours;
+        return Math.Round(exactHours, 5);
     }
     #endregion
 
@@ -348,32 +345,31 @@ class SolarCalculator
             a = b;
             b = c;
         }
-        List<double> List = new List<double>();
+        List<double> values = new List<double>();
         for (double i = a; i <= b; i = Math.Round((i + delta), 5))
         {
-            double temp = Math.Round(i, 5);
-            List.Add(temp);
+            values.Add(Math.Round(i, 5));
         }
-        return List;
+        return values;
     }
 
-    private List<double> MakeHoursList(int hh, int mm, int hh1, int mm1, double block = 0.1)
+    private List<double> MakeHoursList(int hh, int mm, int hh1, int mm1, double step = 0.1)
     {
-        double Hours = Hh_Mmtohours(hh, mm);
-        double Hours1 = Hh_Mmtohours(hh1, mm1);
-        return MakeList(Hours, Hours1, block);
+        double start = ToHours(hh, mm);
+        double end = ToHours(hh1, mm1);
+        return MakeList(start, end, step);
     }
 
     private (List<double>, List<double>) SplitByNoon(List<double> hours)
     {
-        double zeroIndex = hours[0];
+        double first = hours[0];
         // A range ending at or before 12 is all morning and keeps 12, and one starting at or after
         // 12 is all afternoon and keeps 12. Otherwise exactly 12 falls in neither half.
         if (hours.Last() <= 12)
         {
             return (hours, new List<double>());
         }
-        if (zeroIndex >= 12)
+        if (first >= 12)
         {
             return (new List<double>(), hours);
         }
@@ -397,24 +393,24 @@ class SolarCalculator
     /// A range straddling day 172 is rewritten: 1 March (60) to 1 August (213) becomes 213 to 344 −
     /// 60 = 284, and the reversed order gives the same range.
     /// </summary>
-    private List<double> MakeDaysList(int month, int day, int month1, int day1, double block = 0.1)
+    private List<double> MakeDaysList(int month, int day, int month1, int day1, double step = 0.1)
     {
-        int Date = MakeDays(month, day);
-        int Date1 = MakeDays(month1, day1);
-        if (Date < 172 && Date1 > 172)
+        int startDay = ToDayOfYear(month, day);
+        int endDay = ToDayOfYear(month1, day1);
+        if (startDay < 172 && endDay > 172)
         {
-            int temp = Date;
-            Date = Date1;
-            Date1 = 344 - temp;
+            int temp = startDay;
+            startDay = endDay;
+            endDay = 344 - temp;
         }
-        else if (Date1 < 172 && Date > 172)
+        else if (endDay < 172 && startDay > 172)
         {
-            int start = Date;
-            int end = Date1;
-            Date1 = start;
-            Date = 344 - end;
+            int start = startDay;
+            int end = endDay;
+            endDay = start;
+            startDay = 344 - end;
         }
-        return MakeList(Date, Date1, block);
+        return MakeList(startDay, endDay, step);
     }
     #endregion
 }
