@@ -22,19 +22,19 @@ class GeometryIntersections
         if (vector.Y != 0)
         {
             #region Find X
-            var temp = new Point3d(
+            var hit = new Point3d(
                 (A.X - (vector.X / vector.Y) * (A.Y - point.Y)),
                 point.Y,
                 0);
             #endregion
 
             #region Get Z
-            temp.Z = GetPointZ(A, B, temp);
+            hit.Z = GetPointZ(A, B, hit);
             #endregion
 
 
             return
-                temp;
+                hit;
         }
         return null;
     }
@@ -50,18 +50,18 @@ class GeometryIntersections
         if (vector.X != 0)
         {
             #region Find Y
-            var temp = new Point3d(
+            var hit = new Point3d(
                 point.X,
                 A.Y - (vector.Y / vector.X) * (A.X - point.X),
                 0);
             #endregion
 
             #region Get Z
-            temp.Z = GetPointZ(A, B, temp);
+            hit.Z = GetPointZ(A, B, hit);
             #endregion
 
             return
-                temp;
+                hit;
         }
         return null;
     }
@@ -145,36 +145,36 @@ class GeometryIntersections
     /// edges crossed.
     /// </summary>
     public static bool SplitByHorizontal(Polyline3d polygon, Point3d point,
-         out List<Polyline3d> new_polygone, out int count)
+         out List<Polyline3d> pieces, out int count)
     {
-        new_polygone = new List<Polyline3d>();
+        pieces = new List<Polyline3d>();
         count = 0;
-        var m_poly = new List<List<Point3d>>();
+        var pointLists = new List<List<Point3d>>();
         var poly_1 = new List<Point3d>();
         var poly_2 = new List<Point3d>();
-        m_poly.Add(poly_1);
-        m_poly.Add(poly_2);
+        pointLists.Add(poly_1);
+        pointLists.Add(poly_2);
         OrientationMode relation = polygon.Locate(point);
         switch (relation)
         {
             case OrientationMode.Five:
             case OrientationMode.Seven:
             case OrientationMode.None:
-                var Lines = polygon.ToLines();
-                bool flag = false;
+                var lines = polygon.ToLines();
+                bool onSecondPiece = false;
                 int first = 0;
                 int second = 1;
-                bool implementVertex = false;
+                bool previousHitAtEnd = false;
                 // Each edge start goes to the current piece. At a crossing the hit goes into both
                 // pieces and the current piece flips. Square (0,0),(4,0),(4,4),(0,4) cut at y 2
                 // gives (0,0),(4,0),(4,2),(0,2) and (4,2),(4,4),(0,4),(0,2). With more than two
                 // crossings each piece gathers every other span.
-                foreach (var line in Lines)
+                foreach (var line in lines)
                 {
                     var proj = IntersectHorizontalOpen(line, point, 0);
                     if (proj != null)
                     {
-                        if (flag == false)
+                        if (onSecondPiece == false)
                         {
                             first = 0;
                             second = 1;
@@ -185,49 +185,49 @@ class GeometryIntersections
                             second = 0;
                         }
 
-                        var block = line.GetParameter(proj);
-                        // block 0 or 1 means the hit sits on the edge's start or end.
-                        // implementVertex records that the previous hit was at its edge's end,
+                        var t = line.GetParameter(proj);
+                        // t 0 or 1 means the hit sits on the edge's start or end.
+                        // previousHitAtEnd records that the previous hit was at its edge's end,
                         // which changes what a hit at the next edge's start adds.
-                        if (block == 0)
+                        if (t == 0)
                         {
-                            if (!implementVertex)
+                            if (!previousHitAtEnd)
                             {
-                                m_poly[first].Add(proj);
-                                m_poly[second].Add(proj);
+                                pointLists[first].Add(proj);
+                                pointLists[second].Add(proj);
                             }
                             else
                             {
-                                m_poly[second].Add(proj);
+                                pointLists[second].Add(proj);
                             }
 
-                            m_poly[first].Add(proj);
-                            m_poly[second].Add(proj);
-                            implementVertex = false;
+                            pointLists[first].Add(proj);
+                            pointLists[second].Add(proj);
+                            previousHitAtEnd = false;
 
                         }
-                        else if (block == 1)
+                        else if (t == 1)
                         {
-                            m_poly[first].Add(line.Start);
-                            m_poly[first].Add(proj);
-                            m_poly[second].Add(proj);
+                            pointLists[first].Add(line.Start);
+                            pointLists[first].Add(proj);
+                            pointLists[second].Add(proj);
 
-                            implementVertex = true;
+                            previousHitAtEnd = true;
                         }
                         else
                         {
-                            m_poly[first].Add(line.Start);
-                            m_poly[first].Add(proj);
-                            m_poly[second].Add(proj);
-                            implementVertex = false;
+                            pointLists[first].Add(line.Start);
+                            pointLists[first].Add(proj);
+                            pointLists[second].Add(proj);
+                            previousHitAtEnd = false;
 
                         }
                         count++;
-                        flag = !flag;
+                        onSecondPiece = !onSecondPiece;
                     }
                     else
                     {
-                        if (!flag)
+                        if (!onSecondPiece)
                         {
                             first = 0;
                             second = 1;
@@ -238,21 +238,21 @@ class GeometryIntersections
                             second = 0;
                         }
 
-                        m_poly[first].Add(line.Start);
-                        implementVertex = false;
+                        pointLists[first].Add(line.Start);
+                        previousHitAtEnd = false;
 
                     }
                 }
                 // Edge starts are the input's own Point3d objects, not copies, so moving one in a
                 // piece also moves it in the source polygon.
-                var newPoly1 = new Polyline3d(m_poly[0]);
-                var newPoly2 = new Polyline3d(m_poly[1]);
-                new_polygone.Add(newPoly1);
-                new_polygone.Add(newPoly2);
+                var newPoly1 = new Polyline3d(pointLists[0]);
+                var newPoly2 = new Polyline3d(pointLists[1]);
+                pieces.Add(newPoly1);
+                pieces.Add(newPoly2);
                 return true;
         }
 
-        new_polygone.Add(polygon);
+        pieces.Add(polygon);
         return false;
     }
 
@@ -261,32 +261,32 @@ class GeometryIntersections
     /// bounds (Six, Eight, None).
     /// </summary>
     public static bool SplitByVertical(Polyline3d polygon, Point3d point, 
-         out List<Polyline3d> new_polygone, out int count)
+         out List<Polyline3d> pieces, out int count)
     {
-        new_polygone = new List<Polyline3d>();
+        pieces = new List<Polyline3d>();
         count = 0;
-        var m_poly = new List<List<Point3d>>();
+        var pointLists = new List<List<Point3d>>();
         var poly_1 = new List<Point3d>();
         var poly_2 = new List<Point3d>();
-        m_poly.Add(poly_1);
-        m_poly.Add(poly_2);
+        pointLists.Add(poly_1);
+        pointLists.Add(poly_2);
         OrientationMode relation = polygon.Locate(point);
         switch (relation)
         {
             case OrientationMode.Six:
             case OrientationMode.Eight:
             case OrientationMode.None:
-                var Lines = polygon.ToLines();
-                bool flag = false;
+                var lines = polygon.ToLines();
+                bool onSecondPiece = false;
                 int first = 0;
                 int second = 1;
-                bool implementVertex = false;
-                foreach (var line in Lines)
+                bool previousHitAtEnd = false;
+                foreach (var line in lines)
                 {
                     var proj = IntersectVerticalOpen(line, point);
                     if (proj != null)
                     {
-                        if (flag == false)
+                        if (onSecondPiece == false)
                         {
                             first = 0;
                             second = 1;
@@ -297,46 +297,46 @@ class GeometryIntersections
                             second = 0;
                         }
 
-                        var block = line.GetParameter(proj);
-                        if (block == 0)
+                        var t = line.GetParameter(proj);
+                        if (t == 0)
                         {
-                            if (!implementVertex)
+                            if (!previousHitAtEnd)
                             {
-                                m_poly[first].Add(proj);
-                                m_poly[second].Add(proj);
+                                pointLists[first].Add(proj);
+                                pointLists[second].Add(proj);
                             }
                             else
                             {
-                                m_poly[second].Add(proj);
+                                pointLists[second].Add(proj);
                             }
 
-                            m_poly[first].Add(proj);
-                            m_poly[second].Add(proj);
-                            implementVertex = false;
+                            pointLists[first].Add(proj);
+                            pointLists[second].Add(proj);
+                            previousHitAtEnd = false;
 
                         }
-                        else if (block == 1)
+                        else if (t == 1)
                         {
-                            m_poly[first].Add(line.Start);
-                            m_poly[first].Add(proj);
-                            m_poly[second].Add(proj);
+                            pointLists[first].Add(line.Start);
+                            pointLists[first].Add(proj);
+                            pointLists[second].Add(proj);
 
-                            implementVertex = true;
+                            previousHitAtEnd = true;
                         }
                         else
                         {
-                            m_poly[first].Add(line.Start);
-                            m_poly[first].Add(proj);
-                            m_poly[second].Add(proj);
-                            implementVertex = false;
+                            pointLists[first].Add(line.Start);
+                            pointLists[first].Add(proj);
+                            pointLists[second].Add(proj);
+                            previousHitAtEnd = false;
 
                         }
                         count++;
-                        flag = !flag;
+                        onSecondPiece = !onSecondPiece;
                     }
                     else
                     {
-                        if (!flag)
+                        if (!onSecondPiece)
                         {
                             first = 0;
                             second = 1;
@@ -347,19 +347,19 @@ class GeometryIntersections
                             second = 0;
                         }
 
-                        m_poly[first].Add(line.Start);
-                        implementVertex = false;
+                        pointLists[first].Add(line.Start);
+                        previousHitAtEnd = false;
 
                     }
                 }
-                var newPoly1 = new Polyline3d(m_poly[0]);
-                var newPoly2 = new Polyline3d(m_poly[1]);
-                new_polygone.Add(newPoly1);
-                new_polygone.Add(newPoly2);
+                var newPoly1 = new Polyline3d(pointLists[0]);
+                var newPoly2 = new Polyline3d(pointLists[1]);
+                pieces.Add(newPoly1);
+                pieces.Add(newPoly2);
                 return true;
         }
 
-        new_polygone.Add(polygon);
+        pieces.Add(polygon);
         return false;
     }
     #endregion
@@ -367,29 +367,29 @@ class GeometryIntersections
     #region Private methods
 
     /// <summary>
-    /// Z at temp on a linear slope from A. tan(atan(x)) is x, so the rise is |ΔZ| over the plan
-    /// length of AB, times the plan distance from A to temp, negative on the side away from B.
-    /// A (0,0,0), B (4,0,2), temp (2,0): 0 +
+    /// Z at point on a linear slope from A. tan(atan(x)) is x, so the rise is |ΔZ| over the plan
+    /// length of AB, times the plan distance from A to point, negative on the side away from B.
+    /// A (0,0,0), B (4,0,2), point (2,0): 0 +
     /// 0.5 × 2 = 1. Equal end heights return A.Z without dividing.
     /// </summary>
-    private static double GetPointZ(Point3d A, Point3d B, Point3d temp)
+    private static double GetPointZ(Point3d A, Point3d B, Point3d point)
     {
         if (A.Z == B.Z)
         {
             return A.Z;
         }
         var BOnPlane = new Point3d(B.X, B.Y, A.Z);
-        var tempOnPlane = new Point3d(temp.X, temp.Y, A.Z);
-        var MutlyByVector =
+        var pointOnPlane = new Point3d(point.X, point.Y, A.Z);
+        var rise =
             Math.Tan(Math.Atan(Math.Abs(B.Z - BOnPlane.Z) / A.DistanceTo(BOnPlane))) *
-            A.DistanceTo(tempOnPlane) * Math.Sign((temp.X - A.X) * (B.X - A.X) + (temp.Y - A.Y) * (B.Y - A.Y));
+            A.DistanceTo(pointOnPlane) * Math.Sign((point.X - A.X) * (B.X - A.X) + (point.Y - A.Y) * (B.Y - A.Y));
         if (A.Z < B.Z)
         {
-            return tempOnPlane.Z + MutlyByVector;
+            return pointOnPlane.Z + rise;
         }
         else
         {
-            return tempOnPlane.Z - MutlyByVector;
+            return pointOnPlane.Z - rise;
         }
     }
     #endregion
