@@ -35,14 +35,14 @@ namespace MelviTra.Geometry
 
         #region methods
         /// <summary>
-        /// block is a fraction, not a distance: Start (0,0,0), End (2,4,0) and block 0.5 give
+        /// t is a fraction, not a distance: Start (0,0,0), End (2,4,0) and t 0.5 give
         /// (1,2,0).
         /// </summary>
-        public Point3d GetPoint(double block)
+        public Point3d GetPoint(double t)
         {
-            double X = Start.X + Direction.X * block;
-            double Y = Start.Y + Direction.Y * block;
-            double Z = Start.Z + Direction.Z * block;
+            double X = Start.X + Direction.X * t;
+            double Y = Start.Y + Direction.Y * t;
+            double Z = Start.Z + Direction.Z * t;
             return new Point3d(X, Y, Z);
         }
 
@@ -52,39 +52,39 @@ namespace MelviTra.Geometry
         /// </summary>
         public double GetParameter(Point3d point)
         {
-            Vector3d vector_temp = new Vector3d(Start, point);
-            double Block = 0;
+            Vector3d toPoint = new Vector3d(Start, point);
+            double t = 0;
             if (Start.Components.Equals(point.Components))
             {
-                Block = 0;
-                return Block;
+                t = 0;
+                return t;
             }
 
             if (End.Components.Equals(point.Components))
             {
-                Block = 1;
-                return Block;
+                t = 1;
+                return t;
             }
 
             if (Direction.X != 0)
             {
-                Block = (vector_temp.X / Direction.X);
+                t = (toPoint.X / Direction.X);
             }
             else
             {
                 if (Direction.Y != 0)
                 {
-                    Block = (vector_temp.Y / Direction.Y);
+                    t = (toPoint.Y / Direction.Y);
                 }
                 else
                 {
                     if (Direction.Z != 0)
                     {
-                        Block = (vector_temp.Z / Direction.Z);
+                        t = (toPoint.Z / Direction.Z);
                     }
                 }
             }
-            return Block;
+            return t;
 
         }
         #endregion
