@@ -24,9 +24,9 @@ class Polyline3d
     #endregion
 
     #region constructor
-    public Polyline3d(List<Point3d> newpoints)
+    public Polyline3d(List<Point3d> points)
     {
-        this._Points = newpoints;
+        this._Points = points;
     }
     #endregion
 
@@ -65,30 +65,30 @@ class Polyline3d
         List<double> AllPointsX = new List<double>();
         List<double> AllPointsY = new List<double>();
         List<double> AllPointsZ = new List<double>();
-        foreach (Point3d Point in Points)
+        foreach (Point3d vertex in Points)
         {
-            AllPointsX.Add(Point.X);
-            AllPointsY.Add(Point.Y);
-            AllPointsZ.Add(Point.Z);
+            AllPointsX.Add(vertex.X);
+            AllPointsY.Add(vertex.Y);
+            AllPointsZ.Add(vertex.Z);
         }                
 
-        var ExtensionX = AllPointsX.Min();
-        var BalanceX= AllPointsX.Max();
+        var minX = AllPointsX.Min();
+        var maxX= AllPointsX.Max();
 
-        var ExtensionY = AllPointsY.Min();
-        var BalanceY = AllPointsY.Max();
+        var minY = AllPointsY.Min();
+        var maxY = AllPointsY.Max();
 
         OrientationMode result;
-        bool first = ExtensionX >= point.X && ExtensionY >= point.Y;
-        bool Second = ExtensionX >= point.X && BalanceY <= point.Y;
-        bool third = BalanceX <= point.X && BalanceY <= point.Y;
-        bool four = BalanceX <= point.X && ExtensionY >= point.Y;
+        bool first = minX >= point.X && minY >= point.Y;
+        bool Second = minX >= point.X && maxY <= point.Y;
+        bool third = maxX <= point.X && maxY <= point.Y;
+        bool four = maxX <= point.X && minY >= point.Y;
 
-        bool Six = BalanceY <= point.Y;
-        bool Eight = ExtensionY >= point.Y;
+        bool Six = maxY <= point.Y;
+        bool Eight = minY >= point.Y;
 
-        bool Five = ExtensionX >= point.X;
-        bool Seven = BalanceX <= point.X;
+        bool Five = minX >= point.X;
+        bool Seven = maxX <= point.X;
 
 
         if (first)
