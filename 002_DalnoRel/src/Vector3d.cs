@@ -51,14 +51,14 @@ class Vector3d
             double x2 = Math.Pow(X, 2);
             double y2 = Math.Pow(Y, 2);
             double z2 = Math.Pow(Z, 2);
-            double Length = Math.Sqrt(x2 + y2 + z2);
-            if (double.IsNaN(Length))
+            double length = Math.Sqrt(x2 + y2 + z2);
+            if (double.IsNaN(length))
             {
                 return 0;
             }
             else
             {
-                return Length;
+                return length;
             }
         }
     }
@@ -140,35 +140,35 @@ class Vector3d
     public double AngleTo(Vector3d vector)
     {
         double r;
-        double temp1 = (X * vector.X + Y * vector.Y + Z * vector.Z);
-        double temp2 = (Magnitude * vector.Magnitude);
+        double dot = (X * vector.X + Y * vector.Y + Z * vector.Z);
+        double magnitudes = (Magnitude * vector.Magnitude);
         if (IsZero || vector.IsZero)
         {
             r = 0;
         }
-        else if (temp1 == 0)
+        else if (dot == 0)
         {
             r = 90;
         }
         else
         {
-            var temp = temp1 / temp2;
-            if (temp > 1)
+            var cosine = dot / magnitudes;
+            if (cosine > 1)
             {
-                temp = 1;
+                cosine = 1;
             }
-            else if (temp < (-1))
+            else if (cosine < (-1))
             {
-                temp = -1;
+                cosine = -1;
             }
-            var temp_ = Math.Acos(temp);
-            if (temp_ == 0)
+            var angle = Math.Acos(cosine);
+            if (angle == 0)
             {
                 r = 0;
             }
             else
             {
-                r = AngleConverter.ToDegrees(temp_);
+                r = AngleConverter.ToDegrees(angle);
             }
         }
         return r;
