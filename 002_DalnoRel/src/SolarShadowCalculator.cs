@@ -7,13 +7,13 @@ internal partial class SolarShadowCalculator
     private Point3d station;
 
     //Constructores
-    public SolarShadowCalculator(Point3d e, List<List<List<List<double>>>> r) { this.station = e; this.stations.Add(e); this.JaggedListBase = r; }
+    public SolarShadowCalculator(Point3d station, List<List<List<List<double>>>> sections) { this.station = station; this.stations.Add(station); this.Sections = sections; }
 
     /// <summary>
     /// CalculateShadows walks only the stations list, which the single-station constructor fills
     /// with its one station.
     /// </summary>
-    public SolarShadowCalculator(List<Point3d> e, List<List<List<List<double>>>> r) { this.stations = e; this.JaggedListBase = r; }
+    public SolarShadowCalculator(List<Point3d> stations, List<List<List<List<double>>>> sections) { this.stations = stations; this.Sections = sections; }
 
     //Propiedades públicas
     public static int ProcessedCount { get; set; }
@@ -22,11 +22,11 @@ internal partial class SolarShadowCalculator
     //Propiedades privadas
     private List<Point3d> stations { get; set; } = new List<Point3d>();
 
-    private Point3d station_ { get { return this.station; } }
+    private Point3d Station { get { return this.station; } }
 
-    private Point3d station2 { get { return new Point3d(station_.X, station_.Y, 0); } }
+    private Point3d StationInPlan { get { return new Point3d(Station.X, Station.Y, 0); } }
 
-    private List<List<List<List<double>>>> JaggedListBase { get; set; }
+    private List<List<List<List<double>>>> Sections { get; set; }
 
     //API
     public List<List<List<double>>> CalculateShadows()
@@ -38,11 +38,11 @@ internal partial class SolarShadowCalculator
             result.Results = new List<List<List<double>>>();
             foreach (var sta in stations)
             {
-                // station_ and station2 read this field, so it must change before each station's
+                // Station and StationInPlan read this field, so it must change before each station's
                 // sections are processed. The result gets one entry per station and section: 2
                 // stations and 3 sections give 6.
                 this.station = sta;
-                foreach (var item in JaggedListBase) CrearSecciones(item, ref result);
+                foreach (var item in Sections) CrearSecciones(item, ref result);
             }
             return result.Results;
         }
@@ -50,50 +50,50 @@ internal partial class SolarShadowCalculator
     }
 
     //Funciones auxliares
-    private double MakeAngleHeliostadt(Point3d point, Vector3d FinalScene)
+    private double MakeAngleHorizontal(Point3d point, Vector3d toPoint)
     {
         Vector3d vectorSol = new Vector3d(0, -1, 0); // Vector que apunta al sol
-        double angleH = FinalScene.AngleTo(vectorSol);
+        double angleH = toPoint.AngleTo(vectorSol);
         // The angle is negated when the point lies at greater X than the station.
-        if (station_.X < point.X) { angleH = -1 * angleH; }
+        if (Station.X < point.X) { angleH = -1 * angleH; }
         return angleH;
     }
 
-    private double MakeAngleVertical(Point3d point, Vector3d FinalScene, Vector3d FlatScene)
+    private double MakeAngleVertical(Point3d point, Vector3d toPoint, Vector3d toPointInPlan)
     {
         // Positive when the point is above the station, negative when level or below.
-        if (station_.Z < point.Z)
+        if (Station.Z < point.Z)
         {
-            return FinalScene.AngleTo(FlatScene);
+            return toPoint.AngleTo(toPointInPlan);
         }
-        return -1 * FinalScene.AngleTo(FlatScene);
+        return -1 * toPoint.AngleTo(toPointInPlan);
     }
-    private (List<double>, List<double>, List<double>) ProcessChildren(Polyline3d polyline, OrientationMode sunPaths)
+    private (List<double>, List<double>, List<double>) ProcessChildren(Polyline3d polyline, OrientationMode mode)
     {
-        List<double> vs = new List<double>();
-        List<double> sshop = new List<double>();
-        List<double> paxc = new List<double>();
+        List<double> pairs = new List<double>();
+        List<double> horizontals = new List<double>();
+        List<double> verticals = new List<double>();
 
         foreach (Point3d point in polyline.Points)
         {
 
-            Point3d point3d = new Point3d(point.X, point.Y, 0);
-            Vector3d vector3DA = new Vector3d(station_, point);
-            Vector3d vector3DB = new Vector3d(station2, point3d);
-            double AngleH = MakeAngleHeliostadt(point, vector3DB); //Horizontal
-            double AngleV = MakeAngleVertical(point, vector3DA, vector3DB); //Vertical
+            Point3d pointInPlan = new Point3d(point.X, point.Y, 0);
+            Vector3d toPoint = new Vector3d(Station, point);
+            Vector3d toPointInPlan = new Vector3d(StationInPlan, pointInPlan);
+            double AngleH = MakeAngleHorizontal(point, toPointInPlan); //Horizontal
+            double AngleV = MakeAngleVertical(point, toPoint, toPointInPlan); //Vertical
 
             // Exact matches only. A point straight above the station in plan gets a vertical angle
             // of 90. The seam value of the horizontal angle is set per mode, and any other mode
             // keeps it.
             if (AngleH == 180 || AngleH == -180 || AngleH == 0)
             {
-                if (station_.X == point.X && station_.Y == point.Y && station_.Z < point.Z)
+                if (Station.X == point.X && Station.Y == point.Y && Station.Z < point.Z)
                 {
                     AngleV = 90;
                 }
 
-                switch (sunPaths)
+                switch (mode)
                 {
                     case OrientationMode.TrimmedSunPaths:
                     case OrientationMode.ReversedSunPaths:
@@ -109,13 +109,13 @@ internal partial class SolarShadowCalculator
                 }
             }
 
-            // vs interleaves the pairs: two points give [h1, v1, h2, v2].
-            vs.Add(AngleH);
-            vs.Add(AngleV);
-            sshop.Add(AngleH);
-            paxc.Add(AngleV);
+            // pairs interleaves the two angles: two points give [h1, v1, h2, v2].
+            pairs.Add(AngleH);
+            pairs.Add(AngleV);
+            horizontals.Add(AngleH);
+            verticals.Add(AngleV);
         }
-        return (vs, sshop, paxc);
+        return (pairs, horizontals, verticals);
     }
     private void CrearSecciones(List<List<List<double>>> section, ref ResultSet result)
     {
