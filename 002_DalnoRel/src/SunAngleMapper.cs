@@ -50,25 +50,25 @@ class SunAngleMapper
     /// (90, 120) and (0, 90) → (180, 0). With an odd count, the last value is mapped as an x with
     /// no y.
     /// </summary>
-    public static List<double> ConvertAngles(List<double> aux)
+    public static List<double> ConvertAngles(List<double> angles)
     {
-        List<double> xaml = new List<double>();
-        bool isactive = true;
-        foreach (double auxi in aux)
+        List<double> xy = new List<double>();
+        bool isX = true;
+        foreach (double angle in angles)
         {
-            if (isactive == true)
+            if (isX == true)
             {
-                double x = auxi + 180;
-                xaml.Add(System.Math.Round(x, 5));
-                isactive = false;
+                double x = angle + 180;
+                xy.Add(System.Math.Round(x, 5));
+                isX = false;
             }
             else
             {
-                double y = ((90 - auxi) * 2);
-                xaml.Add(System.Math.Round(y, 5));
-                isactive = true;
+                double y = ((90 - angle) * 2);
+                xy.Add(System.Math.Round(y, 5));
+                isX = true;
             }
         }
-        return xaml;
+        return xy;
     }
 }
