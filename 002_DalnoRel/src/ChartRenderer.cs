@@ -17,13 +17,13 @@ internal class ChartRenderer
 
     //Constructores
     public ChartRenderer() { }
-    public ChartRenderer(List<List<List<double>>> i) { listaDatosSolares = i; }
+    public ChartRenderer(List<List<List<double>>> series) { listaDatosSolares = series; }
 
     //Propiedades públicas
     public List<List<List<double>>> Series { get { return listaDatosSolares; } }
 
     //Propiedades privadas
-    private Canvas ReferencesCanvas()
+    private Canvas CreateLayerCanvas()
     {
         // Every layer is 360 by 180 and clipped, so shifted copies outside that box are hidden. A
         // frozen transparent brush, unlike no background, keeps the whole area hit-testable.
@@ -31,9 +31,9 @@ internal class ChartRenderer
         origin.SnapsToDevicePixels = false;
         origin.Width = 360;
         origin.Height = 180;
-        SolidColorBrush transperentBrush = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
-        transperentBrush.Freeze();
-        origin.Background = transperentBrush;
+        SolidColorBrush transparentBrush = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
+        transparentBrush.Freeze();
+        origin.Background = transparentBrush;
         origin.ClipToBounds = true;
         return origin;
     }
@@ -43,26 +43,26 @@ internal class ChartRenderer
     /// two values from the caller's list. It needs at least four values; with two, the joined
     /// string is empty and Remove throws.
     /// </summary>
-    private static StreamGeometry PointToGeometry(List<double> PointOut, bool InitOut = true)
+    private static StreamGeometry PointToGeometry(List<double> coordinates, bool filledAndClosed = true)
     {
-        double initialXout = PointOut[0];
-        double initialYout = PointOut[1];
-        PointOut.RemoveRange(0, 2);
+        double startX = coordinates[0];
+        double startY = coordinates[1];
+        coordinates.RemoveRange(0, 2);
 
-        string animatedPath = "";
-        foreach (double d in PointOut)
+        string pathText = "";
+        foreach (double d in coordinates)
         {
             // Invariant culture keeps the decimal point, since commas separate the values.
             string m = (Convert.ToString(d, CultureInfo.InvariantCulture)) + ",";
-            animatedPath = animatedPath + m;
+            pathText = pathText + m;
         }
-        string cadenaSalida = animatedPath.Remove(animatedPath.Length - 1);
+        string cadenaSalida = pathText.Remove(pathText.Length - 1);
 
         StreamGeometry ShapeGeometry = new StreamGeometry();
         ShapeGeometry.FillRule = FillRule.Nonzero;
         StreamGeometryContext streamGeometryContext = ShapeGeometry.Open();
-        Point startPoint = new Point(initialXout, initialYout);
-        streamGeometryContext.BeginFigure(startPoint, InitOut, InitOut);
+        Point startPoint = new Point(startX, startY);
+        streamGeometryContext.BeginFigure(startPoint, filledAndClosed, filledAndClosed);
         PointCollection points = new PointCollection();
         points = PointCollection.Parse(cadenaSalida);
         streamGeometryContext.PolyLineTo(points, true, false);
@@ -87,35 +87,34 @@ internal class ChartRenderer
     /// exception, rejects the whole stroke with false and nothing drawn. With close, the first
     /// point is repeated at the end.
     /// </summary>
-    public static bool AddInkStroke(List<double> Point, bool close = false)
+    public static bool AddInkStroke(List<double> angles, bool close = false)
     {
         try
         {
-            int size = Point.Count;
+            int size = angles.Count;
             if (size % 2 != 0 || size < 2)
             {
                 return false;
             }
             else
             {
-                int nSpecies = size / 2;
-                List<double> xyPoints = SunAngleMapper.ConvertAngles(Point);
-                List<StylusPoint> stylusPointLis = new List<StylusPoint>();
-                int pInd = 0;
-                for (int i = 1; i <= nSpecies; i++)
+                int pointCount = size / 2;
+                List<double> xyPoints = SunAngleMapper.ConvertAngles(angles);
+                List<StylusPoint> stylusPoints = new List<StylusPoint>();
+                int index = 0;
+                for (int i = 1; i <= pointCount; i++)
                 {
-                    double x = xyPoints[pInd];
-                    double y = xyPoints[pInd + 1];
+                    double x = xyPoints[index];
+                    double y = xyPoints[index + 1];
                     if (x < 0 || x > 360) { return false; }
                     if (y < 0 || y > 180) { return false; }
 
-                    StylusPoint _StylusPoint = new StylusPoint(x, y);
-                    stylusPointLis.Add(_StylusPoint);
-                    pInd += 2;
+                    stylusPoints.Add(new StylusPoint(x, y));
+                    index += 2;
                 }
-                if (close) { stylusPointLis.Add(stylusPointLis[0]); }
+                if (close) { stylusPoints.Add(stylusPoints[0]); }
                 //Pintar
-                Stroke stroke = new Stroke(new StylusPointCollection(stylusPointLis));
+                Stroke stroke = new Stroke(new StylusPointCollection(stylusPoints));
                 InkCanvas c = SolarPanelWindow.PaintInkCanvas;
                 stroke.DrawingAttributes.Color = c.DefaultDrawingAttributes.Color;
                 c.Strokes.Add(stroke);
@@ -135,17 +134,16 @@ internal class ChartRenderer
         try
         {
             Canvas dial = new Canvas();
-            SolidColorBrush brush_ = new SolidColorBrush();
-            brush_.Color = DalnoRel.Model.Usuario.Apariencia.shadowFillColor;
-            brush_.Freeze();
+            SolidColorBrush brush = new SolidColorBrush();
+            brush.Color = DalnoRel.Model.Usuario.Apariencia.shadowFillColor;
+            brush.Freeze();
             Rectangle rectBack = new Rectangle();
             rectBack.Width = 360;
             rectBack.Height = 180;
-            rectBack.Fill = brush_;
-            rectBack.Stroke = brush_;
+            rectBack.Fill = brush;
+            rectBack.Stroke = brush;
             rectBack.StrokeThickness = 1;
-            Rectangle rct = rectBack;
-            dial.Children.Add(rct);
+            dial.Children.Add(rectBack);
             Dial = dial;
             return dial;
         }
@@ -160,7 +158,7 @@ internal class ChartRenderer
     {
         try
         {
-            Canvas Sun = ReferencesCanvas();
+            Canvas Sun = CreateLayerCanvas();
             SolidColorBrush backBrush = new SolidColorBrush();
             backBrush.Color = DalnoRel.Model.Usuario.Apariencia.shadowFillColor;
             backBrush.Freeze();
@@ -170,18 +168,16 @@ internal class ChartRenderer
             rect1.Fill = backBrush;
             rect1.Stroke = backBrush;
             rect1.StrokeThickness = 0;
-            Rectangle r1= rect1;
             Rectangle rect2 = new Rectangle();
             rect2.Width =180;
             rect2.Height =180;
             rect2.Fill = backBrush;
             rect2.Stroke = backBrush;
             rect2.StrokeThickness = 0;
-            Rectangle r2= rect2;
-            Sun.Children.Add(r1);
-            Sun.Children.Add(r2);
-            r1.SetValue(Canvas.LeftProperty, -270 + time);
-            r2.SetValue(Canvas.LeftProperty, 90 + time);
+            Sun.Children.Add(rect1);
+            Sun.Children.Add(rect2);
+            rect1.SetValue(Canvas.LeftProperty, -270 + time);
+            rect2.SetValue(Canvas.LeftProperty, 90 + time);
             return Sun;
         }
         catch { return null; }
@@ -198,10 +194,10 @@ internal class ChartRenderer
             time =360 - time;
             double horizontalTime1 = time;
             double horizontalTime2 = time - 360;
-            Canvas dial = ReferencesCanvas();
-            Canvas s1 = ReferencesCanvas();
-            Canvas s2 = ReferencesCanvas();
-            Canvas s3 = ReferencesCanvas();
+            Canvas dial = CreateLayerCanvas();
+            Canvas s1 = CreateLayerCanvas();
+            Canvas s2 = CreateLayerCanvas();
+            Canvas s3 = CreateLayerCanvas();
             SolidColorBrush secondaryBrush = new SolidColorBrush(DalnoRel.Model.Usuario.Apariencia.shadowStrokeColor);
             secondaryBrush.Freeze();
             double Grosor = 1;
@@ -226,8 +222,8 @@ internal class ChartRenderer
                     }
                     else
                     {
-                        List<double> PointOut = SunAngleMapper.ConvertAngles(section);
-                        StreamGeometry geometryPath = PointToGeometry(PointOut);
+                        List<double> coordinates = SunAngleMapper.ConvertAngles(section);
+                        StreamGeometry geometryPath = PointToGeometry(coordinates);
                         Path path = PathGenerate(geometryPath, secondaryBrush, Grosor, DalnoRel.Model.Usuario.Apariencia.shadowWireframe ? null : mainBrush);
                         s1.Children.Add(path);
                     }
@@ -254,9 +250,9 @@ internal class ChartRenderer
             time =360 - time;
             double horizontalTime1 = time;
             double horizontalTime2 = time - 360;
-            Canvas dial = ReferencesCanvas();
-            Canvas s2 = ReferencesCanvas();
-            Canvas s3 = ReferencesCanvas();
+            Canvas dial = CreateLayerCanvas();
+            Canvas s2 = CreateLayerCanvas();
+            Canvas s3 = CreateLayerCanvas();
             // Paints whichever canvas CreateBaseCanvas or CreateDiagramCanvas stored last; before
             // either runs, Dial is an empty canvas.
             VisualBrush vb = new VisualBrush(Dial);
