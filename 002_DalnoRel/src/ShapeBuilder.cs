@@ -165,16 +165,14 @@ internal class ShapeBuilder
     {
         try
         {
-            List<StylusPoint> l_SP = new List<StylusPoint>();
+            List<StylusPoint> stylusPoints = new List<StylusPoint>();
             for (int i = 0; i < points.Count; i += 2)
             {
                 double x = points[i];
                 double y = points[i + 1];
-                StylusPoint nuevoPoint = new StylusPoint(x, y);
-                l_SP.Add(nuevoPoint);
+                stylusPoints.Add(new StylusPoint(x, y));
             }
-            System.Windows.Ink.Stroke nuevoStroke = new System.Windows.Ink.Stroke(new StylusPointCollection(l_SP));
-            return nuevoStroke;
+            return new System.Windows.Ink.Stroke(new StylusPointCollection(stylusPoints));
         }
         catch { return null; }
     }
