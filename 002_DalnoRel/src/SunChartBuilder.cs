@@ -15,8 +15,8 @@ class SunChartBuilder
     /// La creacion del patron principal de la Trayectoria Solar
     /// </summary>
     /// <param name="latitud">La Latitud del lugar</param>
-    /// <param name="Cambiodeangulonorte">Se cambia de acuerdo a la posicion del Diagrama, puntas hacia norte o sur.</param>
-    public Canvas CreateGridCanvas(double latitud, double Cambiodeangulonorte = 0.1)
+    /// <param name="paso">Paso en horas entre los puntos de cada curva.</param>
+    public Canvas CreateGridCanvas(double latitud, double paso = 0.1)
     {
         //Seteo inicial de los colores para las brushes.
         SolidColorBrush ColorMes = new SolidColorBrush(Apariencia.sunPathMonthColor);
@@ -82,8 +82,8 @@ class SunChartBuilder
             SolarCalculator Posiciones = new SolarCalculator();
             // Each day is drawn as two polylines from two SunPathOverDay calls, both with the same
             // brush and thickness.
-            var CurvaPuntos = Posiciones.SunPathOverDay(latitud, Val_Mes, 21, Cambiodeangulonorte, "1");
-            var CurvaPuntos2 = Posiciones.SunPathOverDay(latitud, Val_Mes, 21, Cambiodeangulonorte, "2");
+            var CurvaPuntos = Posiciones.SunPathOverDay(latitud, Val_Mes, 21, paso, "1");
+            var CurvaPuntos2 = Posiciones.SunPathOverDay(latitud, Val_Mes, 21, paso, "2");
 
             List<double> CurvaPuntos3 = SunAngleMapper.ConvertAngles(CurvaPuntos);
             List<double> CurvaPuntos4 = SunAngleMapper.ConvertAngles(CurvaPuntos2);
@@ -177,7 +177,7 @@ class SunChartBuilder
     /// <summary>
     /// Dibuja la curva solar del dia con una linea discontinua.
     /// </summary>
-    public Canvas CreateSunPathCanvas(double latitud, int mes, int dia, double Cambiodeangulonorte = 0.1)
+    public Canvas CreateSunPathCanvas(double latitud, int mes, int dia, double paso = 0.1)
     {
         // Unlike the grid canvas this one clips, so any part of the curve outside 360×180 is cut
         // off.
@@ -192,8 +192,8 @@ class SunChartBuilder
         double Grosor_Linea = 5;
         string Dasharray = "2,2";
         SolarCalculator CurvaCoordenadas = new SolarCalculator();
-        var CurvaPuntos = CurvaCoordenadas.SunPathOverDay(latitud, mes, dia, Cambiodeangulonorte, "1");
-        var CurvaPuntos2 = CurvaCoordenadas.SunPathOverDay(latitud, mes, dia, Cambiodeangulonorte, "2");
+        var CurvaPuntos = CurvaCoordenadas.SunPathOverDay(latitud, mes, dia, paso, "1");
+        var CurvaPuntos2 = CurvaCoordenadas.SunPathOverDay(latitud, mes, dia, paso, "2");
         List<double> CurvaPuntos3 = SunAngleMapper.ConvertAngles(CurvaPuntos);
         List<double> CurvaPuntos4 = SunAngleMapper.ConvertAngles(CurvaPuntos2);
         Polyline CurvaSolar1 = ShapeBuilder.CreateDashedPolyline(CurvaPuntos3, ColorVerdeSolarClaro, Grosor_Linea, Dasharray);
@@ -207,7 +207,7 @@ class SunChartBuilder
     /// Esto demarca el dia y la posicion del sol a la hora dada en la grafica
     /// </summary>
     /// <param name="latitud">La Latitud del lugar</param>
-    public Canvas CreateSunPathCanvasWithMarker(double latitud, int mes, int dia, int hora, int minutos, double Cambiodeangulonorte = 0.1)
+    public Canvas CreateSunPathCanvasWithMarker(double latitud, int mes, int dia, int hora, int minutos, double paso = 0.1)
     {
         //los Datos necesarios para la creacion de las lineas
         Canvas Grafico = new Canvas
@@ -220,10 +220,10 @@ class SunChartBuilder
         ColorVerdeSolarClaro.Freeze();
         double Grosor_Linea = 0.6;
         string Dasharray = "1,1";
-        SolarCalculator CurvaCoordenadas_mar_sep = new SolarCalculator();
+        SolarCalculator CurvaCoordenadas = new SolarCalculator();
         //Coordenadas Actualizadas para crear las curvas.
-        var CurvaPuntos = CurvaCoordenadas_mar_sep.SunPathOverDay(latitud, mes, dia, Cambiodeangulonorte, "1");
-        var CurvaPuntos2 = CurvaCoordenadas_mar_sep.SunPathOverDay(latitud, mes, dia, Cambiodeangulonorte, "2");
+        var CurvaPuntos = CurvaCoordenadas.SunPathOverDay(latitud, mes, dia, paso, "1");
+        var CurvaPuntos2 = CurvaCoordenadas.SunPathOverDay(latitud, mes, dia, paso, "2");
 
         //Las Lineas ahora se dibujan.
         List<double> CurvaPuntos3 = SunAngleMapper.ConvertAngles(CurvaPuntos);
@@ -233,7 +233,7 @@ class SunChartBuilder
         Grafico.Children.Add(CurvaSolar1);
         Grafico.Children.Add(CurvaSolar2);
         // La posicion se crea para marcar la hora dada
-        List<double> PuntoGraficar = SunAngleMapper.ConvertAngles(CurvaCoordenadas_mar_sep.SunPositionAtTime(latitud, mes, dia, hora, minutos));
+        List<double> PuntoGraficar = SunAngleMapper.ConvertAngles(CurvaCoordenadas.SunPositionAtTime(latitud, mes, dia, hora, minutos));
         Ellipse HoraSolarI = ShapeBuilder.CreateCircle(3, ColorVerdeSolarClaro);
         // The offset is half the size passed to CreateCircle, so the marker centres on the sun
         // position. Change both together.
@@ -245,17 +245,17 @@ class SunChartBuilder
     /// <summary>
     /// Se grafica la linea interactiva de la curva solar del dia.
     /// </summary>
-    public void DrawPathLines(double latitud, int mes, int dia, Canvas Grafico, double Cambiodeangulonorte = 0.1)
+    public void DrawPathLines(double latitud, int mes, int dia, Canvas Grafico, double paso = 0.1)
     {
         // Adds to the caller's canvas without clearing it, so each call stacks another pair of
         // lines.
         Brush ColorVerdeSolarClaro = new SolidColorBrush(Apariencia.interactiveSunPathColor);
         ColorVerdeSolarClaro.Freeze();
         double Grosor_Linea_CurvaSolar = 1;
-        SolarCalculator CurvaCoordenadas_mar_sep = new SolarCalculator();
+        SolarCalculator CurvaCoordenadas = new SolarCalculator();
         //Coordenandas Actualizadas para crear las curvas.
-        var CurvaPuntos = CurvaCoordenadas_mar_sep.SunPathOverDay(latitud, mes, dia, Cambiodeangulonorte, "1");
-        var CurvaPuntos2 = CurvaCoordenadas_mar_sep.SunPathOverDay(latitud, mes, dia, Cambiodeangulonorte, "2");
+        var CurvaPuntos = CurvaCoordenadas.SunPathOverDay(latitud, mes, dia, paso, "1");
+        var CurvaPuntos2 = CurvaCoordenadas.SunPathOverDay(latitud, mes, dia, paso, "2");
         //Las Lineas ahora se dibujan.
         List<double> CurvaPuntos3 = SunAngleMapper.ConvertAngles(CurvaPuntos);
         List<double> CurvaPuntos4 = SunAngleMapper.ConvertAngles(CurvaPuntos2);
@@ -293,16 +293,16 @@ class SunChartBuilder
          int dia,
          int hora,
          int minutos,
-         int segundos,
-         int Hperdia,
-         double Cambiodeangulonorte = 0.1,
+         int horaFinal,
+         int minutosFinal,
+         double paso = 0.1,
          double Grosor_Linea_Inclinacion = 1)
     {
         // The colour is fixed to DarkCyan and does not follow the Apariencia settings.
         Brush ColorInclinarAngulosSol = new SolidColorBrush(Colors.DarkCyan);
         ColorInclinarAngulosSol.Freeze();
         SolarCalculator canvasSolarAngulos = new SolarCalculator();
-        var angulos = canvasSolarAngulos.MorningAndAfternoonPaths(latitud, mes, dia, hora, minutos, segundos, Hperdia, 0.01667);
+        var angulos = canvasSolarAngulos.MorningAndAfternoonPaths(latitud, mes, dia, hora, minutos, horaFinal, minutosFinal, 0.01667);
         //Ahora se grafica con esos puntos
         var angulosalfa = SunAngleMapper.ConvertAngles(angulos.Item1);
         var angulosbeta = SunAngleMapper.ConvertAngles(angulos.Item2);
@@ -335,17 +335,17 @@ class SunChartBuilder
         (double latitud,
          int mes,
          int dia,
+         int mesFinal,
+         int diaFinal,
          int hora,
          int minutos,
-         int segundos,
-         int Hperdia,
-         double Cambiodeangulonorte = 0.1,
+         double paso = 0.1,
          double Grosor_Linea_Inclinacion = 1)
     {
         Brush ColorInclinarAngulosSol = new SolidColorBrush(Colors.DarkCyan);
         ColorInclinarAngulosSol.Freeze();
         SolarCalculator canvasSolarAngulos = new SolarCalculator();
-        var angulos = canvasSolarAngulos.SunPathOverDays(latitud, mes, dia, hora, minutos, segundos, Hperdia, 0.1);
+        var angulos = canvasSolarAngulos.SunPathOverDays(latitud, mes, dia, mesFinal, diaFinal, hora, minutos, 0.1);
         // Returns null, not an empty polyline, when there are no points, so callers must check for
         // it.
         if (angulos.Count == 0) {
