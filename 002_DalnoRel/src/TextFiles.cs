@@ -123,31 +123,31 @@ internal class TextFiles
 		nameFile = null;
 		try
 		{
-			using (OpenFileDialog saveFileDialog = new OpenFileDialog())
+			using (OpenFileDialog openFileDialog = new OpenFileDialog())
 			{
 				//Title.
-				saveFileDialog.Title = title;
+				openFileDialog.Title = title;
 				//Filter.
-				saveFileDialog.Filter = filter;
-				saveFileDialog.FilterIndex = 0;
+				openFileDialog.Filter = filter;
+				openFileDialog.FilterIndex = 0;
 
 				//Folder for browse.
 				if (directoryName == null || !Directory.Exists(directoryName))
 				{
-					saveFileDialog.RestoreDirectory = true;
+					openFileDialog.RestoreDirectory = true;
 				}
 				else
 				{
-					saveFileDialog.InitialDirectory = directoryName;
+					openFileDialog.InitialDirectory = directoryName;
 				}
 
 				//OK and Cancel.
-				if (saveFileDialog.ShowDialog() != DialogResult.OK)
+				if (openFileDialog.ShowDialog() != DialogResult.OK)
 				{
 					//Cancel.
 					return null;
 				}
-				nameFile = saveFileDialog.FileName;
+				nameFile = openFileDialog.FileName;
 
 			}
 
