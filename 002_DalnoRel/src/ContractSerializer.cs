@@ -19,8 +19,7 @@ internal class ContractSerializer
 				serializer.WriteObject(memoryStream, dataContract);
 				memoryStream.Position = 0;
 
-				string result = reader.ReadToEnd();
-				return result;
+				return reader.ReadToEnd();
 			}
 		}
 		catch
