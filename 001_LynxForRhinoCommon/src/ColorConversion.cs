@@ -120,48 +120,48 @@ internal class ColorConversion
 				double V1 = (2 * l) - V2;
 
 				h /= 360.0;
-				double f = h + 0.333;
-				double g0 = h;
-				double i = h - 0.333;
+				double hueR = h + 0.333;
+				double hueG = h;
+				double hueB = h - 0.333;
 
-				if (f < 0)
+				if (hueR < 0)
 				{
-					f += 1;
+					hueR += 1;
 				}
-				else if (f > 1)
+				else if (hueR > 1)
 				{
-					f -= 1;
-				}
-
-				if (g0 < 0)
-				{
-					g0 += 1;
-				}
-				else if (g0 > 1)
-				{
-					g0 -= 1;
+					hueR -= 1;
 				}
 
-				if (i < 0)
+				if (hueG < 0)
 				{
-					i += 1;
+					hueG += 1;
 				}
-				else if (i > 1)
+				else if (hueG > 1)
 				{
-					i -= 1;
+					hueG -= 1;
 				}
 
-				if ((6.0 * f) < 1.0)
+				if (hueB < 0)
 				{
-					R = (V1 + ((V2 - V1) * 6.0 * f));
+					hueB += 1;
 				}
-				else if ((2.0 * f) < 1.0)
+				else if (hueB > 1)
+				{
+					hueB -= 1;
+				}
+
+				if ((6.0 * hueR) < 1.0)
+				{
+					R = (V1 + ((V2 - V1) * 6.0 * hueR));
+				}
+				else if ((2.0 * hueR) < 1.0)
 				{
 					R = V2;
 				}
-				else if ((3.0 * f) < 2)
+				else if ((3.0 * hueR) < 2)
 				{
-					R = V1 + ((V2 - V1) * ((0.666 - f) * 6.0));
+					R = V1 + ((V2 - V1) * ((0.666 - hueR) * 6.0));
 				}
 				else
 				{
@@ -170,17 +170,17 @@ internal class ColorConversion
 
 				R *= byte.MaxValue;
 
-				if ((6.0 * g0) < 1.0)
+				if ((6.0 * hueG) < 1.0)
 				{
-					G = (V1 + ((V2 - V1) * 6.0 * g0));
+					G = (V1 + ((V2 - V1) * 6.0 * hueG));
 				}
-				else if ((2.0 * g0) < 1.0)
+				else if ((2.0 * hueG) < 1.0)
 				{
 					G = V2;
 				}
-				else if ((3.0 * g0) < 2)
+				else if ((3.0 * hueG) < 2)
 				{
-					G = V1 + ((V2 - V1) * ((0.666 - g0) * 6.0));
+					G = V1 + ((V2 - V1) * ((0.666 - hueG) * 6.0));
 				}
 				else
 				{
@@ -189,17 +189,17 @@ internal class ColorConversion
 
 				G *= byte.MaxValue;
 
-				if ((6.0 * i) < 1.0)
+				if ((6.0 * hueB) < 1.0)
 				{
-					B = (V1 + ((V2 - V1) * 6.0 * i));
+					B = (V1 + ((V2 - V1) * 6.0 * hueB));
 				}
-				else if ((2.0 * i) < 1.0)
+				else if ((2.0 * hueB) < 1.0)
 				{
 					B = V2;
 				}
-				else if ((3.0 * i) < 2)
+				else if ((3.0 * hueB) < 2)
 				{
-					B = (V1 + ((V2 - V1) * ((0.666 - i) * 6.0)));
+					B = (V1 + ((V2 - V1) * ((0.666 - hueB) * 6.0)));
 				}
 				else
 				{

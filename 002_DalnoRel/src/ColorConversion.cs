@@ -12,16 +12,16 @@ internal class ColorConversion
 			double g1 = g;
 			double b1 = b;
 
-			r1 = r1 / 255; //Red color, as a fraction of 255.
-			g1 = g1 / 255; //Green color, as a fraction of 255.
-			b1 = b1 / 255; //Blue color, as a fraction of 255.
+			r1 = r1 / byte.MaxValue; //Red color, as a fraction of 255.
+			g1 = g1 / byte.MaxValue; //Green color, as a fraction of 255.
+			b1 = b1 / byte.MaxValue; //Blue color, as a fraction of 255.
 
 			//Color Value: Equals the largest component of the color when represented in RGB space.
-			List<double> max = new List<double>() { r1, g1, b1 };
+			List<double> values = new List<double>() { r1, g1, b1 };
 
 			//Max and min.
-			double valueMax = max.Max(); //Color value.
-			double valueMin = max.Min(); //Color value.
+			double valueMax = values.Max(); //Color value.
+			double valueMin = values.Min(); //Color value.
 
 			//Lightness: The mean value between the highest and lowest components of the color when represented in RGB space.
 			double lightness = (valueMax + valueMin) / 2;
@@ -84,7 +84,7 @@ internal class ColorConversion
 	{
 		try
 		{
-			double depth = 255;
+			double depth = byte.MaxValue;
 
 			double h = hue;
 			double s = saturation;
@@ -198,7 +198,7 @@ internal class ColorConversion
 	/// <summary>
 	/// Returns the given color unchanged.
 	/// </summary>
-	public static System.Drawing.Color CopyColor(System.Drawing.Color color, double divergence = 0)
+	public static System.Drawing.Color PassThrough(System.Drawing.Color color, double amount = 0)
 	{
 		return color;
 	}
