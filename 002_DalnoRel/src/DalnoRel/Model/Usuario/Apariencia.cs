@@ -53,22 +53,22 @@ namespace DalnoRel.Model.Usuario
         }
 
         public static readonly string defaultBackgroundType = "Transparent";
-        private string _ColorCambio = defaultBackgroundType;
+        private string _fondoColorType = defaultBackgroundType;
         [DataMember(Name = "Solar.CSPD.Background.Type")]
         public string FondoColorType
         {
             get
             {
-                return _ColorCambio;
+                return _fondoColorType;
             }
             set
             {
-                _ColorCambio = value;
+                _fondoColorType = value;
             }
         }
 
         public static readonly System.Windows.Media.Color defaultSunPathJuneColor = System.Windows.Media.Color.FromRgb(255, 205, 0);
-        private System.Windows.Media.Color _trayectoriaSolar_junio_defecto = defaultSunPathJuneColor;
+        private System.Windows.Media.Color _trayectoriaSolar_junio = defaultSunPathJuneColor;
         /// <summary>
         /// Static mirror that SunChartBuilder reads when it builds brushes. It is shared by all
         /// instances, so the last object set wins, including one being deserialized. Only the
@@ -80,11 +80,11 @@ namespace DalnoRel.Model.Usuario
         {
             get
             {
-                return _trayectoriaSolar_junio_defecto;
+                return _trayectoriaSolar_junio;
             }
             set
             {
-                _trayectoriaSolar_junio_defecto = value;
+                _trayectoriaSolar_junio = value;
                 // Every property with a static mirror must assign both fields. Otherwise charts
                 // keep drawing the previous colour while the saved value changes.
                 sunPathJuneColor = value;
@@ -92,137 +92,137 @@ namespace DalnoRel.Model.Usuario
         }
 
         public static readonly System.Windows.Media.Color defaultSunPathMarchSeptemberColor = System.Windows.Media.Color.FromRgb(0, 200, 0);
-        private System.Windows.Media.Color _trayectoriaSolar_MarzoSeptiembre_Defecto = defaultSunPathMarchSeptemberColor;
+        private System.Windows.Media.Color _trayectoriaSolar_MarzoSeptiembre = defaultSunPathMarchSeptemberColor;
         public static System.Windows.Media.Color sunPathMarchSeptemberColor = defaultSunPathMarchSeptemberColor;
         [DataMember(Name = "Solar.CSPD.SunPath.MarchSeptember.Stroke")]
         public System.Windows.Media.Color TrayectoriaSolar_MarzoSeptiembre_Color
         {
             get
             {
-                return _trayectoriaSolar_MarzoSeptiembre_Defecto;
+                return _trayectoriaSolar_MarzoSeptiembre;
             }
             set
             {
-                _trayectoriaSolar_MarzoSeptiembre_Defecto = value;
+                _trayectoriaSolar_MarzoSeptiembre = value;
                 sunPathMarchSeptemberColor = value;
             }
         }
 
         public static readonly System.Windows.Media.Color defaultSunPathDecemberColor = System.Windows.Media.Color.FromRgb(0, 120, 205);
-        private System.Windows.Media.Color _trayectoriaSolar_diciembre_defecto = defaultSunPathDecemberColor;
+        private System.Windows.Media.Color _trayectoriaSolar_diciembre = defaultSunPathDecemberColor;
         public static System.Windows.Media.Color sunPathDecemberColor = defaultSunPathDecemberColor;
         [DataMember(Name = "Solar.CSPD.SunPath.December.Stroke")]
         public System.Windows.Media.Color TrayectoriaSolar_Diciembre_Color
         {
             get
             {
-                return _trayectoriaSolar_diciembre_defecto;
+                return _trayectoriaSolar_diciembre;
             }
             set
             {
-                _trayectoriaSolar_diciembre_defecto = value;
+                _trayectoriaSolar_diciembre = value;
                 sunPathDecemberColor = value;
             }
         }
 
         public static readonly System.Windows.Media.Color defaultSunPathMonthColor = System.Windows.Media.Color.FromRgb(150, 150, 150);
-        private System.Windows.Media.Color _trayectoriaSolar_mes_defecto = defaultSunPathMonthColor;
+        private System.Windows.Media.Color _trayectoriaSolar_mes = defaultSunPathMonthColor;
         public static System.Windows.Media.Color sunPathMonthColor = defaultSunPathMonthColor;
         [DataMember(Name = "Solar.CSPD.SunPath.Month.Stroke")]
         public System.Windows.Media.Color TrayectoriaSolar_Mes_Color
         {
             get
             {
-                return _trayectoriaSolar_mes_defecto;
+                return _trayectoriaSolar_mes;
             }
             set
             {
-                _trayectoriaSolar_mes_defecto = value;
+                _trayectoriaSolar_mes = value;
                 sunPathMonthColor = value;
             }
         }
 
         public static readonly System.Windows.Media.Color defaultSunPathHourColor = System.Windows.Media.Color.FromRgb(100, 100, 100);
-        private System.Windows.Media.Color _trayectoriaSolar_hora_defecto = defaultSunPathHourColor;
+        private System.Windows.Media.Color _trayectoriaSolar_hora = defaultSunPathHourColor;
         public static System.Windows.Media.Color sunPathHourColor = defaultSunPathHourColor;
         [DataMember(Name = "Solar.CSPD.SunPath.Hour.Stroke")]
         public System.Windows.Media.Color TrayectoriaSolar_Hora_Color
         {
             get
             {
-                return _trayectoriaSolar_hora_defecto;
+                return _trayectoriaSolar_hora;
             }
             set
             {
-                _trayectoriaSolar_hora_defecto = value;
+                _trayectoriaSolar_hora = value;
                 sunPathHourColor = value;
             }
         }
 
         public static readonly System.Windows.Media.Color defaultInteractiveSunPathColor = System.Windows.Media.Color.FromRgb(255, 130, 0);
-        private System.Windows.Media.Color _trayectoriaSolar_Interactiva_Defecto = defaultInteractiveSunPathColor;
+        private System.Windows.Media.Color _trayectoriaSolar_Interactiva = defaultInteractiveSunPathColor;
         public static System.Windows.Media.Color interactiveSunPathColor = defaultInteractiveSunPathColor;
         [DataMember(Name = "Solar.CSPD.InteractiveSunPath.Stroke")]
         public System.Windows.Media.Color TrayectoriaSolar_Interactiva_Color
         {
             get
             {
-                return _trayectoriaSolar_Interactiva_Defecto;
+                return _trayectoriaSolar_Interactiva;
             }
             set
             {
-                _trayectoriaSolar_Interactiva_Defecto = value;
+                _trayectoriaSolar_Interactiva = value;
                 interactiveSunPathColor = value;
             }
         }
 
         public static readonly System.Windows.Media.Color defaultShadowFillColor = System.Windows.Media.Color.FromRgb(120, 0, 0);
-        private System.Windows.Media.Color _patrones_fill_defecto = defaultShadowFillColor;
+        private System.Windows.Media.Color _patrones_fill = defaultShadowFillColor;
         public static System.Windows.Media.Color shadowFillColor = defaultShadowFillColor;
         [DataMember(Name = "Solar.CSPD.Shadow.Fill")]
         public System.Windows.Media.Color Patrones_Fill_Color
         {
             get 
             { 
-                return _patrones_fill_defecto; 
+                return _patrones_fill; 
             }
             set 
             { 
-                _patrones_fill_defecto = value;
+                _patrones_fill = value;
                 shadowFillColor = value;
             }
         }
 
         public static readonly System.Windows.Media.Color defaultShadowStrokeColor = System.Windows.Media.Color.FromRgb(70, 0, 0);
-        private System.Windows.Media.Color _patrones_stroke_defecto = defaultShadowStrokeColor;
+        private System.Windows.Media.Color _patrones_stroke = defaultShadowStrokeColor;
         public static System.Windows.Media.Color shadowStrokeColor = defaultShadowStrokeColor;
         [DataMember(Name = "Solar.CSPD.Shadow.Stroke")]
         public System.Windows.Media.Color Patrones_Stroke_Color
         {
             get 
             { 
-                return _patrones_stroke_defecto; 
+                return _patrones_stroke; 
             }
             set 
             { 
-                _patrones_stroke_defecto = value;
+                _patrones_stroke = value;
                 shadowStrokeColor = value;
             }
         }
 
         public static readonly bool defaultShadowWireframe = false;
-        private bool _patrones_wireframe_defecto = defaultShadowWireframe;
+        private bool _patrones_wireframe = defaultShadowWireframe;
         public static bool shadowWireframe = defaultShadowWireframe;
         [DataMember(Name = "Solar.CSPD.Shadow.IsWireframe")]
         public bool Patrones_Wireframe
         {
             get 
             { 
-                return _patrones_wireframe_defecto; 
+                return _patrones_wireframe; 
             }
             set 
             { 
-                _patrones_wireframe_defecto = value;
+                _patrones_wireframe = value;
                 shadowWireframe = value;
             }
         }
@@ -232,120 +232,120 @@ namespace DalnoRel.Model.Usuario
         /// changes only this instance, not what SunChartBuilder reads.
         /// </summary>
         public static readonly double defaultAngleFontSize = 4.0;
-        private double _anguloTamaño_defecto = defaultAngleFontSize;
+        private double _anguloTamaño = defaultAngleFontSize;
         [DataMember(Name = "Solar.CSPD.Grid.Angle.Fontsize")]
         public double AnguloTamaño
         {
             get 
             {
-                return _anguloTamaño_defecto;
+                return _anguloTamaño;
             }
             set 
             {
-                _anguloTamaño_defecto = value;
+                _anguloTamaño = value;
             }
         }
 
         public static readonly Color defaultAngleColor = Color.FromRgb(100, 100, 100);
-        private Color _anguloColor_defecto = defaultAngleColor;
+        private Color _anguloColor = defaultAngleColor;
         [DataMember(Name = "Solar.CSPD.Grid.Angle.Stroke")]
         public Color AnguloColor
         {
             get 
             {
-                return _anguloColor_defecto;
+                return _anguloColor;
             }
             set 
             {
-                _anguloColor_defecto = value;
+                _anguloColor = value;
             }
         }
 
         public static readonly System.Windows.Media.Color defaultAcimuthStrokeColor = System.Windows.Media.Color.FromRgb(0, 140, 140);
-        private System.Windows.Media.Color _solarAnguloInteractivoAlpha_defecto = defaultAcimuthStrokeColor;
+        private System.Windows.Media.Color _solarAnguloInteractivoAlpha = defaultAcimuthStrokeColor;
         public static System.Windows.Media.Color acimuthStrokeColor = defaultAcimuthStrokeColor;
         [DataMember(Name = "Solar.CSPD.Guideline.Angle.Acimuth.Stroke")]
         public System.Windows.Media.Color Solar_DSPC_AnguloInteractivoAlpha_Stroke_Color
         {
             get 
             {
-                return _solarAnguloInteractivoAlpha_defecto;
+                return _solarAnguloInteractivoAlpha;
             }
             set 
             {
-                _solarAnguloInteractivoAlpha_defecto = value;
+                _solarAnguloInteractivoAlpha = value;
                 acimuthStrokeColor = value;
             }
         }
 
         public static readonly System.Windows.Media.Color defaultAltitudeStrokeColor = System.Windows.Media.Color.FromRgb(255, 100, 100);
-        private System.Windows.Media.Color _solarAnguloInteractivoBeta_defecto = defaultAltitudeStrokeColor;
+        private System.Windows.Media.Color _solarAnguloInteractivoBeta = defaultAltitudeStrokeColor;
         public static System.Windows.Media.Color altitudeStrokeColor = defaultAltitudeStrokeColor;
         [DataMember(Name = "Solar.CSPD.Guideline.Angle.Altitude.Stroke")]
         public System.Windows.Media.Color Solar_DSPC_AnguloInteractivoBeta_Stroke_Color 
         {
             get
             {
-                return _solarAnguloInteractivoBeta_defecto;
+                return _solarAnguloInteractivoBeta;
             }
             set 
             {
-                _solarAnguloInteractivoBeta_defecto = value;
+                _solarAnguloInteractivoBeta = value;
                 altitudeStrokeColor = value;
             }
         }
 
         public static readonly double defaultLegendScale = 1.0;
-        private double _leyendaEscala_defecto = defaultLegendScale;
+        private double _leyendaEscala = defaultLegendScale;
         [DataMember(Name = "Solar.CSPD.Legend.Scale")]
         public double LeyendaEscala
         {
             get 
             {
-                return _leyendaEscala_defecto;
+                return _leyendaEscala;
             }
             set 
             { 
-                _leyendaEscala_defecto = value;
+                _leyendaEscala = value;
             }
         }
 
         public static readonly Color defaultLegendColor = Color.FromRgb(100, 100, 100);
-        private Color _leyendaColor_defecto = defaultLegendColor;
+        private Color _leyendaColor = defaultLegendColor;
         [DataMember(Name = "Solar.CSPD.Legend.Foreground")]
         public Color LeyendaColor
         {
-            get { return _leyendaColor_defecto; }
-            set { _leyendaColor_defecto = value; }
+            get { return _leyendaColor; }
+            set { _leyendaColor = value; }
         }
 
         /// <summary>
         /// Title has no DataMember, so it is never saved. After a load it is null rather than
         /// "Title", because initializers do not run.
         /// </summary>
-        private string _etiquetaFuente_defecto = "Title";
+        private string _title = "Title";
         public string Title
         {
-            get { return _etiquetaFuente_defecto; }
-            set { _etiquetaFuente_defecto = value; }
+            get { return _title; }
+            set { _title = value; }
         }
 
         public static readonly double defaultTagFontSize = 7.0;
-        private double _etiquetaTamaño_defecto = defaultTagFontSize;
+        private double _etiquetaTamaño = defaultTagFontSize;
         [DataMember(Name = "Solar.CSPD.Tag.Fontsize")]
         public double EtiquetaTamaño
         {
-            get { return _etiquetaTamaño_defecto; }
-            set { _etiquetaTamaño_defecto = value; }
+            get { return _etiquetaTamaño; }
+            set { _etiquetaTamaño = value; }
         }
 
         public static readonly Color defaultTagColor = Color.FromRgb(100, 100, 100);
-        private Color _etiquetaColor_defecto = defaultTagColor;
+        private Color _etiquetaColor = defaultTagColor;
         [DataMember(Name = "Solar.CSPD.Tag.Foreground")]
         public Color EtiquetaColor
         {
-            get { return _etiquetaColor_defecto; }
-            set { _etiquetaColor_defecto = value; }
+            get { return _etiquetaColor; }
+            set { _etiquetaColor = value; }
         }
         #endregion
     }
