@@ -295,14 +295,14 @@ class AnalysisController : ComponentBase
         // record below is written on every path.
         EAnalysis_CSPD_Shadow_Result shadowResult = EAnalysis_CSPD_Shadow_Result.ThereIsNotMeshes;
 
-        (List<TrackedObject>, List<TrackedObject>, List<TrackedObject>) pointGroups = TrackedObject.Partition(session.GeometryState.SelectedPoints);
+        (List<TrackedObject>, List<TrackedObject>, List<TrackedObject>) pointGroups = TrackedObject.Partition(session.ShadowAnalysis.SelectedPoints);
         List<TrackedObject> targetPointInLayer = pointGroups.Item1;
         List<TrackedObject> targetPointInSelection = pointGroups.Item2;
-        session.GeometryState.SelectedPoints = targetPointInLayer;
+        session.ShadowAnalysis.SelectedPoints = targetPointInLayer;
 
         // Counts the tracked entries, not the points that resolved below. The watcher compares
         // against this same kind of count, so both must keep counting the same list.
-        session.GeometryState.PointCount = targetPointInSelection.Count;
+        session.ShadowAnalysis.PointCount = targetPointInSelection.Count;
 
         foreach (TrackedObject oTargetPoint in targetPointInSelection)
         {
@@ -319,10 +319,10 @@ class AnalysisController : ComponentBase
         }
         else
         {
-            (List<TrackedObject>, List<TrackedObject>, List<TrackedObject>) objectGroups = TrackedObject.Partition(session.GeometryState.SelectedObjects);
-            session.GeometryState.SelectedObjects = objectGroups.Item1;
+            (List<TrackedObject>, List<TrackedObject>, List<TrackedObject>) objectGroups = TrackedObject.Partition(session.ShadowAnalysis.SelectedObjects);
+            session.ShadowAnalysis.SelectedObjects = objectGroups.Item1;
             List<TrackedObject> objectsInSelectionInterference = objectGroups.Item2;
-            session.GeometryState.ObjectCount = objectsInSelectionInterference.Count;
+            session.ShadowAnalysis.ObjectCount = objectsInSelectionInterference.Count;
 
             if (objectsInSelectionInterference.Count == 0)
             {
@@ -385,20 +385,20 @@ class AnalysisController : ComponentBase
         /// </summary>
         private bool ContentChangeInSelectObjects()
         {
-            (var targetInLayerTargetPoint, var targetInSelectionTargetPoint, var nonSelectableTargetPoint) = TrackedObject.Partition(Request.GeometryState.SelectedPoints);
-            (var objectsInLayerInterference, var targetInSelectionInterference, var nonSelectableInterference) = TrackedObject.Partition(Request.GeometryState.SelectedObjects);
+            (var targetInLayerTargetPoint, var targetInSelectionTargetPoint, var nonSelectableTargetPoint) = TrackedObject.Partition(Request.ShadowAnalysis.SelectedPoints);
+            (var objectsInLayerInterference, var targetInSelectionInterference, var nonSelectableInterference) = TrackedObject.Partition(Request.ShadowAnalysis.SelectedObjects);
 
             int countTargetPoint = targetInSelectionTargetPoint.Count;
             int countInterference = targetInSelectionInterference.Count;
 
-            if(Request.GeometryState.PointCount != countTargetPoint || Request.GeometryState.ObjectCount != countInterference)
+            if(Request.ShadowAnalysis.PointCount != countTargetPoint || Request.ShadowAnalysis.ObjectCount != countInterference)
             {
                 return true;
             }
             else
             {
-                Request.GeometryState.PointCount = countTargetPoint;
-                Request.GeometryState.ObjectCount = countInterference;
+                Request.ShadowAnalysis.PointCount = countTargetPoint;
+                Request.ShadowAnalysis.ObjectCount = countInterference;
             }
 
             (bool targetPointUpdated, List<TrackedObject> refreshedTargetPoint) = TrackedObject.RefreshSerials(targetInSelectionTargetPoint);
@@ -409,8 +409,8 @@ class AnalysisController : ComponentBase
 
             // Writes back the refreshed entries together with the refreshed third group, so that
             // group is kept in the stored selection.
-            Request.GeometryState.SelectedPoints = TrackedObject.Union(refreshedTargetPoint, refreshedNonSelectableTargetPoint);
-            Request.GeometryState.SelectedObjects = TrackedObject.Union(refreshedInterference, refreshedNonSelectableInterference);
+            Request.ShadowAnalysis.SelectedPoints = TrackedObject.Union(refreshedTargetPoint, refreshedNonSelectableTargetPoint);
+            Request.ShadowAnalysis.SelectedObjects = TrackedObject.Union(refreshedInterference, refreshedNonSelectableInterference);
 
             if (targetPointUpdated || interferenceUpdated)
             {
@@ -456,7 +456,7 @@ class AnalysisController : ComponentBase
         {
             if (Active) return;
 
-            Request.GeometryState.PointMode = AnalysisController.PointMode2.Fixed;
+            Request.ShadowAnalysis.PointMode = AnalysisController.PointMode2.Fixed;
             AnalysisController.RunShadowAnalysis(Request);
 
             if (Options == null)

@@ -483,7 +483,7 @@ internal class AnalysisManager : ComponentBase
                 Options = new ObjectCountConduit(Request);
             }
             Options.Enable();
-            Request.CommandState.RestartAnalysisData(true);
+            Request.ObjectAnalysis.RestartAnalysisData(true);
 
             Rhino.RhinoApp.Idle += OnIdle;
             RhinoDoc.DeleteRhinoObject += OnDeleteRhinoObject;
@@ -509,9 +509,9 @@ internal class AnalysisManager : ComponentBase
 
         public override void Idle()
         {
-            if (IsReady && Request.CommandState.RunTask(LTaskType.All, null))
+            if (IsReady && Request.ObjectAnalysis.RunTask(LTaskType.All, null))
             {
-                Request.CommandState.Recalculate(true);
+                Request.ObjectAnalysis.Recalculate(true);
             }
             IsReady = false;
         }

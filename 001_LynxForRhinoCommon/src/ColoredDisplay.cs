@@ -239,10 +239,10 @@ internal class ShadingTextConduit : ConduitBase
         e.Display.Draw2dText("North: " + northLabel, SecondaryColor, ptNorthText, false, TextHeight);
 
         Point2d ptPointsText = new Point2d(ptNorthText.X, ptNorthText.Y + LineSpacing);
-        e.Display.Draw2dText("Points: " + Context.GeometryState.PointCount.ToString(), SecondaryColor, ptPointsText, false, TextHeight);
+        e.Display.Draw2dText("Points: " + Context.ShadowAnalysis.PointCount.ToString(), SecondaryColor, ptPointsText, false, TextHeight);
 
         Point2d ptObjectsText = new Point2d(ptPointsText.X, ptPointsText.Y + LineSpacing);
-        e.Display.Draw2dText("Objects: " + Context.GeometryState.ObjectCount.ToString(), SecondaryColor, ptObjectsText, false, TextHeight);
+        e.Display.Draw2dText("Objects: " + Context.ShadowAnalysis.ObjectCount.ToString(), SecondaryColor, ptObjectsText, false, TextHeight);
     }
 
 }
@@ -268,7 +268,7 @@ internal class ObjectCountConduit : ConduitBase
         e.Display.Draw2dText("Object Analysis", PrimaryColor, pt2d, false, TitleHeight);
 
         Point2d ptObjectsText = new Point2d(pt2d.X, pt2d.Y + LineSpacing);
-        e.Display.Draw2dText("Objects: " + Context.CommandState.mDictionaryObjetos.Count.ToString(), SecondaryColor, ptObjectsText, false, TextHeight);
+        e.Display.Draw2dText("Objects: " + Context.ObjectAnalysis.mDictionaryObjetos.Count.ToString(), SecondaryColor, ptObjectsText, false, TextHeight);
     }
 }
 

@@ -42,10 +42,10 @@ internal class CurvatureAnalysisCommand : LynxCommandBase
         // Comprobar si se deben ejecutar las acciones asociadas al comando
         if( iDataObjects.Count > 0 )
         {
-            // The analysis is stored as the session's PreviewState before it runs, so it is
+            // The analysis is stored as the session's CurvatureAnalysis before it runs, so it is
             // reachable while it reads the objects.
             CurvatureAnalysis iCurvatureAnalysis = new CurvatureAnalysis(Context, iDataObjects);
-            Context.PreviewState = iCurvatureAnalysis;
+            Context.CurvatureAnalysis = iCurvatureAnalysis;
 
             // Leer objetos
             iCurvatureAnalysis.RunAnalysis();

@@ -10,11 +10,11 @@ using Rhino.Geometry;
 internal class DocumentSession
 {
     private RhinoDoc document = null!;          // Reference for Rhino Document
-    private AnalysisManager? commandState;
-    private AnalysisController? geometryState;
-    private CurvatureAnalysis? previewState;
-    private OrientationAnalysis? explodeState;
-    private SunCompassConduit? displayState;
+    private AnalysisManager? objectAnalysis;
+    private AnalysisController? shadowAnalysis;
+    private CurvatureAnalysis? curvatureAnalysis;
+    private OrientationAnalysis? orientationAnalysis;
+    private SunCompassConduit? compass;
 
 
     private string sessionKey = string.Empty;  // Unique string based on the document's path and name
@@ -26,10 +26,10 @@ internal class DocumentSession
         // The key is computed once here, so saving or renaming the document later leaves this
         // session under its old key.
         SessionKey = SessionRegistry.GetSessionKey(Document);
-        // Only the command and geometry states are created up front; the other three stay null
+        // Only the object and shadow analyses are created up front; the other three stay null
         // until assigned elsewhere.
-        CommandState = new AnalysisManager(this);
-        GeometryState = new AnalysisController(this);
+        ObjectAnalysis = new AnalysisManager(this);
+        ShadowAnalysis = new AnalysisController(this);
 
     }
 
@@ -41,11 +41,11 @@ internal class DocumentSession
 
 
 
-    public AnalysisManager? CommandState { get => commandState; set => commandState = value; }
-    public AnalysisController? GeometryState { get => geometryState; set => geometryState = value; }
-    public CurvatureAnalysis? PreviewState { get => previewState; set => previewState = value; }
-    public OrientationAnalysis? ExplodeState { get => explodeState; set => explodeState = value; }
-    public SunCompassConduit? DisplayState { get => displayState; set => displayState = value; }
+    public AnalysisManager? ObjectAnalysis { get => objectAnalysis; set => objectAnalysis = value; }
+    public AnalysisController? ShadowAnalysis { get => shadowAnalysis; set => shadowAnalysis = value; }
+    public CurvatureAnalysis? CurvatureAnalysis { get => curvatureAnalysis; set => curvatureAnalysis = value; }
+    public OrientationAnalysis? OrientationAnalysis { get => orientationAnalysis; set => orientationAnalysis = value; }
+    public SunCompassConduit? Compass { get => compass; set => compass = value; }
 
 
 
@@ -77,11 +77,11 @@ internal class DocumentSession
     /// <param name="redrawSwitch"></param>
     public void Deactivate(bool redrawSwitch = false)
     {
-        GeometryState?.Disable();
-        CommandState?.Disable();
-        ExplodeState?.Disable();
-        PreviewState?.Disable();
-        DisplayState?.Disable();
+        ShadowAnalysis?.Disable();
+        ObjectAnalysis?.Disable();
+        OrientationAnalysis?.Disable();
+        CurvatureAnalysis?.Disable();
+        Compass?.Disable();
 
         if (redrawSwitch)
         {
@@ -104,27 +104,27 @@ internal class DocumentSession
         // Compares exact types, so a subclass of the ignored type is still disabled.
         if (typeToIgnore != typeof(AnalysisController))
         {
-            GeometryState?.Disable();
+            ShadowAnalysis?.Disable();
         }
 
         if (typeToIgnore != typeof(AnalysisManager))
         {
-            CommandState?.Disable();
+            ObjectAnalysis?.Disable();
         }
 
         if (typeToIgnore != typeof(OrientationAnalysis))
         {
-            ExplodeState?.Disable();
+            OrientationAnalysis?.Disable();
         }
 
         if (typeToIgnore != typeof(CurvatureAnalysis))
         {
-            PreviewState?.Disable();
+            CurvatureAnalysis?.Disable();
         }
 
         if (typeToIgnore != typeof(SunCompassConduit))
         {
-            DisplayState?.Disable();
+            Compass?.Disable();
         }
 
         if (redrawSwitch)
@@ -138,9 +138,9 @@ internal class DocumentSession
     public void ResetTransient(bool redrawSwitch = false)
     {
         Deactivate(false);
-        PreviewState = null;
-        ExplodeState = null;
-        DisplayState = null;
+        CurvatureAnalysis = null;
+        OrientationAnalysis = null;
+        Compass = null;
 
 
         if (redrawSwitch)

@@ -8,7 +8,7 @@ internal class GeometryCollector {
 		System.Collections.Generic.List<Rhino.Geometry.Mesh> meshes = new System.Collections.Generic.List<Rhino.Geometry.Mesh>();
 		System.Collections.Generic.List<Rhino.Geometry.PointCloud> pointClouds = new System.Collections.Generic.List<Rhino.Geometry.PointCloud>();
 		System.Collections.Generic.List<Rhino.Geometry.Point> points = new System.Collections.Generic.List<Rhino.Geometry.Point>();
-		Rhino.Geometry.MeshingParameters meshingParameters = CreateMeshingParameters(session.GeometryState.ObjectMode);
+		Rhino.Geometry.MeshingParameters meshingParameters = CreateMeshingParameters(session.ShadowAnalysis.ObjectMode);
 		foreach (TrackedObject trackedObject in trackedObjects) {
 			Rhino.DocObjects.ObjRef objRef = new Rhino.DocObjects.ObjRef(trackedObject.ObjectId);
 

@@ -43,8 +43,8 @@ internal abstract class LynxCommandBase : GalneRa.Commands.AlnoviaCommand
                 {
                     // The state is disabled before it is cleared, so the conduit stops drawing
                     // instead of being left enabled with no owner.
-                    Context.DisplayState?.Disable(); // si existe el panel abierto lo deshabilitamos
-                    Context.DisplayState = null;
+                    Context.Compass?.Disable(); // si existe el panel abierto lo deshabilitamos
+                    Context.Compass = null;
 
                     Context.Document?.Views.Redraw();
                 }

@@ -22,8 +22,8 @@ internal class ObjectAnalysisCommand : LynxCommandBase
         // Ejecucion por defecto
         base.Execute( );
 
-        // CommandState holds the analysis for the session. It is null until an analysis exists.
-        AnalysisManager iLynxLibAnalysisObject = Context.CommandState;
+        // ObjectAnalysis holds the analysis for the session. It is null until an analysis exists.
+        AnalysisManager iLynxLibAnalysisObject = Context.ObjectAnalysis;
 
         // Without an analysis there is nothing to rerun, so the command reports Failure.
         if (iLynxLibAnalysisObject == null)

@@ -41,7 +41,7 @@ internal class RemoveObjectsCommand : LynxCommandBase
         else
         {
             // Leer objetos
-            AnalysisManager iLynxLibAnalysisObject = Context.CommandState;
+            AnalysisManager iLynxLibAnalysisObject = Context.ObjectAnalysis;
 
             // The selection has already been cleared at this point even when Failure is returned.
             if( iLynxLibAnalysisObject == null )

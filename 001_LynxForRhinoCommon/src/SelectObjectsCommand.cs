@@ -38,7 +38,7 @@ internal class SelectObjectsCommand : LynxCommandBase
         else
         {
             // Leer objetos
-            AnalysisManager iLynxLibAnalysisObject = Context.CommandState;
+            AnalysisManager iLynxLibAnalysisObject = Context.ObjectAnalysis;
 
             // A missing analysis gives Failure after the user's selection has already been
             // cleared.

@@ -50,13 +50,13 @@ internal class ShadowGeometryCollector {
 		System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<double>>>> shapes = new System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<double>>>>();
 		// Any point mode other than these two leaves all three source lists empty, so the result
 		// is reported as having no meshes.
-		if (session.GeometryState.PointMode == AnalysisController.PointMode2.Fixed) {
+		if (session.ShadowAnalysis.PointMode == AnalysisController.PointMode2.Fixed) {
 			(List<Rhino.Geometry.Mesh>, List<Rhino.Geometry.PointCloud>, List<Rhino.Geometry.Point>) sceneGeometry = GeometryCollector.CollectSceneObjects(session, trackedObjects);
 			meshes = sceneGeometry.Item1;
 			pointClouds = sceneGeometry.Item2;
 			points = sceneGeometry.Item3;
 		}
-		else if (session.GeometryState.PointMode == AnalysisController.PointMode2.Selected) {
+		else if (session.ShadowAnalysis.PointMode == AnalysisController.PointMode2.Selected) {
 			(List<Rhino.Geometry.Mesh>, List<Rhino.Geometry.PointCloud>, List<Rhino.Geometry.Point>) selectedGeometry = BrepShadowMesher.CollectSelectedGeometry(trackedObjects);
 			meshes = selectedGeometry.Item1;
 			pointClouds = selectedGeometry.Item2;

@@ -32,14 +32,14 @@ internal class ShowCompassCommand : LynxCommandBase
         // Ocultar toda la pantalla de Lynx
         Context.Deactivate( false );
 
-        // A null DisplayState means the compass is off. Creating and enabling the conduit turns it
+        // A null Compass means the compass is off. Creating and enabling the conduit turns it
         // on.
-        if ( Context.DisplayState == null )
+        if ( Context.Compass == null )
         {
-            Context.DisplayState = new SunCompassConduit( Context );
+            Context.Compass = new SunCompassConduit( Context );
 
             // The conduit has to be enabled before the redraw so the compass appears in it.
-            Context.DisplayState.Enable( );
+            Context.Compass.Enable( );
 
             // Redibujar
             Context.Document.Views.Redraw( );
@@ -47,8 +47,8 @@ internal class ShowCompassCommand : LynxCommandBase
         else
         {
             // The conduit is disabled before the reference is dropped so it stops drawing.
-            Context.DisplayState.Disable( );
-            Context.DisplayState = null;
+            Context.Compass.Disable( );
+            Context.Compass = null;
 
             // Redibujar
             Context.Document.Views.Redraw( );

@@ -23,12 +23,12 @@ internal class ShowObjectsCommand : LynxCommandBase
         // Ejecucion por defecto
         base.Execute( );
 
-        (var _to_add, var _to_select, var _already_selected) = TrackedObject.Partition( Context.CommandState.ObjectsToAdd );
+        (var _to_add, var _to_select, var _already_selected) = TrackedObject.Partition( Context.ObjectAnalysis.ObjectsToAdd );
 
         // All three lists are replaced, so objects are not carried over twice on later calls.
-        Context.CommandState.ObjectsToAdd = _to_add;
-        Context.CommandState.ObjectsToSelect = _to_select;
-        Context.CommandState.SelectedObjects = _already_selected;
+        Context.ObjectAnalysis.ObjectsToAdd = _to_add;
+        Context.ObjectAnalysis.ObjectsToSelect = _to_select;
+        Context.ObjectAnalysis.SelectedObjects = _already_selected;
 
         // With nothing to select, the current document selection is left as it is.
         if (_to_select.Count > 0)

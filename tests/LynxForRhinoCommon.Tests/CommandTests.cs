@@ -38,15 +38,15 @@ public class CommandTests
     public void Go_WithoutLicence_PrintsTheNotLicensedLineAndDropsTheCompass()
     {
         DocumentSession session = NewSession();
-        session.DisplayState = new SunCompassConduit(session);
-        session.DisplayState.Enable();
+        session.Compass = new SunCompassConduit(session);
+        session.Compass.Enable();
         TextWriter console = Console.Out;
         StringWriter printed = new StringWriter();
         Console.SetOut(printed);
         try { new PanelCommand(session).Go(); }
         finally { Console.SetOut(console); }
         Assert.EndsWith("Lynx4D:: Beta expired. Please download the last Beta version from shop.example", printed.ToString().Trim());
-        Assert.Null(session.DisplayState);
+        Assert.Null(session.Compass);
         Assert.Empty(SessionRegistry.Sessions);
     }
 
@@ -99,14 +99,14 @@ public class CommandTests
     {
         DocumentSession session = NewSession();
         Run(new ShowCompassCommand(session), "", out _);
-        Assert.True(session.DisplayState.Enabled);
-        SunCompassConduit shown = session.DisplayState;
+        Assert.True(session.Compass.Enabled);
+        SunCompassConduit shown = session.Compass;
         // North is world Y (90): east lies clockwise from it, on +X, like the 90 degree label.
         var texts = (List<TextEntity>)typeof(SunCompassConduit).GetField("mTexts", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(shown);
         Assert.Equal(113, texts.Single(t => t.PlainText == "E").Plane.Origin.X, 9);
         Assert.Equal(103, texts.Single(t => t.PlainText == "90").Plane.Origin.X, 9);
         Run(new ShowCompassCommand(session), "", out _);
-        Assert.Null(session.DisplayState);
+        Assert.Null(session.Compass);
         Assert.False(shown.Enabled);
     }
 

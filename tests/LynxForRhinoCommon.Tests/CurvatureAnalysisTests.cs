@@ -75,8 +75,8 @@ public class CurvatureAnalysisTests
     public void Deactivate_AfterARunThatStoppedEarly_DoesNotThrow()
     {
         DocumentSession s = new DocumentSession(new RhinoDoc());
-        s.PreviewState = new CurvatureAnalysis(s, new List<TrackedObject>());
-        s.ExplodeState = new OrientationAnalysis(s, new List<TrackedObject>());
+        s.CurvatureAnalysis = new CurvatureAnalysis(s, new List<TrackedObject>());
+        s.OrientationAnalysis = new OrientationAnalysis(s, new List<TrackedObject>());
         s.Deactivate(true);
     }
 }

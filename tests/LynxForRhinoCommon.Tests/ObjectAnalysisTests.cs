@@ -22,10 +22,10 @@ public class ObjectAnalysisTests
         command.Execute();
     }
 
-    static Guid[] Analysed(DocumentSession s) => s.CommandState.ObjectsToAdd.Select(o => o.ObjectId).ToArray();
+    static Guid[] Analysed(DocumentSession s) => s.ObjectAnalysis.ObjectsToAdd.Select(o => o.ObjectId).ToArray();
 
     static double Value(DocumentSession s, Guid id, string label) =>
-        s.CommandState.mDictionaryObjetos[id].Where(i => i.Label == label).Select(i => i is NumberItem n ? n.Number : ((DoubleItem)i).Value).Single();
+        s.ObjectAnalysis.mDictionaryObjetos[id].Where(i => i.Label == label).Select(i => i is NumberItem n ? n.Number : ((DoubleItem)i).Value).Single();
 
     [Fact]
     public void SelectAddRemoveShowAndAnalyse_ChangeTheAnalysedSet()
@@ -49,7 +49,7 @@ public class ObjectAnalysisTests
         doc.Objects.Delete(c, true);
         Run(new ObjectAnalysisCommand(s), "");
         Assert.Equal(new[] { b }, Analysed(s));
-        Assert.Equal(new[] { b }, s.CommandState.mDictionaryObjetos.Keys);
+        Assert.Equal(new[] { b }, s.ObjectAnalysis.mDictionaryObjetos.Keys);
     }
 
     [Fact]
@@ -77,7 +77,7 @@ public class ObjectAnalysisTests
         Guid line = doc.Objects.AddLine(new Line(new Point3d(0, 0, 0), new Point3d(3, 4, 0)));
         Run(new SelectObjectsCommand(s), "0");
 
-        s.CommandState.RunFirstStep();
+        s.ObjectAnalysis.RunFirstStep();
         try
         {
             Assert.Equal(5, Value(s, line, "Length"), 9);
@@ -87,8 +87,8 @@ public class ObjectAnalysisTests
         }
         finally
         {
-            s.CommandState.RunSecondStep();
+            s.ObjectAnalysis.RunSecondStep();
         }
-        Assert.False(s.CommandState.Options.AutoUpdate);
+        Assert.False(s.ObjectAnalysis.Options.AutoUpdate);
     }
 }

@@ -37,8 +37,8 @@ public class ShadowAnalysisTests : IDisposable
     // Station at the origin; a 10 x 10 x 10 box south of it, x -5..5, y -20..-10.
     void Scene()
     {
-        s.GeometryState.SelectedPoints = Track(doc.Objects.AddPoint(new Point3d(0, 0, 0)));
-        s.GeometryState.SelectedObjects = Track(doc.Objects.AddBrep(Brep.CreateFromBox(new BoundingBox(-5, -20, 0, 5, -10, 10))));
+        s.ShadowAnalysis.SelectedPoints = Track(doc.Objects.AddPoint(new Point3d(0, 0, 0)));
+        s.ShadowAnalysis.SelectedObjects = Track(doc.Objects.AddBrep(Brep.CreateFromBox(new BoundingBox(-5, -20, 0, 5, -10, 10))));
     }
 
     static NegocioPlugin Request() => JsonSerializer.Deserialize<NegocioPlugin>(File.ReadAllText(Storage.PluginFile));
@@ -64,12 +64,12 @@ public class ShadowAnalysisTests : IDisposable
     [Fact]
     public void ShadowAnalysis_WithoutPointsOrObstacles_SendsThereIsNotMeshes()
     {
-        s.GeometryState.SelectedObjects = Track(doc.Objects.AddBrep(Brep.CreateFromBox(new BoundingBox(0, 0, 0, 1, 1, 1))));
+        s.ShadowAnalysis.SelectedObjects = Track(doc.Objects.AddBrep(Brep.CreateFromBox(new BoundingBox(0, 0, 0, 1, 1, 1))));
         AnalysisController.RunShadowAnalysis(s);
         Assert.Equal(("ThereIsNotMeshes", 0, 0), (Request().Codigo, Request().Puntos.Count, Request().Mallas.Count));
 
-        s.GeometryState.SelectedPoints = Track(doc.Objects.AddPoint(new Point3d(5, 5, 0)));
-        s.GeometryState.SelectedObjects = new List<TrackedObject>();
+        s.ShadowAnalysis.SelectedPoints = Track(doc.Objects.AddPoint(new Point3d(5, 5, 0)));
+        s.ShadowAnalysis.SelectedObjects = new List<TrackedObject>();
         AnalysisController.RunShadowAnalysis(s);
         Assert.Equal(("ThereIsNotMeshes", 1, 0), (Request().Codigo, Request().Puntos.Count, Request().Mallas.Count));
     }
@@ -85,10 +85,10 @@ public class ShadowAnalysisTests : IDisposable
         try
         {
             RhinoApp.CommandLineIn = new StringReader("\n\n");
-            s.GeometryState.ShowPointOverlay();
-            s.GeometryState.ShowGeometryOverlay();
-            s.GeometryState.SelectedPoints = new List<TrackedObject>();
-            s.GeometryState.ShowPointOverlay();
+            s.ShadowAnalysis.ShowPointOverlay();
+            s.ShadowAnalysis.ShowGeometryOverlay();
+            s.ShadowAnalysis.SelectedPoints = new List<TrackedObject>();
+            s.ShadowAnalysis.ShowPointOverlay();
         }
         finally
         {
@@ -106,7 +106,7 @@ public class ShadowAnalysisTests : IDisposable
         try
         {
             Assert.Single(Request().Puntos);
-            s.GeometryState.SelectedPoints = Track(s.GeometryState.SelectedPoints[0].ObjectId, doc.Objects.AddPoint(new Point3d(1, 0, 0)));
+            s.ShadowAnalysis.SelectedPoints = Track(s.ShadowAnalysis.SelectedPoints[0].ObjectId, doc.Objects.AddPoint(new Point3d(1, 0, 0)));
             doc.Objects.UnselectAll(true);
             RhinoApp.RaiseIdle();
             Assert.Equal(2, Request().Puntos.Count);
@@ -116,7 +116,7 @@ public class ShadowAnalysisTests : IDisposable
             lyShadowAnalysisRT.Unchecked(doc);
         }
         File.Delete(Storage.PluginFile);
-        doc.Objects.Delete(s.GeometryState.SelectedPoints[1].ObjectId, true);
+        doc.Objects.Delete(s.ShadowAnalysis.SelectedPoints[1].ObjectId, true);
         RhinoApp.RaiseIdle();
         Assert.False(File.Exists(Storage.PluginFile));
     }

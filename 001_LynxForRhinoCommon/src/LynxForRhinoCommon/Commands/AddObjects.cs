@@ -39,7 +39,7 @@ internal class AddObjectsCommand : LynxCommandBase
 
         if (refSelection.Count == 0) return GalneRa.Constants.ECommandState.Cancel;
 
-        var analysisManager = Context.CommandState;
+        var analysisManager = Context.ObjectAnalysis;
         if (analysisManager == null)
         {
             return GalneRa.Constants.ECommandState.Failure;

@@ -36,7 +36,7 @@ internal class AngleAnalysisCommand : LynxCommandBase
             OrientationAnalysis newAnalysis = new OrientationAnalysis(Context, refSelection);
             // The new analysis is stored on the session before it runs, so the session already
             // holds it while RunAnalysis executes.
-            Context.ExplodeState = newAnalysis;
+            Context.OrientationAnalysis = newAnalysis;
             newAnalysis.RunAnalysis();
             return GalneRa.Constants.ECommandState.Success;
         }

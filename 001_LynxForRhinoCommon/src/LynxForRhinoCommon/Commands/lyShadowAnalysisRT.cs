@@ -60,7 +60,7 @@ namespace LynxForRhinoCommon.Commands
 
                 // RunSecondStep runs on the geometry state when real-time shadows are switched
                 // off, and the views are redrawn afterwards so the result shows at once.
-                iRhinoDocument.GeometryState.RunSecondStep( );
+                iRhinoDocument.ShadowAnalysis.RunSecondStep( );
                 iRhinoDocument.Document.Views.Redraw( );
             }
             catch

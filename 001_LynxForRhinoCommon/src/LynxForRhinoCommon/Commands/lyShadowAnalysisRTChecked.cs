@@ -15,7 +15,7 @@ namespace LynxForRhinoCommon.Commands
 
                 // RunFirstStep starts the watcher, which runs the analysis once and then on each
                 // change.
-                iRhinoDocument.GeometryState.RunFirstStep( );
+                iRhinoDocument.ShadowAnalysis.RunFirstStep( );
                 iRhinoDocument.Document.Views.Redraw( );
             }
             catch

@@ -181,7 +181,7 @@ namespace LynxForRhinoCommon.Views
         void analisisDireccion_Modificar()
         {
             DocumentSession doc = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc);
-            OrientationAnalysis analisisOrientacion = doc.ExplodeState;
+            OrientationAnalysis analisisOrientacion = doc.OrientationAnalysis;
             if (analisisOrientacion != null)
             {
                 // Both ranges are always pushed together, whichever slider moved, so the state
@@ -218,7 +218,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Orientacion_Mostrar_Objetos_Checked(object sender, RoutedEventArgs e)
         {
-            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ExplodeState;
+            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).OrientationAnalysis;
             if (analisisOrientacion != null)
             {
                 analisisOrientacion.ShowObjects();
@@ -227,7 +227,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Orientacion_Mostrar_Objetos_Unchecked(object sender, RoutedEventArgs e)
         {
-            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ExplodeState;
+            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).OrientationAnalysis;
             if (analisisOrientacion != null)
             {
                 analisisOrientacion.HideObjects();
@@ -236,7 +236,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Orientacion_Mostrar_ColoresFalsos_Checked(object sender, RoutedEventArgs e)
         {
-            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ExplodeState;
+            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).OrientationAnalysis;
             if (analisisOrientacion != null)
             {
                 analisisOrientacion.EnableFalseColorConduit();
@@ -245,7 +245,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Orientacion_Mostrar_ColoresFalsos_Unchecked(object sender, RoutedEventArgs e)
         {
-            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ExplodeState;
+            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).OrientationAnalysis;
             if (analisisOrientacion != null)
             {
                 analisisOrientacion.DisableFalseColorConduit();
@@ -254,7 +254,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Orientacion_Mostrar_AlambreDeMalla_Checked(object sender, RoutedEventArgs e)
         {
-            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ExplodeState;
+            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).OrientationAnalysis;
             if (analisisOrientacion != null)
             {
                 analisisOrientacion.EnableMeshWireConduit();
@@ -263,7 +263,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Orientacion_Mostrar_AlambreDeMalla_Unchecked(object sender, RoutedEventArgs e)
         {
-            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ExplodeState;
+            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).OrientationAnalysis;
             if (analisisOrientacion != null)
             {
                 analisisOrientacion.DisableMeshWireConduit();
@@ -272,7 +272,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Orientacion_Mostrar_PuntosAnalizados_Checked(object sender, RoutedEventArgs e)
         {
-            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ExplodeState;
+            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).OrientationAnalysis;
             if (analisisOrientacion != null)
             {
                 analisisOrientacion.EnablePointConduit();
@@ -281,7 +281,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Orientacion_Mostrar_PuntosAnalizados_Unchecked(object sender, RoutedEventArgs e)
         {
-            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ExplodeState;
+            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).OrientationAnalysis;
             if (analisisOrientacion != null)
             {
                 analisisOrientacion.DisablePointConduit();
@@ -290,7 +290,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Orientacion_MostrarValores_Checked(object sender, RoutedEventArgs e)
         {
-            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ExplodeState;
+            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).OrientationAnalysis;
             if (analisisOrientacion != null)
             {
                 // The value display is picked from two radio pairs: Text or Dot, and Black or
@@ -323,7 +323,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Orientacion_MostrarValores_Unchecked(object sender, RoutedEventArgs e)
         {
-            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ExplodeState;
+            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).OrientationAnalysis;
             if (analisisOrientacion != null)
             {
                 analisisOrientacion.DisableValueConduits();
@@ -332,7 +332,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Orientacion_Valores_Tipo_Text_Checked(object sender, RoutedEventArgs e)
         {
-            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ExplodeState;
+            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).OrientationAnalysis;
             if (analisisOrientacion != null)
             {
                 // Changing a value-display radio only changes the conduit while Values is checked.
@@ -354,7 +354,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Orientacion_Valores_Tipo_Dot_Checked(object sender, RoutedEventArgs e)
         {
-            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ExplodeState;
+            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).OrientationAnalysis;
             if (analisisOrientacion != null)
             {
                 if (Analisis_Orientacion_Comun_MostrarValores.IsChecked == true)
@@ -374,7 +374,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Orientacion_Valores_Color_Negro_Checked(object sender, RoutedEventArgs e)
         {
-            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ExplodeState;
+            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).OrientationAnalysis;
             if (analisisOrientacion != null)
             {
                 if (Analisis_Orientacion_Comun_MostrarValores.IsChecked == true)
@@ -394,7 +394,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Orientacion_Valores_Color_Colores_Checked(object sender, RoutedEventArgs e)
         {
-            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ExplodeState;
+            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).OrientationAnalysis;
             if (analisisOrientacion != null)
             {
                 if (Analisis_Orientacion_Comun_MostrarValores.IsChecked == true)
@@ -416,7 +416,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Orientacion_ValoresNumeroDecimales_Changed(object sender, RoutedEventArgs e)
         {
-            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ExplodeState;
+            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).OrientationAnalysis;
             if (analisisOrientacion != null)
             {
                 // Truncated to an int like the curvature rounding slider; only the baked dots use it.
@@ -430,7 +430,7 @@ namespace LynxForRhinoCommon.Views
         /// </summary>
         void Analisis_Orientacion_Aplicar_Click(object sender, RoutedEventArgs e)
         {
-            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ExplodeState;
+            OrientationAnalysis analisisOrientacion = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).OrientationAnalysis;
             if (analisisOrientacion != null)
             {
                 bool? alpha = Analisis_Orientacion_Tipo_Alpha.IsChecked;
@@ -497,19 +497,19 @@ namespace LynxForRhinoCommon.Views
         {
             // The curvature type choice only triggers a redraw. The type is read from the radio
             // when Apply runs.
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             { analisisCurvatura.RedrawView(); }
         }
         void AnalisisCurvatura_Tipo_Principal_Checked(object sender, RoutedEventArgs e)
         {
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             { analisisCurvatura.RedrawView(); }
         }
         void AnalisisCurvatura_Gaussiana_Rango_Changed(object sender, RoutedEventArgs e)
         {
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             {
                 // Both curvature ranges are copied on every change so the state matches both
@@ -524,7 +524,7 @@ namespace LynxForRhinoCommon.Views
         }
         void AnalisisCurvatura_Principal_Rango_Changed(object sender, RoutedEventArgs e)
         {
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             {
                 analisisCurvatura.GaussianRange = (AnalisisCurvatura_CurvaturaGaussiana_Rango.Alnovia_LowerValue, AnalisisCurvatura_CurvaturaGaussiana_Rango.Alnovia_UpperValue);
@@ -537,55 +537,55 @@ namespace LynxForRhinoCommon.Views
         }
         void AnalisisCurvatura_Mostrar_Objetos_Checked(object sender, RoutedEventArgs e)
         {
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             { analisisCurvatura.ShowSelectedObjects(); analisisCurvatura.RedrawView(); }
         }
         void AnalisisCurvatura_Mostrar_Objetos_Unchecked(object sender, RoutedEventArgs e)
         {
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             { analisisCurvatura.HideSelectedObjects(); analisisCurvatura.RedrawView(); }
         }
         void AnalisisCurvatura_Mostrar_ColoresFalsos_Checked(object sender, RoutedEventArgs e)
         {
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             { analisisCurvatura.EnableGaussianMesh(); analisisCurvatura.RedrawView(); }
         }
         void AnalisisCurvatura_Mostrar_ColoresFalsos_Unchecked(object sender, RoutedEventArgs e)
         {
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             { analisisCurvatura.DisableGaussianMesh(); analisisCurvatura.RedrawView(); }
         }
         void AnalisisCurvatura_Mostrar_AlambreDeMalla_Checked(object sender, RoutedEventArgs e)
         {
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             { analisisCurvatura.EnableWires(); analisisCurvatura.RedrawView(); }
         }
         void AnalisisCurvatura_Mostrar_AlambreDeMalla_Unchecked(object sender, RoutedEventArgs e)
         {
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             { analisisCurvatura.DisableWires(); analisisCurvatura.RedrawView(); }
         }
         void AnalisisCurvatura_Mostrar_PuntoColor_Checked(object sender, RoutedEventArgs e)
         {
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             { analisisCurvatura.EnablePoints(); analisisCurvatura.RedrawView(); }
         }
         void AnalisisCurvatura_Mostrar_PuntoColor_Unchecked(object sender, RoutedEventArgs e)
         {
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             { analisisCurvatura.DisablePoints(); analisisCurvatura.RedrawView(); }
         }
         void AnalisisCurvatura_Comun_ConductoValores_EstaHabilitado_View_Checked(object sender, RoutedEventArgs e)
         {
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             {
                 if (AnalisisCurvatura_Comun_Conducto_Valores_Tipo_Text.IsChecked == true)
@@ -615,13 +615,13 @@ namespace LynxForRhinoCommon.Views
         }
         void AnalisisCurvatura_Comun_ConductoValores_EstaHabilitado_View_Unchecked(object sender, RoutedEventArgs e)
         {
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             { analisisCurvatura.HideValueDisplays(); analisisCurvatura.RedrawView(); }
         }
         void AnalisisCurvatura_Valores_Tipo_Text_Checked(object sender, RoutedEventArgs e)
         {
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             {
 
@@ -641,7 +641,7 @@ namespace LynxForRhinoCommon.Views
         }
         void AnalisisCurvatura_Valores_Tipo_Dot_Checked(object sender, RoutedEventArgs e)
         {
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             {
 
@@ -661,7 +661,7 @@ namespace LynxForRhinoCommon.Views
         }
         void AnalisisCurvatura_Valores_Color_Negro_Checked(object sender, RoutedEventArgs e)
         {
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             {
 
@@ -681,7 +681,7 @@ namespace LynxForRhinoCommon.Views
         }
         void AnalisisCurvatura_Valores_Color_Color_Checked(object sender, RoutedEventArgs e)
         {
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             {
 
@@ -701,7 +701,7 @@ namespace LynxForRhinoCommon.Views
         }
         void AnalisisCurvatura_Redondeo_Changed(object sender, RoutedEventArgs e) //Redondeo
         {
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             {
 
@@ -718,7 +718,7 @@ namespace LynxForRhinoCommon.Views
         /// </summary>
         void AnalisisCurvatura_Aplicar_Click(object sender, RoutedEventArgs e)
         {
-            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).PreviewState;
+            CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
             {
                 bool? gaussian = AnalisisCurvatura_Comun_Tipo_CurvaturaGaussiana.IsChecked;
@@ -800,7 +800,7 @@ namespace LynxForRhinoCommon.Views
                     if (seleccion.Count > 0)
                     {
                         // The stored point set is replaced, not merged, with the new pick.
-                        lynx.GeometryState.SelectedPoints = seleccion;
+                        lynx.ShadowAnalysis.SelectedPoints = seleccion;
                         lynx.Document.Objects.UnselectAll(true);
                         lynx.Document.Views.Redraw();
                     }
@@ -818,7 +818,7 @@ namespace LynxForRhinoCommon.Views
                 if (Startup.Initialize())
                 {
                     RhinoApp.RunScript("!_lyCancel", false);
-                    SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).GeometryState.ShowPointOverlay();
+                    SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ShadowAnalysis.ShowPointOverlay();
                 }
             }
             catch { RhinoApp.WriteLine("Lynx4D:: Error in ShowPoints command"); }
@@ -844,7 +844,7 @@ namespace LynxForRhinoCommon.Views
                         "Surface, Polysurface, Extrusion, Block, Point, PointCloud", 0, 1000000000);
                     if (seleccion.Count > 0)
                     {
-                        oDoc.GeometryState.SelectedObjects = seleccion;
+                        oDoc.ShadowAnalysis.SelectedObjects = seleccion;
                         oDoc.Document.Objects.UnselectAll(true);
                         oDoc.Document.Views.Redraw();
                     }
@@ -871,7 +871,7 @@ namespace LynxForRhinoCommon.Views
                     {
                         // Newly picked objects are merged into the stored set rather than
                         // replacing it.
-                        oDoc.GeometryState.SelectedObjects = TrackedObject.Union(oDoc.GeometryState.SelectedObjects, seleccion);
+                        oDoc.ShadowAnalysis.SelectedObjects = TrackedObject.Union(oDoc.ShadowAnalysis.SelectedObjects, seleccion);
                         oDoc.Document.Objects.UnselectAll(true);
                         oDoc.Document.Views.Redraw();
                     }
@@ -896,9 +896,9 @@ namespace LynxForRhinoCommon.Views
                         "Type: Surface, Polysurface, Extrusion, Block, Point, PointCloud", 0, 1000000000);
                     // Nothing is removed when either set is empty. The stored set is replaced by
                     // the set difference.
-                    if (seleccion.Count > 0 && oDoc.GeometryState.SelectedObjects.Count > 0)
+                    if (seleccion.Count > 0 && oDoc.ShadowAnalysis.SelectedObjects.Count > 0)
                     {
-                        oDoc.GeometryState.SelectedObjects = TrackedObject.Difference(oDoc.GeometryState.SelectedObjects, seleccion);
+                        oDoc.ShadowAnalysis.SelectedObjects = TrackedObject.Difference(oDoc.ShadowAnalysis.SelectedObjects, seleccion);
                         oDoc.Document.Objects.UnselectAll(true);
                         oDoc.Document.Views.Redraw();
                     }
@@ -913,7 +913,7 @@ namespace LynxForRhinoCommon.Views
                 if (Startup.Initialize())
                 {
                     RhinoApp.RunScript("!_lyCancel", false);
-                    SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).GeometryState.ShowGeometryOverlay();
+                    SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ShadowAnalysis.ShowGeometryOverlay();
                 }
             }
             catch { RhinoApp.WriteLine("Lynx4D:: Error in ShowObjects command"); }
@@ -949,10 +949,10 @@ namespace LynxForRhinoCommon.Views
             {
                 RhinoApp.RunScript("!_lyCancel", false);
                 DocumentSession lynxDoc = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc);
-                lynxDoc.GeometryState.ObjectMode = AnalysisController.ObjectMode2.LowDensity;
+                lynxDoc.ShadowAnalysis.ObjectMode = AnalysisController.ObjectMode2.LowDensity;
                 // Options may be null before any shadow analysis has run. The null-conditional
                 // then yields null, and the density change is only stored, not run.
-                bool? enTiempoReal = lynxDoc.GeometryState.Options?.IsPreview;
+                bool? enTiempoReal = lynxDoc.ShadowAnalysis.Options?.IsPreview;
                 // The low-density pass re-runs at once only when the stored options say a preview
                 // is live.
                 if (enTiempoReal != null && enTiempoReal.GetValueOrDefault())
@@ -968,11 +968,11 @@ namespace LynxForRhinoCommon.Views
             {
                 RhinoApp.RunScript("!_lyCancel", false);
                 DocumentSession lynxDoc = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc);
-                lynxDoc.GeometryState.ObjectMode = AnalysisController.ObjectMode2.HighDensity;
+                lynxDoc.ShadowAnalysis.ObjectMode = AnalysisController.ObjectMode2.HighDensity;
                 // This re-runs the high-density pass at once only when a preview is live.
                 // Otherwise, or before any shadow analysis has run, the new mode is only stored
                 // for the next Calculate.
-                if (lynxDoc.GeometryState.Options?.IsPreview == true)
+                if (lynxDoc.ShadowAnalysis.Options?.IsPreview == true)
                 {
                     lyShadowAnalysisHD.Go(RhinoDoc.ActiveDoc);
                 }
@@ -1006,7 +1006,7 @@ namespace LynxForRhinoCommon.Views
                 // by Name, trigger a refresh.
                 if ((e.OriginalSource is TabControl elemento) && elemento.Name == Analisis_Objeto_TabControl.Name)
                 {
-                    SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CommandState.CommandMethod_Refresh(false);
+                    SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ObjectAnalysis.CommandMethod_Refresh(false);
                 }
             }
             catch { RhinoApp.WriteLine($"Lynx4D:: Error in 'Real-Time Object Analysis command'"); }
@@ -1022,7 +1022,7 @@ namespace LynxForRhinoCommon.Views
                     // Every other analysis controller in the session is turned off before the
                     // object analysis starts, so only one analysis drives the viewports.
                     lynxDoc.DeactivateExcept(typeof(AnalysisManager), true);
-                    lynxDoc.CommandState.RunFirstStep();
+                    lynxDoc.ObjectAnalysis.RunFirstStep();
                     lynxDoc.Document.Views.Redraw();
                     // The tab-change handler is attached only while object real-time analysis is
                     // on and is detached in the Unchecked handler, so switching tabs refreshes the
@@ -1040,7 +1040,7 @@ namespace LynxForRhinoCommon.Views
                 {
                     RhinoApp.RunScript("!_lyCancel", false);
                     DocumentSession lynxDoc = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc);
-                    lynxDoc.CommandState.RunSecondStep();
+                    lynxDoc.ObjectAnalysis.RunSecondStep();
                     lynxDoc.Document.Views.Redraw();
                     // This removes the handler added when real-time was switched on, so tab
                     // changes stop triggering refreshes.
@@ -1080,7 +1080,7 @@ namespace LynxForRhinoCommon.Views
                 // field is assigned. The null check skips that call.
                 if (Analisis_Objeto_Apariencia_ComboBox != null)
                 {
-                    AnalysisManager analisisObjeto = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CommandState;
+                    AnalysisManager analisisObjeto = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ObjectAnalysis;
                     //
                     analisisObjeto.CambiarApariencia_Indice(Analisis_Objeto_Apariencia_ComboBox.SelectedIndex);
                     // Cambio de la apariencia de los diagramas
@@ -1161,7 +1161,7 @@ namespace LynxForRhinoCommon.Views
         {
             // Moving a range slider refilters its chart through the shared analysis manager. The
             // slider's bounds are passed as they are.
-            AnalysisManager analisisObjeto = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CommandState;
+            AnalysisManager analisisObjeto = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ObjectAnalysis;
             //
             analisisObjeto.CambiarRango_General
                 (Analisis_Objeto_Longitud_Diagrama,
@@ -1180,7 +1180,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Objeto_Area_Rango_Changed(object sender, RoutedEventArgs e)
         {
-            AnalysisManager analisisObjeto = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CommandState;
+            AnalysisManager analisisObjeto = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ObjectAnalysis;
             //
             analisisObjeto.CambiarRango_General
                 (Analisis_Objeto_Area_Diagrama,
@@ -1199,7 +1199,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Objeto_Volumen_Rango_Changed(object sender, RoutedEventArgs e)
         {
-            AnalysisManager analisisObjeto = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CommandState;
+            AnalysisManager analisisObjeto = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ObjectAnalysis;
             //
             analisisObjeto.CambiarRango_General
                 (Analisis_Objeto_Volumen_Diagrama,
@@ -1227,7 +1227,7 @@ namespace LynxForRhinoCommon.Views
         }
         void Analisis_Objeto_NumeroPuntos_Rango_Changed(object sender, RoutedEventArgs e)
         {
-            AnalysisManager analisisObjeto = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CommandState;
+            AnalysisManager analisisObjeto = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).ObjectAnalysis;
             //
             analisisObjeto.CambiarRango_General
                 (Analisis_Objeto_NumeroPuntos_Diagrama,
