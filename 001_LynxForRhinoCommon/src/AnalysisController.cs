@@ -217,35 +217,35 @@ class AnalysisController : ComponentBase
     /// Builds the watcher once and reuses it. Execute returns early while it is already active, so
     /// calling this twice does not subscribe twice.
     /// </summary>
-    public override void RunFirstStep()
+    public override void Start()
     {
-        if (Options == null)
+        if (Watcher == null)
         {
-            Options = new AnalysisWatcher(State);
-            Options.Execute();
+            Watcher = new AnalysisWatcher(State);
+            Watcher.Execute();
         }
         else
         {
-            Options.Execute();
+            Watcher.Execute();
         }
     }
 
-    public override void RunSecondStep()
+    public override void Stop()
     {
-        Options?.Validate();
+        Watcher?.Validate();
     }
 
     /// <summary>
     /// Unsubscribes before discarding the watcher. Otherwise the static Rhino events would keep the
     /// old watcher alive and firing.
     /// </summary>
-    public override void RunThirdStep()
+    public override void Discard()
     {
-        RunSecondStep();
-        Options = null;
+        Stop();
+        Watcher = null;
     }
 
-    public override void RunFourthStep()
+    public override void Refresh()
     {
     }
 
@@ -253,11 +253,11 @@ class AnalysisController : ComponentBase
     /// If the panel is shown and its real-time box is checked, the box is cleared; otherwise the
     /// watcher is stopped here. Overlays are hidden either way.
     /// </summary>
-    public override void RunFifthStep()
+    public override void SwitchOff()
     {
         if (!Rhino.UI.Panels.IsPanelVisible(PanelManager.PanelId) || !ClearRealTimeCheckBox())
         {
-            RunSecondStep();
+            Stop();
         }
         HideOverlays();
     }
@@ -364,8 +364,7 @@ class AnalysisController : ComponentBase
     }
 
     /// <summary>
-    /// In this class Options is the text conduit, whereas in the controller Options holds this
-    /// watcher.
+    /// Its Conduit is the text conduit; the controller's Watcher holds this watcher.
     /// </summary>
     private class AnalysisWatcher : ShadowAnalysisBase
     {
@@ -373,7 +372,7 @@ class AnalysisController : ComponentBase
 
         public AnalysisWatcher(DocumentSession session)
         {
-            Request = session;
+            Session = session;
 
         }
 
@@ -385,20 +384,20 @@ class AnalysisController : ComponentBase
         /// </summary>
         private bool ContentChangeInSelectObjects()
         {
-            (var targetInLayerTargetPoint, var targetInSelectionTargetPoint, var nonSelectableTargetPoint) = TrackedObject.Partition(Request.ShadowAnalysis.SelectedPoints);
-            (var objectsInLayerInterference, var targetInSelectionInterference, var nonSelectableInterference) = TrackedObject.Partition(Request.ShadowAnalysis.SelectedObjects);
+            (var targetInLayerTargetPoint, var targetInSelectionTargetPoint, var nonSelectableTargetPoint) = TrackedObject.Partition(Session.ShadowAnalysis.SelectedPoints);
+            (var objectsInLayerInterference, var targetInSelectionInterference, var nonSelectableInterference) = TrackedObject.Partition(Session.ShadowAnalysis.SelectedObjects);
 
             int countTargetPoint = targetInSelectionTargetPoint.Count;
             int countInterference = targetInSelectionInterference.Count;
 
-            if(Request.ShadowAnalysis.PointCount != countTargetPoint || Request.ShadowAnalysis.ObjectCount != countInterference)
+            if(Session.ShadowAnalysis.PointCount != countTargetPoint || Session.ShadowAnalysis.ObjectCount != countInterference)
             {
                 return true;
             }
             else
             {
-                Request.ShadowAnalysis.PointCount = countTargetPoint;
-                Request.ShadowAnalysis.ObjectCount = countInterference;
+                Session.ShadowAnalysis.PointCount = countTargetPoint;
+                Session.ShadowAnalysis.ObjectCount = countInterference;
             }
 
             (bool targetPointUpdated, List<TrackedObject> refreshedTargetPoint) = TrackedObject.RefreshSerials(targetInSelectionTargetPoint);
@@ -409,8 +408,8 @@ class AnalysisController : ComponentBase
 
             // Writes back the refreshed entries together with the refreshed third group, so that
             // group is kept in the stored selection.
-            Request.ShadowAnalysis.SelectedPoints = TrackedObject.Union(refreshedTargetPoint, refreshedNonSelectableTargetPoint);
-            Request.ShadowAnalysis.SelectedObjects = TrackedObject.Union(refreshedInterference, refreshedNonSelectableInterference);
+            Session.ShadowAnalysis.SelectedPoints = TrackedObject.Union(refreshedTargetPoint, refreshedNonSelectableTargetPoint);
+            Session.ShadowAnalysis.SelectedObjects = TrackedObject.Union(refreshedInterference, refreshedNonSelectableInterference);
 
             if (targetPointUpdated || interferenceUpdated)
             {
@@ -456,17 +455,17 @@ class AnalysisController : ComponentBase
         {
             if (Active) return;
 
-            Request.ShadowAnalysis.PointMode = AnalysisController.PointMode2.Fixed;
-            AnalysisController.RunShadowAnalysis(Request);
+            Session.ShadowAnalysis.PointMode = AnalysisController.PointMode2.Fixed;
+            AnalysisController.RunShadowAnalysis(Session);
 
-            if (Options == null)
+            if (Conduit == null)
             {
-                Options = new ShadingTextConduit(Request);
-                Options.Enable();
+                Conduit = new ShadingTextConduit(Session);
+                Conduit.Enable();
             }
             else
             {
-                Options.Enable();
+                Conduit.Enable();
             }
 
             // These are static events, so they hold a reference to this watcher until Validate
@@ -496,7 +495,7 @@ class AnalysisController : ComponentBase
             RhinoDoc.LayerTableEvent -= OnLayerTableEvent;
             Rhino.Render.Sun.Changed -= OnSunChange;
 
-            Options?.Disable();
+            Conduit?.Disable();
             Active = false;
         }
 
@@ -506,15 +505,15 @@ class AnalysisController : ComponentBase
             // compared. Without one, no rerun takes place.
             if (IsReady && ContentChangeInSelectObjects())
             {
-                AnalysisController.RunShadowAnalysis(Request);
-                Request.Document.Views.Redraw();
+                AnalysisController.RunShadowAnalysis(Session);
+                Session.Document.Views.Redraw();
             }
 
             // A sun change is handled separately from the selection check and does not depend on
             // IsReady.
             if (_sunChanged)
             {
-                UpdateSunCommand updateSun = new(Request);
+                UpdateSunCommand updateSun = new(Session);
                 updateSun.Go();
             }
 

@@ -78,13 +78,13 @@ internal class AnalysisManager : ComponentBase
     }
 
     /// <summary>
-    /// Like the controller, Options holds the watcher; it is null until real-time analysis is first
+    /// As in the controller, the watcher is null until real-time analysis is first
     /// switched on.
     /// </summary>
-    public new AnalysisWatcher Options
+    public new AnalysisWatcher Watcher
     {
-        get { return (AnalysisWatcher)base.Options; }
-        set { base.Options = value; }
+        get { return (AnalysisWatcher)base.Watcher; }
+        set { base.Watcher = value; }
     }
 
     /// <summary>
@@ -285,27 +285,27 @@ internal class AnalysisManager : ComponentBase
     /// <summary>
     /// Starts the watcher once and reuses it; Execute returns early while it is active.
     /// </summary>
-    public override void RunFirstStep()
+    public override void Start()
     {
-        if (Options == null)
+        if (Watcher == null)
         {
-            Options = new AnalysisWatcher(State);
+            Watcher = new AnalysisWatcher(State);
         }
-        Options.Execute();
+        Watcher.Execute();
     }
 
-    public override void RunSecondStep()
+    public override void Stop()
     {
-        Options?.Validate();
+        Watcher?.Validate();
     }
 
-    public override void RunThirdStep()
+    public override void Discard()
     {
-        RunSecondStep();
-        Options = null;
+        Stop();
+        Watcher = null;
     }
 
-    public override void RunFourthStep()
+    public override void Refresh()
     {
         CommandMethod_Refresh(true);
     }
@@ -314,11 +314,11 @@ internal class AnalysisManager : ComponentBase
     /// If the panel shows the real-time box checked, it is cleared, which stops the watcher;
     /// otherwise the watcher is stopped here.
     /// </summary>
-    public override void RunFifthStep()
+    public override void SwitchOff()
     {
         if (!(Rhino.UI.Panels.IsPanelVisible(PanelManager.PanelId) && ClearRealTimeCheckBox()))
         {
-            RunSecondStep();
+            Stop();
         }
     }
 
@@ -445,7 +445,7 @@ internal class AnalysisManager : ComponentBase
     {
         public AnalysisWatcher(DocumentSession session)
         {
-            Request = session;
+            Session = session;
         }
 
         public bool AutoUpdate
@@ -455,7 +455,7 @@ internal class AnalysisManager : ComponentBase
 
         public bool bDisplayConduitPointsAnalysis
         {
-            get { return Options != null && Options.Enabled; }
+            get { return Conduit != null && Conduit.Enabled; }
         }
 
         private void OnIdle(object sender, EventArgs e)
@@ -478,12 +478,12 @@ internal class AnalysisManager : ComponentBase
         {
             if (Active) return;
 
-            if (Options == null)
+            if (Conduit == null)
             {
-                Options = new ObjectCountConduit(Request);
+                Conduit = new ObjectCountConduit(Session);
             }
-            Options.Enable();
-            Request.ObjectAnalysis.RestartAnalysisData(true);
+            Conduit.Enable();
+            Session.ObjectAnalysis.RestartAnalysisData(true);
 
             Rhino.RhinoApp.Idle += OnIdle;
             RhinoDoc.DeleteRhinoObject += OnDeleteRhinoObject;
@@ -503,15 +503,15 @@ internal class AnalysisManager : ComponentBase
             RhinoDoc.DeleteRhinoObject -= OnDeleteRhinoObject;
             RhinoDoc.ReplaceRhinoObject -= OnReplaceRhinoObject;
 
-            Options?.Disable();
+            Conduit?.Disable();
             Active = false;
         }
 
         public override void Idle()
         {
-            if (IsReady && Request.ObjectAnalysis.RunTask(LTaskType.All, null))
+            if (IsReady && Session.ObjectAnalysis.RunTask(LTaskType.All, null))
             {
-                Request.ObjectAnalysis.Recalculate(true);
+                Session.ObjectAnalysis.Recalculate(true);
             }
             IsReady = false;
         }

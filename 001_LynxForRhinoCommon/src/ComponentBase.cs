@@ -2,12 +2,12 @@ using Eto.Forms;
 using Eto.Drawing;
 
 /// <summary>
-/// State and Options start as null until they are assigned, and the setters accept null.
+/// State and Watcher start as null until they are assigned, and the setters accept null.
 /// </summary>
 abstract internal class ComponentBase
 {
     private DocumentSession state;
-    private ShadowAnalysisBase options;
+    private ShadowAnalysisBase watcher;
     
     public DocumentSession State
     {
@@ -21,29 +21,29 @@ abstract internal class ComponentBase
         }
     }
     
-    public ShadowAnalysisBase Options
+    public ShadowAnalysisBase Watcher
     {
         get
         {
-            return options;
+            return watcher;
         }
         set
         {
-            options = value;
+            watcher = value;
         }
     }
     
     /// <summary>
-    /// Derived classes implement five separate steps: the fourth refreshes, the fifth switches off.
+    /// Derived classes implement five separate steps: start, stop, discard, refresh and switch off.
     /// </summary>
-    public abstract void RunFirstStep();
-    public abstract void RunSecondStep();
-    public abstract void RunThirdStep();
-    public abstract void RunFourthStep();
-    public abstract void RunFifthStep();
+    public abstract void Start();
+    public abstract void Stop();
+    public abstract void Discard();
+    public abstract void Refresh();
+    public abstract void SwitchOff();
 
     public void Disable()
     {
-        RunFifthStep();
+        SwitchOff();
     }
 }

@@ -193,27 +193,27 @@ internal partial class CurvatureAnalysis : ComponentBase
 
     #endregion
 
-    public override void RunFirstStep()
+    public override void Start()
     {
         // Do Nothing
     }
 
-    public override void RunSecondStep()
+    public override void Stop()
     {
         // Do Nothing
     }
 
-    public override void RunThirdStep()
+    public override void Discard()
     {
         // Do Nothing
     }
 
-    public override void RunFourthStep()
+    public override void Refresh()
     {
         // Do Nothing
     }
 
-    public override void RunFifthStep()
+    public override void SwitchOff()
     {
         DisableAllConduits();
     }

@@ -88,21 +88,21 @@ internal class OrientationAnalysis : ComponentBase {
         }
     }
     
-    public override void RunFirstStep() {
+    public override void Start() {
     }
 
-    public override void RunSecondStep() {
+    public override void Stop() {
     }
 
-    public override void RunThirdStep() {
+    public override void Discard() {
     }
 
-    public override void RunFourthStep() {
+    public override void Refresh() {
     }
 
-    public override void RunFifthStep() {
+    public override void SwitchOff() {
         DisableAllConduits();
-        RunSecondStep();
+        Stop();
     }
 
     /// <summary>

@@ -52,7 +52,7 @@ internal class RemoveObjectsCommand : LynxCommandBase
 
             // Recalculation runs only when options exist, AutoUpdate is on and the removal
             // reported a change.
-            if (iLynxLibAnalysisObject.Options != null && iLynxLibAnalysisObject.Options.AutoUpdate && iResult)
+            if (iLynxLibAnalysisObject.Watcher != null && iLynxLibAnalysisObject.Watcher.AutoUpdate && iResult)
                 iLynxLibAnalysisObject.Recalculate( true );
 
             // Redraws in every case, whether or not a recalculation ran.

@@ -49,7 +49,7 @@ internal class SelectObjectsCommand : LynxCommandBase
             bool iResult = iLynxLibAnalysisObject.RunTask(AnalysisManager.LTaskType.Select, iDataObjects);
 
             // Recalculation runs only when AutoUpdate is on and the task reported a change.
-            if (iLynxLibAnalysisObject.Options != null && iLynxLibAnalysisObject.Options.AutoUpdate && iResult)
+            if (iLynxLibAnalysisObject.Watcher != null && iLynxLibAnalysisObject.Watcher.AutoUpdate && iResult)
                 iLynxLibAnalysisObject.Recalculate( true );
 
             // The redraw shows the new selection state even when no recalculation ran.

@@ -3,10 +3,10 @@
 /// the session, conduit and stage.
 /// </summary>
 internal abstract class ShadowAnalysisBase {
-	private DocumentSession request;
+	private DocumentSession session;
 	private bool active;
 	public bool IsReady;
-	private ConduitBase options;
+	private ConduitBase conduit;
 	private Stage phase;
 
 	public abstract void Execute();
@@ -15,12 +15,12 @@ internal abstract class ShadowAnalysisBase {
 
 	public abstract void Idle();
 
-	public DocumentSession Request { get { return request; } set { request = value; } }
+	public DocumentSession Session { get { return session; } set { session = value; } }
 	/// <summary>
 	/// Returns exactly the stored flag.
 	/// </summary>
 	public bool Active { get { bool result; if (active == false) { result = false; } else { result = true; } return result; } set { active = value; } }
-	public ConduitBase Options { get { return options; } set { options = value; } }
+	public ConduitBase Conduit { get { return conduit; } set { conduit = value; } }
 	public bool IsPreview { get { return Active; } }
 	public Stage Phase { get { return phase; } set { phase = value; } }
 

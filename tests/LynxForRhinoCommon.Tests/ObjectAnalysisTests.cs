@@ -77,7 +77,7 @@ public class ObjectAnalysisTests
         Guid line = doc.Objects.AddLine(new Line(new Point3d(0, 0, 0), new Point3d(3, 4, 0)));
         Run(new SelectObjectsCommand(s), "0");
 
-        s.ObjectAnalysis.RunFirstStep();
+        s.ObjectAnalysis.Start();
         try
         {
             Assert.Equal(5, Value(s, line, "Length"), 9);
@@ -87,8 +87,8 @@ public class ObjectAnalysisTests
         }
         finally
         {
-            s.ObjectAnalysis.RunSecondStep();
+            s.ObjectAnalysis.Stop();
         }
-        Assert.False(s.ObjectAnalysis.Options.AutoUpdate);
+        Assert.False(s.ObjectAnalysis.Watcher.AutoUpdate);
     }
 }

@@ -48,7 +48,7 @@ internal class AddObjectsCommand : LynxCommandBase
 
         // The point analysis restarts only when point display is on and at least one object was
         // added.
-        if (((analysisManager.Options != null) && analysisManager.Options.bDisplayConduitPointsAnalysis) && successAddObj)
+        if (((analysisManager.Watcher != null) && analysisManager.Watcher.bDisplayConduitPointsAnalysis) && successAddObj)
         {
             analysisManager.RestartAnalysisData(true); // <- Points
         }

@@ -58,9 +58,9 @@ namespace LynxForRhinoCommon.Commands
                 // time.
                 DocumentSession iRhinoDocument = SessionRegistry.GetOrCreateSession( pActiveDoc );
 
-                // RunSecondStep runs on the geometry state when real-time shadows are switched
+                // Stop runs on the shadow analysis when real-time shadows are switched
                 // off, and the views are redrawn afterwards so the result shows at once.
-                iRhinoDocument.ShadowAnalysis.RunSecondStep( );
+                iRhinoDocument.ShadowAnalysis.Stop( );
                 iRhinoDocument.Document.Views.Redraw( );
             }
             catch

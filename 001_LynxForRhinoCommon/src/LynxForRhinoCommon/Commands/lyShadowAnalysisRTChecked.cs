@@ -13,9 +13,9 @@ namespace LynxForRhinoCommon.Commands
             {
                 DocumentSession iRhinoDocument = SessionRegistry.GetOrCreateSession( pActiveDoc );
 
-                // RunFirstStep starts the watcher, which runs the analysis once and then on each
+                // Start builds or restarts the watcher, which runs the analysis once and then on each
                 // change.
-                iRhinoDocument.ShadowAnalysis.RunFirstStep( );
+                iRhinoDocument.ShadowAnalysis.Start( );
                 iRhinoDocument.Document.Views.Redraw( );
             }
             catch

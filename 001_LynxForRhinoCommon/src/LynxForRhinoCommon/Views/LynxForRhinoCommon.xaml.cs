@@ -950,9 +950,9 @@ namespace LynxForRhinoCommon.Views
                 RhinoApp.RunScript("!_lyCancel", false);
                 DocumentSession lynxDoc = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc);
                 lynxDoc.ShadowAnalysis.ObjectMode = AnalysisController.ObjectMode2.LowDensity;
-                // Options may be null before any shadow analysis has run. The null-conditional
+                // Watcher may be null before any shadow analysis has run. The null-conditional
                 // then yields null, and the density change is only stored, not run.
-                bool? enTiempoReal = lynxDoc.ShadowAnalysis.Options?.IsPreview;
+                bool? enTiempoReal = lynxDoc.ShadowAnalysis.Watcher?.IsPreview;
                 // The low-density pass re-runs at once only when the stored options say a preview
                 // is live.
                 if (enTiempoReal != null && enTiempoReal.GetValueOrDefault())
@@ -972,7 +972,7 @@ namespace LynxForRhinoCommon.Views
                 // This re-runs the high-density pass at once only when a preview is live.
                 // Otherwise, or before any shadow analysis has run, the new mode is only stored
                 // for the next Calculate.
-                if (lynxDoc.ShadowAnalysis.Options?.IsPreview == true)
+                if (lynxDoc.ShadowAnalysis.Watcher?.IsPreview == true)
                 {
                     lyShadowAnalysisHD.Go(RhinoDoc.ActiveDoc);
                 }
@@ -1022,7 +1022,7 @@ namespace LynxForRhinoCommon.Views
                     // Every other analysis controller in the session is turned off before the
                     // object analysis starts, so only one analysis drives the viewports.
                     lynxDoc.DeactivateExcept(typeof(AnalysisManager), true);
-                    lynxDoc.ObjectAnalysis.RunFirstStep();
+                    lynxDoc.ObjectAnalysis.Start();
                     lynxDoc.Document.Views.Redraw();
                     // The tab-change handler is attached only while object real-time analysis is
                     // on and is detached in the Unchecked handler, so switching tabs refreshes the
@@ -1040,7 +1040,7 @@ namespace LynxForRhinoCommon.Views
                 {
                     RhinoApp.RunScript("!_lyCancel", false);
                     DocumentSession lynxDoc = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc);
-                    lynxDoc.ObjectAnalysis.RunSecondStep();
+                    lynxDoc.ObjectAnalysis.Stop();
                     lynxDoc.Document.Views.Redraw();
                     // This removes the handler added when real-time was switched on, so tab
                     // changes stop triggering refreshes.
