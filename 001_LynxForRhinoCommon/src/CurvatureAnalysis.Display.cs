@@ -430,12 +430,12 @@ internal partial class CurvatureAnalysis
             State.Document.Objects.Hide(trackedObject.ObjectId, false);
     }
 
-    public void EnableGaussianMesh()
+    public void EnableFalseColorMesh()
     {
         meshConduit.Enabled = true;
     }
 
-    public void DisableGaussianMesh()
+    public void DisableFalseColorMesh()
     {
         meshConduit.Enabled = false;
     }
@@ -469,7 +469,7 @@ internal partial class CurvatureAnalysis
         coloredDotConduit.Enabled = false;
     }
 
-    public void ShowGaussianValues()
+    public void ShowBlackValues()
     {
         textConduit.Enabled = true;
         coloredTextConduit.Enabled = false;
@@ -477,7 +477,7 @@ internal partial class CurvatureAnalysis
         coloredDotConduit.Enabled = false;
     }
 
-    public void ShowMeanValues()
+    public void ShowColoredValues()
     {
         textConduit.Enabled = false;
         coloredTextConduit.Enabled = true;
@@ -485,7 +485,7 @@ internal partial class CurvatureAnalysis
         coloredDotConduit.Enabled = false;
     }
 
-    public void ShowGaussianDots()
+    public void ShowBlackDots()
     {
         textConduit.Enabled = false;
         coloredTextConduit.Enabled = false;
@@ -493,7 +493,7 @@ internal partial class CurvatureAnalysis
         coloredDotConduit.Enabled = false;
     }
 
-    public void ShowMeanDots()
+    public void ShowColoredDots()
     {
         textConduit.Enabled = false;
         coloredTextConduit.Enabled = false;

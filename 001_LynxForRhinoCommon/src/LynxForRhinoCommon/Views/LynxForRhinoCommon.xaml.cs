@@ -551,13 +551,13 @@ namespace LynxForRhinoCommon.Views
         {
             CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
-            { analisisCurvatura.EnableGaussianMesh(); analisisCurvatura.RedrawView(); }
+            { analisisCurvatura.EnableFalseColorMesh(); analisisCurvatura.RedrawView(); }
         }
         void AnalisisCurvatura_Mostrar_ColoresFalsos_Unchecked(object sender, RoutedEventArgs e)
         {
             CurvatureAnalysis analisisCurvatura = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc).CurvatureAnalysis;
             if (analisisCurvatura != null)
-            { analisisCurvatura.DisableGaussianMesh(); analisisCurvatura.RedrawView(); }
+            { analisisCurvatura.DisableFalseColorMesh(); analisisCurvatura.RedrawView(); }
         }
         void AnalisisCurvatura_Mostrar_AlambreDeMalla_Checked(object sender, RoutedEventArgs e)
         {
@@ -592,22 +592,22 @@ namespace LynxForRhinoCommon.Views
                 {
                     if (AnalisisCurvatura_Comun_Conducto_Valores_Color_Negro.IsChecked == true)
                     {
-                        analisisCurvatura.ShowGaussianValues();
+                        analisisCurvatura.ShowBlackValues();
                     }
                     else
                     {
-                        analisisCurvatura.ShowMeanValues();
+                        analisisCurvatura.ShowColoredValues();
                     }
                 }
                 else
                 {
                     if (AnalisisCurvatura_Comun_Conducto_Valores_Color_Negro.IsChecked == true)
                     {
-                        analisisCurvatura.ShowGaussianDots();
+                        analisisCurvatura.ShowBlackDots();
                     }
                     else
                     {
-                        analisisCurvatura.ShowMeanDots();
+                        analisisCurvatura.ShowColoredDots();
                     }
                 }
                 analisisCurvatura.RedrawView();
@@ -629,11 +629,11 @@ namespace LynxForRhinoCommon.Views
                 {
                     if (AnalisisCurvatura_Comun_Conducto_Valores_Color_Negro.IsChecked == true)
                     {
-                        analisisCurvatura.ShowGaussianValues();
+                        analisisCurvatura.ShowBlackValues();
                     }
                     else
                     {
-                        analisisCurvatura.ShowMeanValues();
+                        analisisCurvatura.ShowColoredValues();
                     }
                     analisisCurvatura.RedrawView();
                 }
@@ -649,11 +649,11 @@ namespace LynxForRhinoCommon.Views
                 {
                     if (AnalisisCurvatura_Comun_Conducto_Valores_Color_Negro.IsChecked == true)
                     {
-                        analisisCurvatura.ShowGaussianDots();
+                        analisisCurvatura.ShowBlackDots();
                     }
                     else
                     {
-                        analisisCurvatura.ShowMeanDots();
+                        analisisCurvatura.ShowColoredDots();
                     }
                     analisisCurvatura.RedrawView();
                 }
@@ -669,11 +669,11 @@ namespace LynxForRhinoCommon.Views
                 {
                     if (AnalisisCurvatura_Comun_Conducto_Valores_Tipo_Text.IsChecked == true)
                     {
-                        analisisCurvatura.ShowGaussianValues();
+                        analisisCurvatura.ShowBlackValues();
                     }
                     else
                     {
-                        analisisCurvatura.ShowGaussianDots();
+                        analisisCurvatura.ShowBlackDots();
                     }
                     analisisCurvatura.RedrawView();
                 }
@@ -689,11 +689,11 @@ namespace LynxForRhinoCommon.Views
                 {
                     if (AnalisisCurvatura_Comun_Conducto_Valores_Tipo_Text.IsChecked == true)
                     {
-                        analisisCurvatura.ShowMeanValues();
+                        analisisCurvatura.ShowColoredValues();
                     }
                     else
                     {
-                        analisisCurvatura.ShowMeanDots();
+                        analisisCurvatura.ShowColoredDots();
                     }
                     analisisCurvatura.RedrawView();
                 }
