@@ -21,7 +21,7 @@ class AnalysisController : ComponentBase
     private int _countPoints = 0;
     private int _countObjects = 0;
     private PointMode2 _pointMode;
-    private ObjectMode2 _objectMode;
+    private DensityMode _objectMode;
 
     NumberedDotConduit? _oPointsConduit = null;
     MeshPointConduit? _oInterferenceConduit = null;
@@ -64,7 +64,7 @@ class AnalysisController : ComponentBase
         set { _pointMode = value; }
     }
 
-    public ObjectMode2 ObjectMode
+    public DensityMode ObjectMode
     {
         get { return _objectMode; }
         set { _objectMode = value; }
@@ -114,7 +114,7 @@ class AnalysisController : ComponentBase
             }
             else
             {
-                RhinoApp.WriteLine("Lynx4D:: " + Messages2.NothingSelected);
+                RhinoApp.WriteLine("Lynx4D:: " + CommandLineMessages.NothingSelected);
             }
         }
         else if (_oPointsConduit.Enabled)
@@ -173,7 +173,7 @@ class AnalysisController : ComponentBase
             }
             else
             {
-                RhinoApp.WriteLine("Lynx4D:: " + Messages2.NothingSelected);
+                RhinoApp.WriteLine("Lynx4D:: " + CommandLineMessages.NothingSelected);
             }
         }
         else if (_oInterferenceConduit.Enabled)
@@ -530,7 +530,7 @@ class AnalysisController : ComponentBase
         Live,
         Selected,
     }
-    public enum ObjectMode2
+    public enum DensityMode
     {
         LowDensity,
         HighDensity,

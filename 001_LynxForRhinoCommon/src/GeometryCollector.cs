@@ -100,7 +100,7 @@ internal class GeometryCollector {
 	/// Mode 0 gives the coarse grid, with 50 cells and a 35° angle. Every other mode value falls
 	/// through to the fine grid, with 100 cells and a 15° angle.
 	/// </summary>
-	private static Rhino.Geometry.MeshingParameters CreateMeshingParameters(AnalysisController.ObjectMode2 objectMode) {
+	private static Rhino.Geometry.MeshingParameters CreateMeshingParameters(AnalysisController.DensityMode objectMode) {
         Rhino.Geometry.MeshingParameters parameters = new Rhino.Geometry.MeshingParameters();
 		parameters.RelativeTolerance = 0.0;
 		parameters.GridAspectRatio = 1.0;
@@ -110,7 +110,7 @@ internal class GeometryCollector {
 		parameters.MaximumEdgeLength = 0.0;
 		parameters.Tolerance = 0.1;
 		switch (objectMode) {
-			case AnalysisController.ObjectMode2.LowDensity:
+			case AnalysisController.DensityMode.LowDensity:
 				parameters.GridAngle = Rhino.RhinoMath.ToRadians(35.0);
 				parameters.GridMinCount = 50;
 				parameters.GridMaxCount = 50;

@@ -20,7 +20,7 @@ internal class ShadowAnalysisHDCommand : LynxCommandBase
     {
         base.Execute();
 
-        Context.ShadowAnalysis.ObjectMode = AnalysisController.ObjectMode2.HighDensity;
+        Context.ShadowAnalysis.ObjectMode = AnalysisController.DensityMode.HighDensity;
         AnalysisController.RunShadowAnalysis(Context);
 
         return ECommandState.Success;

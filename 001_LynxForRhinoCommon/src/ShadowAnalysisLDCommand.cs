@@ -20,7 +20,7 @@ internal class ShadowAnalysisLDCommand : LynxCommandBase
     {
         base.Execute();
 
-        Context.ShadowAnalysis.ObjectMode = AnalysisController.ObjectMode2.LowDensity;
+        Context.ShadowAnalysis.ObjectMode = AnalysisController.DensityMode.LowDensity;
         AnalysisController.RunShadowAnalysis(Context);
 
         return ECommandState.Success;

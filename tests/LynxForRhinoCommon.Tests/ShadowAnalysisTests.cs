@@ -95,7 +95,7 @@ public class ShadowAnalysisTests : IDisposable
             Console.SetOut(console);
         }
         string[] lines = output.ToString().Split('\n', StringSplitOptions.TrimEntries | StringSplitOptions.RemoveEmptyEntries);
-        Assert.Equal(new[] { "Lynx4D:: Press <Enter> to continue", "Lynx4D:: Press <Enter> to continue", "Lynx4D:: " + Messages2.NothingSelected }, lines);
+        Assert.Equal(new[] { "Lynx4D:: Press <Enter> to continue", "Lynx4D:: Press <Enter> to continue", "Lynx4D:: " + CommandLineMessages.NothingSelected }, lines);
     }
 
     [Fact]

@@ -949,7 +949,7 @@ namespace LynxForRhinoCommon.Views
             {
                 RhinoApp.RunScript("!_lyCancel", false);
                 DocumentSession lynxDoc = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc);
-                lynxDoc.ShadowAnalysis.ObjectMode = AnalysisController.ObjectMode2.LowDensity;
+                lynxDoc.ShadowAnalysis.ObjectMode = AnalysisController.DensityMode.LowDensity;
                 // Watcher may be null before any shadow analysis has run. The null-conditional
                 // then yields null, and the density change is only stored, not run.
                 bool? enTiempoReal = lynxDoc.ShadowAnalysis.Watcher?.IsPreview;
@@ -968,7 +968,7 @@ namespace LynxForRhinoCommon.Views
             {
                 RhinoApp.RunScript("!_lyCancel", false);
                 DocumentSession lynxDoc = SessionRegistry.GetOrCreateSession(RhinoDoc.ActiveDoc);
-                lynxDoc.ShadowAnalysis.ObjectMode = AnalysisController.ObjectMode2.HighDensity;
+                lynxDoc.ShadowAnalysis.ObjectMode = AnalysisController.DensityMode.HighDensity;
                 // This re-runs the high-density pass at once only when a preview is live.
                 // Otherwise, or before any shadow analysis has run, the new mode is only stored
                 // for the next Calculate.

@@ -1,7 +1,7 @@
 /// <summary>
 /// Command line messages.
 /// </summary>
-internal class Messages2
+internal class CommandLineMessages
 {
 	public const string NothingSelected = "Nothing selected.";
 }
