@@ -19,7 +19,7 @@ internal abstract class ShadowAnalysisBase {
 	/// <summary>
 	/// Returns exactly the stored flag.
 	/// </summary>
-	public bool Active { get { bool result; if (active == false) { result = false; } else { result = true; } return result; } set { active = value; } }
+	public bool Active { get { return active; } set { active = value; } }
 	public ConduitBase Conduit { get { return conduit; } set { conduit = value; } }
 	public bool IsPreview { get { return Active; } }
 	public Stage Phase { get { return phase; } set { phase = value; } }
