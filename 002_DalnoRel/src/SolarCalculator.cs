@@ -256,10 +256,10 @@ class SolarCalculator
         double altitudeRad = AngleConverter.ToRadians(altitude);
         double latRad = AngleConverter.ToRadians(latitude);
 
-        double val1 = Math.Sin(hourRad);
-        double val2 = Math.Cos(declinationRad);
-        double val3 = Math.Cos(altitudeRad);
-        double A = AngleConverter.ToDegrees(Math.Asin(val1 * val2 / val3));
+        double sinHour = Math.Sin(hourRad);
+        double cosDeclination = Math.Cos(declinationRad);
+        double cosAltitude = Math.Cos(altitudeRad);
+        double A = AngleConverter.ToDegrees(Math.Asin(sinHour * cosDeclination / cosAltitude));
         // Latitude exactly 0 is nudged to 0.001 rad so tan(latRad) below is not 0.
         if (latRad == 0)
         {
